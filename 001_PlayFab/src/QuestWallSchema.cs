@@ -1,0 +1,33 @@
+using System;
+using System.Collections.Generic;
+
+//serializzo tali campi per capire le posizioni dei muri in questo match...
+[Serializable]
+public class QuestWallSchema
+{
+	public List<Coordinate> coordinate;
+
+	public QuestWallSchema ()
+	{
+		coordinate = new List<Coordinate>();
+	}
+
+	/// <summary>
+	/// Copies the coordinates so later changes to the board schema do not reach this wall schema.
+	/// </summary>
+	public QuestWallSchema(BoardSchema bs)
+	{
+		coordinate = new List<Coordinate>();
+		foreach(var cor in bs.schema)
+		{
+			coordinate.Add(cor);
+		}
+	}
+
+	//conversione da boardSchema in wall schema appena preso dal database
+	public static BoardSchema CovertToBoardSchema(QuestWallSchema wallSchema)
+	{
+		// Hands over this schema's list itself, with no copy made.
+		return new BoardSchema(wallSchema.coordinate);
+	}
+}

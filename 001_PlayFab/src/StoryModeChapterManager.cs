@@ -1,0 +1,15 @@
+using UnityEngine;
+using TMPro;
+using SmartLocalization;
+using DeepDreamGames.Localization;
+
+public class StoryModeChapterManager : MonoBehaviour {
+
+	public TextMeshProUGUI chapter;
+
+	private void OnEnable()
+	{
+		// The chapter number is always 1 here; only the label is localized.
+		chapter.text = LanguageManager.Instance.GetTextValue("STORYMODE_MAP_CHAPTER") + " 1";
+	}
+}
