@@ -1,0 +1,8 @@
+// The steps of a unit's turn, in order: PedinaCommon.DoAction advances with fase++.
+public enum FasePedina
+{
+	MovimentoPreAttacco,
+	Attacco,
+	MovimentoPostAttacco,
+	FineTurno
+}
