@@ -169,7 +169,7 @@ public class AiBossFightDragoonSquad : AISummoner {
 
 			summoner.deck.SetCard (pedina);
 
-			CardUnit cp = summoner.deck.GetCardByCustomId (pedina.customId);
+			CardPedina cp = summoner.deck.GetCardByCustomId (pedina.customId);
 
 			if (cp != null) {
 				cp.slotManager = summoner.deck.slotManager;
@@ -186,7 +186,7 @@ public class AiBossFightDragoonSquad : AISummoner {
 		foreach (PedinaCommon pc in summoner.GetPedineInCampo().ToArray()) {
 			// Direction and attack offset are set after placement so that they apply to every unit
 			// already on the board.
-			pc.direction = 1;
+			pc.direction = new List<Direction> { Direction.FORWARD };
 			pc.attackCoordinatesOffset = 1;
 		}
 

@@ -60,7 +60,7 @@ public class AiBossFightFamiliarLegacy : AISummoner {
 				// three.
 				pi.customId = counter + summoner.deck.countCarte;
 				summoner.deck.SetCard(pi);
-				CardUnit cp = summoner.deck.GetCardByCustomId(pi.customId);
+				CardPedina cp = summoner.deck.GetCardByCustomId(pi.customId);
 				if (cp != null)
 				{
 					cp.slotManager = summoner.deck.slotManager;
@@ -73,7 +73,7 @@ public class AiBossFightFamiliarLegacy : AISummoner {
 		}	
 
 		foreach (PedinaCommon pc in summoner.GetPedineInCampo().ToArray()) {
-			pc.direction = 0;
+			pc.direction.Clear();
 		}
 		yield break;
 	}
@@ -105,7 +105,7 @@ public class AiBossFightFamiliarLegacy : AISummoner {
 			summoner.ParseNetworkMagicCard(pedineList[i].element);
 		}
 
-		CardUnit pedina = GetRandomCard ();
+		CardPedina pedina = GetRandomCard ();
 		if (pedina == null) {
 			endPosizionamento ();
 			yield break;

@@ -81,7 +81,7 @@ public class AIBossFightGolemite : AISummoner
                         break;
                 }
                 summoner.deck.SetCard(pi);
-                CardUnit cp = summoner.deck.GetCard(pi.characterId);
+                CardPedina cp = summoner.deck.GetCard(pi.characterId);
                 if (cp != null)
                 {
                     deck.cards.Add(cp);
@@ -95,7 +95,7 @@ public class AIBossFightGolemite : AISummoner
         // ToArray copies the list before direction is changed on each unit.
         foreach (PedinaCommon pc in summoner.GetPedineInCampo().ToArray())
         {
-            pc.direction = 0;
+            pc.direction.Clear();
         }
         yield break;
     }

@@ -55,7 +55,7 @@ public class AIBossFightKingOfGoblin : AISummoner {
 				// reordering the enum changes unit strength.
 				pi.UpgradeToLevel ((int)difficulty);
 				summoner.deck.SetCard (pi);
-				CardUnit cp = summoner.deck.GetCard (pi.characterId);
+				CardPedina cp = summoner.deck.GetCard (pi.characterId);
 
 				if (cp != null) {
 					cp.slotManager = summoner.deck.slotManager;
@@ -74,6 +74,7 @@ public class AIBossFightKingOfGoblin : AISummoner {
 	public override IEnumerator DoAction()
 	{
 		yield return new WaitForSeconds(2f);
+		turn++;
 		UnitsSpecialActions();
 
 	}
@@ -94,6 +95,7 @@ public class AIBossFightKingOfGoblin : AISummoner {
 		caselle = BoardManager.Instance.getStarter (summoner.side);
 		if (caselle.Count == 0) {
 			endPosizionamento ();
+			yield break;
 		}
 
 		CalculateScore ();
@@ -101,7 +103,7 @@ public class AIBossFightKingOfGoblin : AISummoner {
 		// The loop ends on the first of three conditions: no card left, a placement that fails, or
 		// goblinPerTurno placements (2 by default).
 		while (true) {
-			CardUnit pedina = GetRandomCard ();
+			CardPedina pedina = GetRandomCard ();
 			if (pedina == null) {
 				endPosizionamento ();
 				yield break;

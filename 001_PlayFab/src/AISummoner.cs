@@ -30,7 +30,7 @@ public class AISummoner : MonoBehaviour
         Instance = this;
     }
 
-    public void OnStart()
+    public virtual void OnStart()
     {
         caselle = new List<WayPointScript>();
         summoner = GameManager.Instance.rightSS;
@@ -98,7 +98,7 @@ public class AISummoner : MonoBehaviour
         }
     }
 
-    IEnumerator UseUnitSpecialActions_CR()
+    public virtual IEnumerator UseUnitSpecialActions_CR()
     {
         foreach(PedinaCommon pc in summoner.GetPedineInCampo())
         {
@@ -123,7 +123,7 @@ public class AISummoner : MonoBehaviour
         StartCoroutine(SummonerSpecial_CR());
     }
 
-    public IEnumerator SummonerSpecial_CR()
+    public virtual IEnumerator SummonerSpecial_CR()
     {
         if (summoner.specialReady && summoner.summonerSpecial.GetAbilityScore() > 5)
         {
@@ -133,12 +133,12 @@ public class AISummoner : MonoBehaviour
         UseMagicCards();
     }
 
-    public void UseMagicCards()
+    public virtual void UseMagicCards()
     {
         StartCoroutine(UseMagicCards_CR());
     }
 
-    public IEnumerator UseMagicCards_CR()
+    public virtual IEnumerator UseMagicCards_CR()
     {
         foreach (MagicCard mc in deck.GetCarteMagic())
         {
@@ -155,7 +155,7 @@ public class AISummoner : MonoBehaviour
     }
 
 
-    public void UnitsSpecialActions()
+    public virtual void UnitsSpecialActions()
     {
         StartCoroutine(UseUnitSpecialActions_CR());
     }

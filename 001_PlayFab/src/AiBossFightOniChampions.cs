@@ -3,7 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 
 /// <summary>
-/// Oni boss: one champion whose stats are fixed by difficulty; it turns to face the player when
+/// Oni boss: one champion whose stats are fixed by difficulty; it steps toward the player when
 /// damaged and gets a shield every third turn.
 /// </summary>
 public class AiBossFightOniChampions : AISummoner {
@@ -51,6 +51,8 @@ public class AiBossFightOniChampions : AISummoner {
 		}
 
 		PedinaInfo pedina = DeckManager.Instance.GetArmyCloneBy (breed, element);	
+		if (pedina == null)
+			yield break;
 		pedina.customId = 100;		
 		// Upgrading runs before the difficulty table, so the hard-coded life and attack values
 		// replace the stats it gave.
@@ -100,7 +102,7 @@ public class AiBossFightOniChampions : AISummoner {
 		pedineList.Add (pedina);
 		summoner.deck.SetCard (pedina);
 		
-		CardUnit cp = summoner.deck.GetCardByCustomId (pedina.customId);
+		CardPedina cp = summoner.deck.GetCardByCustomId (pedina.customId);
 		
 		if(cp != null)
 		{
@@ -110,7 +112,7 @@ public class AiBossFightOniChampions : AISummoner {
 		}
 		
 		foreach (PedinaCommon pc in summoner.GetPedineInCampo().ToArray()) {
-			pc.direction = 0;
+			pc.direction.Clear();
 		}
 		yield break;
 	}
@@ -126,13 +128,13 @@ public class AiBossFightOniChampions : AISummoner {
 		foreach (PedinaCommon pc in summoner.GetPedineInCampo().ToArray())
 		{
 			if (pc.info.breed == breed) {
-				// The direction is 1 only on turns when missing HP changed since the last check;
-				// otherwise it goes back to 0.
+				// The champion walks one step only on turns when its missing HP changed since the last
+				// check; otherwise it stays.
 				if (pedinaDamage != pc.MissingHp ()) {
 					pedinaDamage = pc.MissingHp ();
-					pc.direction = 1;
+					pc.direction = new List<Direction> { Direction.FORWARD };
 				} else {
-					pc.direction = 0;
+					pc.direction.Clear();
 				}
 			}
 		}	

@@ -53,10 +53,10 @@ public class AiBossFightPerfectSwamp : AISummoner
 			this.summoner.deck.SetCard(pedina);
 			// Looked up by characterId, so two clones with the same id would both resolve to the
 			// first card found.
-			CardUnit cp = this.summoner.deck.GetCard(pedina.characterId);
-			cp.slotManager = this.summoner.deck.slotManager;
+			CardPedina cp = this.summoner.deck.GetCard(pedina.characterId);
 			if (cp != null)
 			{
+				cp.slotManager = this.summoner.deck.slotManager;
 				this.deck.cards.Add(cp);
 			}
 		}
@@ -96,7 +96,7 @@ public class AiBossFightPerfectSwamp : AISummoner
 
 		while (true)
 		{
-			CardUnit pedina = GetRandomCard();
+			CardPedina pedina = GetRandomCard();
 			if (pedina == null)
 			{
 				endPosizionamento();
@@ -111,15 +111,15 @@ public class AiBossFightPerfectSwamp : AISummoner
 	}
 
 	/// <summary>
-	/// Returns the first card whose exact type is CardUnit; subclasses of CardUnit are not matched.
+	/// Returns the first card whose exact type is CardPedina; subclasses of CardPedina are not matched.
 	/// </summary>
-	private CardUnit GetRandomCard()
+	private CardPedina GetRandomCard()
 	{
 		foreach (Card c in this.deck.cards)
 		{
-			if (c.GetType() == typeof(CardUnit))
+			if (c.GetType() == typeof(CardPedina))
 			{
-				CardUnit cardUnit = (CardUnit)((CardUnit)c);
+				CardPedina cardUnit = (CardPedina)((CardPedina)c);
 				return cardUnit;
 			}
 

@@ -60,7 +60,7 @@ public class AiBossFightRavenRitual : AISummoner
 			pedina.UpgradeToLevel(level);
 			this.pedineList.Add(pedina);
 			this.summoner.deck.SetCard(pedina);
-			CardUnit cp = this.summoner.deck.GetCardByCustomId(pedina.customId);
+			CardPedina cp = this.summoner.deck.GetCardByCustomId(pedina.customId);
 			if (cp != null)
 			{
 				cp.slotManager = this.summoner.deck.slotManager;
@@ -73,7 +73,7 @@ public class AiBossFightRavenRitual : AISummoner
 		// Runs on a copy so the board list can change while directions are set.
 		foreach (PedinaCommon pc in this.summoner.GetPedineInCampo().ToArray())
 		{
-			pc.direction = 00;
+			pc.direction.Clear();
 		}
 		yield break;
 	}
@@ -123,7 +123,7 @@ public class AiBossFightRavenRitual : AISummoner
 
 		while (true)
 		{
-			CardUnit pedina = GetRandomCard();
+			CardPedina pedina = GetRandomCard();
 			if (pedina == null)
 			{
 				endPosizionamento();

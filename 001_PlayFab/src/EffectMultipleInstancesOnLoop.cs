@@ -23,15 +23,14 @@ public class EffectMultipleInstancesOnLoop : EffectBase {
         float wide = transform.localScale.x;
         Vector3 space = Vector3.right * 0.25F * wide;
 
-        // Only the first spawn is capped by maxSpawns; the second spawn runs every frame and still
-        // increments the count.
+        // Both spawns are capped by maxSpawns; the stepping goes on every frame.
         if (currentSpawnCount < maxSpawns) {
             SpawnItem();
         }
 
         transform.position += space;
 
-        SpawnItem();
+        if (currentSpawnCount < maxSpawns) SpawnItem();
 
         transform.position += space;
     }

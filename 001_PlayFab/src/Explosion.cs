@@ -78,8 +78,7 @@ public class Explosion : UnitSpecialAbility {
 	}
 
 	/// <summary>
-	/// Every unit in the blast scores 2, allies included, because the side check is not applied
-	/// here.
+	/// Every enemy unit in the blast scores 2.
 	/// </summary>
 	public override int GetSpecialScore ()
 	{
@@ -91,6 +90,9 @@ public class Explosion : UnitSpecialAbility {
 			List<PedinaCommon> targets = BoardManager.Instance.GetNeighborsUnit (wp);
 			targets.Add (pc);
 			foreach (PedinaCommon pcc in targets) {
+				if (pcc.side == pedina.side) {
+					continue;
+				}
 				qnt += 2;
 			}
 		}

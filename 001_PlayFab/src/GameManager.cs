@@ -631,7 +631,7 @@ public class GameManager : MonoBehaviour {
 			GameObject.Find ("TimerTurn").GetComponent<TextMeshProUGUI>().text = LanguageManager.Instance.GetTextValue("MATCH_TIME_OUT");
 			GameObject.Find ("TimerTurn").GetComponent<TextMeshProUGUI>().fontSize = 30;
 
-			StartCoroutine (CountdownEnd());
+			StartCoroutine ("CountdownEnd");
 			return;
 		}
 

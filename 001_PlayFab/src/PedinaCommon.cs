@@ -436,9 +436,7 @@ public class PedinaCommon : MonoBehaviour
             debuff.DecreaseDuration();
             if (debuff.GetDuration() == 0)
             {
-                // Expiring a debuff also goes through DecreaseAttribute, so the debuff value is
-                // subtracted again instead of being given back.
-                DecreaseAttribute(debuff.attribute, debuff.GetVal(), -1, true);
+                IncreaseAttribute(debuff.attribute, debuff.GetVal(), -1, true);
                 deBuffsList.Remove(debuff);
             }
         }
@@ -1397,6 +1395,11 @@ public class PedinaCommon : MonoBehaviour
         }
 
         return true;
+    }
+
+    public bool HasState(State state)
+    {
+        return currentStates.ContainsKey(state);
     }
 
     /// <summary>

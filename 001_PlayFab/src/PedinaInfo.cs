@@ -173,4 +173,7 @@ public class PedinaInfo : ScriptableObject
     public List<float> parametriSuperTecnica;
 
     public int cooldown;
+
+    // Match id of this copy, telling apart copies of one unit (quest waves, boss fights).
+    public int customId;
 }

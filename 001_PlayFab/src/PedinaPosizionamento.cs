@@ -66,7 +66,7 @@ public class PedinaPosizionamento : MonoBehaviour
         referenceWP = pedina.GetCurrentWP();
         target = transform.position;
         lastWP = pedina.GetCurrentWP();
-        if (!pedina.currentStates.ContainsKey(Effect.State.IMMOBILIZED) && !pedina.currentStates.ContainsKey(Effect.State.HIBERNATE))
+        if (!pedina.currentStates.ContainsKey(State.IMMOBILIZED) && !pedina.currentStates.ContainsKey(State.HIBERNATE))
         {
             dragPhase = true;
             GetDragBound();
@@ -246,7 +246,7 @@ public class PedinaPosizionamento : MonoBehaviour
                     {
                         // A swap in active mode is allowed only with an ally that is itself active
                         // and neither immobilized nor hibernating.
-                        bool check = (!wayPointScript.getCharacter().currentStates.ContainsKey(Effect.State.IMMOBILIZED) && !wayPointScript.getCharacter().currentStates.ContainsKey(Effect.State.HIBERNATE) && wayPointScript.getCharacter().scriptPosizionamento.active);
+                        bool check = (!wayPointScript.getCharacter().currentStates.ContainsKey(State.IMMOBILIZED) && !wayPointScript.getCharacter().currentStates.ContainsKey(State.HIBERNATE) && wayPointScript.getCharacter().scriptPosizionamento.active);
                         if (check)
                         {
                             if (wayPointScript.coordinate.x < minX || wayPointScript.coordinate.x > maxX)
@@ -288,7 +288,7 @@ public class PedinaPosizionamento : MonoBehaviour
                 if (wayPointScript.getCharacter().side == pedina.side)
                 {
                     //gestione switch in drag phase
-                    if (!wayPointScript.getCharacter().currentStates.ContainsKey(Effect.State.IMMOBILIZED))
+                    if (!wayPointScript.getCharacter().currentStates.ContainsKey(State.IMMOBILIZED))
                     {                        
                         Switch(coll);
                     }

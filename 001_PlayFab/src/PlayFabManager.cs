@@ -32,7 +32,7 @@ public class PlayFabManager : MonoBehaviour
 	// leaderboard globale degli amici
 	public List<PlayerLeaderboardEntry> friendGlobalLeaderboard;
 	// lista degli amici
-	public List<FriendInfo> friendList;
+	public List<PlayFab.ClientModels.FriendInfo> friendList;
 
 	//diventa 4 quando i primi 4 metodi sono stati chiamati (login, getTitleData, GetUserCombinedInfo, ClientGetPlayerStatistics)
 	public int progress;
@@ -44,7 +44,7 @@ public class PlayFabManager : MonoBehaviour
 	public Action<int> UserDataError = delegate(int error) { };
 	public Action<PurchaseItemResult> BuyCatalogItemByIdOk = delegate(PurchaseItemResult result) { };
 	public Action<ConfirmPurchaseResult> StartAndConfirmInAppPuchaseOk = delegate(ConfirmPurchaseResult result) { };
-	public Action<List<FriendInfo>> FriendListReady = delegate(List<FriendInfo> result) { };
+	public Action<List<PlayFab.ClientModels.FriendInfo>> FriendListReady = delegate(List<PlayFab.ClientModels.FriendInfo> result) { };
 	public Action<string> UpdatePlayerNameOk = delegate(string nome) { };
 	public Action<string> UpdatePlayerNameError = delegate(string error) { };
 	public Action<PlayFabError> GetStoreObjectsError = delegate(PlayFabError e) { };
@@ -241,7 +241,7 @@ public class PlayFabManager : MonoBehaviour
 			});
 	}
 
-	void LinkGameCenter()
+	public void LinkGameCenter()
 	{
 		Social.localUser.Authenticate((bool success) => {
 			if (success)
@@ -286,6 +286,30 @@ public class PlayFabManager : MonoBehaviour
 			}
 		});
 		
+	}
+
+	//collegato a google play (la piattaforma corrente) se l'utente e' autenticato e l'account e' collegato
+	public bool IsGameCenterCurrentPlatformConnected()
+	{
+		return Social.localUser.authenticated && PlayerPrefs.HasKey("GameCenterId");
+	}
+
+	//scollega l'account google play: al prossimo avvio il login torna con l'id del device
+	public void UnLinkWithGameCenter()
+	{
+		PlayFabClientAPI.UnlinkGoogleAccount(new UnlinkGoogleAccountRequest(), (UnlinkGoogleAccountResult result) => {
+			PlayerPrefs.DeleteKey("GameCenterId");
+			if (accountInfo != null)
+			{
+				accountInfo.GoogleInfo = null;
+			}
+		}, (PlayFabError error) => {
+			Debug.Log("UnlinkGoogleAccount Error " + error.Error);
+			if (error.Error == PlayFabErrorCode.AccountNotLinked)
+			{
+				PlayerPrefs.DeleteKey("GameCenterId");
+			}
+		});
 	}
 
 	void CheckIfNewAccount()
@@ -531,6 +555,15 @@ public class PlayFabManager : MonoBehaviour
 		if (accountInfo.GoogleInfo != null && accountInfo.GoogleInfo.GoogleEmail != null)
 		{
 			return accountInfo.GoogleInfo.GoogleEmail;
+		}
+		return "-";
+	}
+
+	public String GetFacebookAccountId()
+	{
+		if (accountInfo.FacebookInfo != null && accountInfo.FacebookInfo.FacebookId != null)
+		{
+			return accountInfo.FacebookInfo.FacebookId;
 		}
 		return "-";
 	}

@@ -360,7 +360,7 @@ public class QuestSetterController : MonoBehaviour
         return error;
     }
     /// <summary>
-    /// Loads every QuestBossFightElement under Resources/BossFight. BossFightNames.None counts as
+    /// Loads every QuestBossFightElement under Resources/BossFight. BossFightName.none counts as
     /// an unset name.
     /// </summary>
     public bool CheckBossfightIntegrity()
@@ -369,7 +369,7 @@ public class QuestSetterController : MonoBehaviour
         bool error = false;
         foreach (QuestBossFightElement boss in bossList)
         {
-            if (boss.bossFightName == QuestBossFightElement.BossFightNames.None)
+            if (boss.bossFightName == DropBossfightQuest.BossFightName.none)
             {
                 Debug.LogError(String.Format("Boss Fight di {0} ha un valore null nel parametro 'bossFightName' ", boss.idMatch));
                 error = true;

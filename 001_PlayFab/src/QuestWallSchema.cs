@@ -20,14 +20,15 @@ public class QuestWallSchema
 		coordinate = new List<Coordinate>();
 		foreach(var cor in bs.schema)
 		{
-			coordinate.Add(cor);
+			coordinate.Add(cor.coordinates);
 		}
 	}
 
 	//conversione da boardSchema in wall schema appena preso dal database
 	public static BoardSchema CovertToBoardSchema(QuestWallSchema wallSchema)
 	{
-		// Hands over this schema's list itself, with no copy made.
-		return new BoardSchema(wallSchema.coordinate);
+		BoardSchema bs = UnityEngine.ScriptableObject.CreateInstance<BoardSchema>();
+		bs.schema = wallSchema.coordinate.ConvertAll(c => new BoardBox { coordinates = c });
+		return bs;
 	}
 }

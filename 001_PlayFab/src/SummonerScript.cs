@@ -60,6 +60,7 @@ public class SummonerScript : MonoBehaviour {
     internal int gender;
 
     internal int currentMana = 2;
+    internal int specialActionScore;
 
     [HideInInspector]
     public int onlineCardCount = 10;
@@ -319,7 +320,7 @@ public class SummonerScript : MonoBehaviour {
             go.AddComponent<RavenIntegration>();
 
         go.GetComponent<PedinaCommon>().id = pedineMorte.Last().id;
-        go.GetComponent<PedinaCommon>().Initialization(info, wp, side);
+        go.GetComponent<PedinaCommon>().Initialization(info, wp, side, null, true);
         pedineMorte.Remove(pedineMorte.Last());
     }
 

@@ -36,6 +36,7 @@ namespace UnityEngine
 		public Texture2D texture = new Texture2D();
 		public Rect rect { get { return new Rect(0, 0, 1, 1); } }
 		public Rect textureRect { get { return rect; } }
+		public Vector2 textureRectOffset { get { return Vector2.zero; } }
 		public Bounds bounds { get { return new Bounds(Vector3.zero, Vector3.one); } }
 		public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot) { return new Sprite { texture = texture, name = texture.name }; }
 	}
@@ -48,12 +49,13 @@ namespace UnityEngine
 		public Shader shader;
 		public Color color = Color.white;
 		public Texture mainTexture;
+		public Vector2 mainTextureOffset, mainTextureScale = Vector2.one;
 		public int renderQueue = 2000;
 		[SerializeField] internal List<string> keys = new List<string>();
 		[SerializeField] internal List<Vector4> values = new List<Vector4>();
 		public Material() { }
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
-		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; keys = new List<string>(source.keys); values = new List<Vector4>(source.values); }
+		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; keys = new List<string>(source.keys); values = new List<Vector4>(source.values); }
 		public void SetFloat(string key, float value) { Set(key, new Vector4(value, 0, 0, 0)); }
 		public float GetFloat(string key) { int i = keys.IndexOf(key); return i < 0 ? 0 : values[i].x; }
 		public void SetColor(string key, Color value) { if (key == "_Color") color = value; else Set(key, value); }

@@ -241,6 +241,7 @@ namespace UnityEngine
 	{
 		public Keyframe[] keys = new Keyframe[0];
 		public WrapMode preWrapMode, postWrapMode;
+		public AnimationCurve() { }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 		public int length { get { return keys.Length; } }
 		public Keyframe this[int index] { get { return keys[index]; } }

@@ -9,6 +9,8 @@ namespace UnityEngine
 		public string text;
 		public GUIContent() { }
 		public GUIContent(string text) { this.text = text; }
+		public string tooltip;
+		public GUIContent(string text, string tooltip) { this.text = text; this.tooltip = tooltip; }
 	}
 	public class GUIStyleState { public Color textColor = Color.black; }
 	public class GUIStyle
