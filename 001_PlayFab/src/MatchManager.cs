@@ -49,10 +49,29 @@ public class MatchManager : MonoBehaviour
 		DontDestroyOnLoad(gameObject);
 
 		LoadTrainingInfo();
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded += OnSceneLoaded;
+	}
+
+	/// <summary>
+	/// The match scene's start: once its GameManager is up, an offline match (training or quest)
+	/// begins with the intro; an online match is started by Network_MatchMaking.
+	/// </summary>
+	void OnSceneLoaded(UnityEngine.SceneManagement.Scene scene, UnityEngine.SceneManagement.LoadSceneMode mode)
+	{
+		if (this != null && scene.name == matchScene && !matchInfo.friend)
+			StartCoroutine(StartMatchWhenReady());
+	}
+
+	System.Collections.IEnumerator StartMatchWhenReady()
+	{
+		while (GameManager.Instance == null)
+			yield return null;
+		GameManager.Instance.StartGameWithIntro();
 	}
 
 	void OnDestroy()
 	{
+		UnityEngine.SceneManagement.SceneManager.sceneLoaded -= OnSceneLoaded;
 		if (Instance == this)
 			Instance = null;
 	}

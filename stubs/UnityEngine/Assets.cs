@@ -148,6 +148,7 @@ namespace UnityEngine
 				json.Remove("$type");
 				if (!typeof(ScriptableObject).IsAssignableFrom(t)) return null;
 				ScriptableObject so = (ScriptableObject)Activator.CreateInstance(t, true);
+				Serialization.InitSerialized(so);
 				so.name = Path.GetFileName(path);
 				Serialization.Populate(so, json);
 				EngineLoop.Call(so, "OnEnable", null);

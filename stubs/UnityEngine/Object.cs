@@ -121,6 +121,7 @@ namespace UnityEngine
 			if (typeof(Transform).IsAssignableFrom(type))
 				return type.IsInstanceOfType(m_Transform) ? m_Transform : m_Transform = m_Transform.ReplaceWith((Transform)Activator.CreateInstance(type, true));
 			Component c = (Component)Activator.CreateInstance(type, true);
+			Serialization.InitSerialized(c);
 			c.Attach(this);
 			components.Add(c);
 			foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
@@ -285,6 +286,7 @@ namespace UnityEngine
 		public static ScriptableObject CreateInstance(Type type)
 		{
 			ScriptableObject so = (ScriptableObject)Activator.CreateInstance(type, true);
+			Serialization.InitSerialized(so);
 			EngineLoop.Call(so, "Awake", null);
 			EngineLoop.Call(so, "OnEnable", null);
 			return so;

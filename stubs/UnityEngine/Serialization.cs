@@ -24,6 +24,27 @@ namespace UnityEngine
 			return fields;
 		}
 
+		// Unity's serializer leaves no serialized field null: strings are empty, arrays and lists
+		// empty, [Serializable] classes built (to a limited depth).
+		internal static void InitSerialized(object o, int depth = 0)
+		{
+			if (depth > 6) return;
+			foreach (FieldInfo f in Fields(o.GetType()))
+			{
+				if (f.GetValue(o) != null) continue;
+				Type t = f.FieldType;
+				if (t == typeof(string)) f.SetValue(o, "");
+				else if (t.IsArray) f.SetValue(o, Array.CreateInstance(t.GetElementType(), 0));
+				else if (t.IsGenericType && t.GetGenericTypeDefinition() == typeof(List<>)) f.SetValue(o, Activator.CreateInstance(t));
+				else if (!typeof(Object).IsAssignableFrom(t) && t.IsClass && !t.IsAbstract && t.IsDefined(typeof(SerializableAttribute), false) && t.GetConstructor(Type.EmptyTypes) != null)
+				{
+					object v = Activator.CreateInstance(t);
+					InitSerialized(v, depth + 1);
+					f.SetValue(o, v);
+				}
+			}
+		}
+
 		internal static object Clone(Object original, Transform parent, bool worldPositionStays, bool place = false, Vector3 position = default(Vector3), Quaternion rotation = default(Quaternion))
 		{
 			if (original == null) throw new ArgumentException("The Object you want to instantiate is null.");
@@ -132,6 +153,9 @@ namespace UnityEngine
 				JsonProperty p = base.CreateProperty(member, ms);
 				p.Readable = p.Writable = true;
 				if (typeof(Object).IsAssignableFrom(p.PropertyType)) p.Converter = new AssetReference();
+				Type item = p.PropertyType.IsArray ? p.PropertyType.GetElementType()
+					: p.PropertyType.IsGenericType && p.PropertyType.GetGenericTypeDefinition() == typeof(List<>) ? p.PropertyType.GetGenericArguments()[0] : null;
+				if (item != null && typeof(Object).IsAssignableFrom(item)) p.ItemConverter = new AssetReference();
 				return p;
 			}
 			protected override JsonContract CreateContract(Type objectType)
@@ -149,6 +173,12 @@ namespace UnityEngine
 			public override bool CanConvert(Type t) { return typeof(Object).IsAssignableFrom(t); }
 			public override object ReadJson(JsonReader reader, Type t, object existing, JsonSerializer s)
 			{
+				if (reader.TokenType == JsonToken.StartObject)
+				{
+					Object inline = (Object)Activator.CreateInstance(t, true);
+					s.Populate(reader, inline);
+					return inline;
+				}
 				if (reader.TokenType != JsonToken.String) { JToken.Load(reader); return null; }
 				string path = (string)reader.Value;
 				if (path.StartsWith("#")) { pendingRefs.Add(new KeyValuePair<string, Type>(path, t)); return null; }
@@ -199,6 +229,7 @@ namespace UnityEngine
 				Type type = FindType((string)cj["type"]);
 				Component c = typeof(Transform).IsAssignableFrom(type) ? go.AddComponent(type) : (Component)Activator.CreateInstance(type, true);
 				if (!(c is Transform)) { c.Attach(go); go.components.Add(c); }
+				InitSerialized(c);
 				JObject fields = (JObject)cj.DeepClone();
 				fields.Remove("type");
 				pendingRefs = new List<KeyValuePair<string, Type>>();

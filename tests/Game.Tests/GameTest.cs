@@ -15,7 +15,7 @@ public abstract class GameTest : IDisposable
 		UnityEngine.Random.InitState(7);
 	}
 
-	public void Dispose()
+	public virtual void Dispose()
 	{
 		EngineLoop.Reset();
 		if (Directory.Exists(EngineLoop.persistentDataPath)) Directory.Delete(EngineLoop.persistentDataPath, true);
