@@ -51,6 +51,11 @@ namespace UnityEngine
 		// Forgets every object and pending call and restarts the clock: a fresh player for the next test.
 		public static void Reset()
 		{
+			foreach (GameObject go in objects)
+			{
+				go.destroyed = true;
+				foreach (Component c in go.components) c.destroyed = true;
+			}
 			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); endOfFrame.Clear();
 			Time.Reset();
 			activeScene = "";

@@ -138,6 +138,7 @@ public static class MatchScene
 		gm.grabberPrefab = Template("Grabber");
 		gm.grabberPrefab.AddComponent<RectTransform>();
 		gm.draggerPrefab = Template("Dragger");
+		gm.fontanella = Template("Fontanella");
 		gm.cardScale = Vector3.one;
 		gm.startMana = 3;
 		gm.leftDeck = Deck("LeftDeck", handGrid);

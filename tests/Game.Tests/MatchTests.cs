@@ -56,9 +56,14 @@ public class MatchTests : GameTest
 	{
 		StartTrainingFromHome();
 		int turns = 0;
+		System.Collections.Generic.List<Fase> phases = new System.Collections.Generic.List<Fase>();
+		int leftPlaced = 0, rightPlaced = 0;
 		bool ended = EngineLoop.RunUntil(() =>
 		{
 			if (gm.gameEnded) return true;
+			if (phases.Count == 0 || phases[phases.Count - 1] != gm.faseCorrente) phases.Add(gm.faseCorrente);
+			leftPlaced = System.Math.Max(leftPlaced, gm.leftSS.GetPedineInCampo().Count);
+			rightPlaced = System.Math.Max(rightPlaced, gm.rightSS.GetPedineInCampo().Count);
 			if (gm.faseCorrente == Fase.posizionamentoSx && FaseButton.Instance.button.interactable && !gm.usingSpecials && !ManagerUI.Instance.touchBlocked)
 			{
 				foreach (CardPedina c in gm.leftSS.deck.slotManager.GetCartePedina())
@@ -69,12 +74,109 @@ public class MatchTests : GameTest
 			return gm.gameEnded;
 		}, 30 * 60 * 20);
 		Assert.True(ended, "no result after " + turns + " turns");
-		System.Console.WriteLine("RESULT win=" + MatchManager.Instance.GetMatchInfo().win + " turns=" + turns + " frames=" + Time.frameCount + " hp " + gm.leftSS.GetCurrentHp() + "/" + gm.rightSS.GetCurrentHp());
+		Assert.True(leftPlaced > 0 && rightPlaced > 0, "both sides place units");
+		Assert.Equal(new[] { Fase.posizionamentoSx, Fase.azioneSx, Fase.posizionamentoDx, Fase.azioneDx, Fase.posizionamentoSx }, phases.Take(5));
 		Drop drop = MatchManager.Instance.GetMatchInfo();
 		Assert.NotEqual(0, drop.win);
 		Assert.True(drop.training);
 		SummonerScript loser = drop.win == 1 ? gm.rightSS : gm.leftSS;
 		Assert.Equal(0, loser.GetCurrentHp());
 		Assert.Equal(0, EngineLoop.errorCount);
+	}
+
+	PedinaCommon Spawn(Breed breed, Element element, Side side, int x, int y)
+	{
+		PedinaInfo info = DeckManager.Instance.GetArmyCloneBy(breed);
+		info.element = element;
+		GameObject go = Object.Instantiate(info.pedina[gm.GetLODIndex()]);
+		PedinaCommon pc = go.AddComponent<PedinaCommon>();
+		pc.Initialization(info, BoardManager.Instance.getWP(new Coordinate(x, y)), side, null);
+		EngineLoop.Run(1);
+		return pc;
+	}
+
+	void WaitForPlayerTurn()
+	{
+		Assert.True(EngineLoop.RunUntil(() => gm.faseCorrente == Fase.posizionamentoSx && !ManagerUI.Instance.touchBlocked, 600));
+	}
+
+	[Fact]
+	public void DropWithoutManaOrOutsidePlacementShowsItsMessageAndPlacesNothing()
+	{
+		StartTrainingFromHome();
+		WaitForPlayerTurn();
+		CardPedina card = gm.leftSS.deck.slotManager.GetCartePedina()[0];
+		gm.leftSS.DecreaseMana(gm.leftSS.GetMana());
+		Assert.False(DropCard(card));
+		Assert.Equal("MATCH_NO_MANA", NotificationManager.Instance.lastMessage);
+
+		gm.leftSS.SetMana(5);
+		FaseButton.Instance.button.onClick.Invoke();
+		Assert.True(EngineLoop.RunUntil(() => gm.faseCorrente != Fase.posizionamentoSx, 60));
+		Assert.False(DropCard(card));
+		Assert.Equal("MATCH_FASE_WAIT_YOUR_TURN", NotificationManager.Instance.lastMessage);
+		Assert.Empty(gm.leftSS.GetPedineInCampo());
+	}
+
+	[Fact]
+	public void DamageFollowsTheElementWheelAndAShieldAbsorbsAHit()
+	{
+		StartTrainingFromHome();
+		WaitForPlayerTurn();
+		PedinaCommon attacker = Spawn(Breed.GOBLIN, Element.FUOCO, Side.LEFT, 0, 0);
+		attacker.currentAttributes[PedinaAttribute.ATTACK] = 10;
+		PedinaCommon weak = Spawn(Breed.GOLEM, Element.GHIACCIO, Side.RIGHT, 1, 7);
+		PedinaCommon strong = Spawn(Breed.GOLEM, Element.TERRA, Side.RIGHT, 2, 7);
+		PedinaCommon neutral = Spawn(Breed.GOLEM, Element.FULMINE, Side.RIGHT, 3, 7);
+		foreach (PedinaCommon p in new[] { weak, strong, neutral }) p.currentAttributes[PedinaAttribute.CURRENT_HP] = 30;
+
+		weak.beAttacked(attacker);
+		strong.beAttacked(attacker);
+		neutral.beAttacked(attacker);
+		Assert.Equal(new[] { 18, 22, 19 }, new[] { weak, strong, neutral }.Select(p => p.currentAttributes[PedinaAttribute.CURRENT_HP]));
+
+		neutral.AddState(State.SHIELD, 2);
+		neutral.beAttacked(attacker);
+		Assert.Equal(19, neutral.currentAttributes[PedinaAttribute.CURRENT_HP]);
+		Assert.False(neutral.HasState(State.SHIELD));
+	}
+
+	[Fact]
+	public void ChargedSummonerSpecialRaisesTheAttackOfItsUnits()
+	{
+		StartTrainingFromHome();
+		WaitForPlayerTurn();
+		PedinaCommon unit = Spawn(Breed.GOBLIN, Element.FUOCO, Side.LEFT, 0, 0);
+		int attack = unit.currentAttributes[PedinaAttribute.ATTACK];
+		gm.summonerSpecialButton.onClick.Invoke();
+		EngineLoop.Run(60);
+		Assert.Equal(attack, unit.currentAttributes[PedinaAttribute.ATTACK]);
+
+		gm.leftSS.AddSpecialCharge(gm.leftSS.chargesForSpecial);
+		gm.summonerSpecialButton.onClick.Invoke();
+		Assert.True(EngineLoop.RunUntil(() => !gm.usingSpecials, 300));
+		Assert.Equal(attack + 1, unit.currentAttributes[PedinaAttribute.ATTACK]);
+	}
+
+	[Fact]
+	public void ReadyUnitSpecialTappedOnItsCardHitsTheEnemyInFront()
+	{
+		StartTrainingFromHome();
+		WaitForPlayerTurn();
+		CardPedina card = gm.leftSS.deck.slotManager.GetCartePedina().First(c => c.info.breed == Breed.GOBLIN);
+		Assert.True(DropCard(card));
+		PedinaCommon goblin = card.pc;
+		Coordinate at = goblin.GetCurrentWP().coordinate;
+		PedinaCommon enemy = Spawn(Breed.GOLEM, Element.TERRA, Side.RIGHT, at.x, at.y + 1);
+		int hp = enemy.currentAttributes[PedinaAttribute.CURRENT_HP];
+		EngineLoop.Run(30);
+
+		goblin.specialAbility.RemoveCooldown();
+		card.UpdateSpecialCoolDown();
+		card.gameObject.SendMessage("OnMouseDown");
+		card.gameObject.SendMessage("OnMouseUp");
+		Assert.True(EngineLoop.RunUntil(() => !gm.usingSpecials, 300));
+		Assert.Equal(hp - Mathf.CeilToInt(goblin.info.currentAttackPoint * 1.5f), enemy.currentAttributes[PedinaAttribute.CURRENT_HP]);
+		Assert.Equal(0f, goblin.specialAbility.MissingTime());
 	}
 }
