@@ -179,4 +179,35 @@ public class MatchTests : GameTest
 		Assert.Equal(hp - Mathf.CeilToInt(goblin.info.currentAttackPoint * 1.5f), enemy.currentAttributes[PedinaAttribute.CURRENT_HP]);
 		Assert.Equal(0f, goblin.specialAbility.MissingTime());
 	}
+
+	[Fact]
+	public void AiPlacesInTheLaneOfTheMostThreateningEnemy()
+	{
+		StartTrainingFromHome();
+		WaitForPlayerTurn();
+		Spawn(Breed.ONI, Element.FULMINE, Side.LEFT, 2, 5);
+		Spawn(Breed.GOLEM, Element.TERRA, Side.LEFT, 1, 2);
+		FaseButton.Instance.button.onClick.Invoke();
+		Assert.True(EngineLoop.RunUntil(() => gm.rightSS.GetPedineInCampo().Count > 0, 3000));
+		Assert.Equal(new Coordinate(2, 7), gm.rightSS.GetPedineInCampo()[0].GetCurrentWP().coordinate);
+	}
+
+	[Fact]
+	public void PoisonHitsTheSummonerForThreeOfItsActionPhases()
+	{
+		StartTrainingFromHome();
+		WaitForPlayerTurn();
+		SummonerScript enemy = gm.rightSS;
+		int hp = enemy.GetCurrentHp();
+		enemy.BePoisoned(2);
+		System.Collections.Generic.List<int> afterEachTurn = new System.Collections.Generic.List<int>();
+		for (int turn = 0; turn < 4; turn++)
+		{
+			FaseButton.Instance.button.onClick.Invoke();
+			Assert.True(EngineLoop.RunUntil(() => gm.faseCorrente == Fase.azioneDx, 3000));
+			WaitForPlayerTurn();
+			afterEachTurn.Add(enemy.GetCurrentHp());
+		}
+		Assert.Equal(new[] { hp - 2, hp - 4, hp - 6, hp - 6 }, afterEachTurn);
+	}
 }
