@@ -188,6 +188,9 @@ public class DeckManager : MonoBehaviour
 			if (!string.IsNullOrEmpty(summonerInfo.nome))
 				selectedSummoner.nomePlayer = summonerInfo.nome;
 		}
+		// A new player gets the record too (id 0), as it gets its first army.
+		if (summonerJson.Length == 0)
+			SaveSummoner();
 	}
 
 	/// <summary>

@@ -232,6 +232,11 @@ public class PlayFabManager : MonoBehaviour
 				ClientGetTitleData();
 			},
 			(PlayFabError error) => {
+				if (error.Error == PlayFabErrorCode.ConnectionError)
+				{
+					GoToOfflineMode();
+					return;
+				}
 				if (error.Error == PlayFabErrorCode.AccountNotLinked ||
 					error.Error == PlayFabErrorCode.AccountNotFound)
 				{

@@ -64,7 +64,9 @@ public static class MatchScene
 		cards.specials = new GameObject[1];
 		foreach (GameObject[] set in new[] { cards.elements, cards.numbers, cards.specials })
 			for (int i = 0; i < set.Length; i++) set[i] = symbol;
-		cards.magicInfos = new MagicInfo[0];
+		cards.magicInfos = new MagicInfo[7];
+		foreach (MagicInfo magic in Resources.LoadAll<MagicInfo>("Magic"))
+			cards.magicInfos[(int)magic.element] = magic;
 		cards.elementsSaturation = new float[7];
 
 		GameObject ui = Make("Canvas");
@@ -154,6 +156,7 @@ public static class MatchScene
 		deck.slotManager = slots;
 		deck.side = grid != null ? Side.LEFT : Side.RIGHT;
 		deck.card = Resources.Load<GameObject>("Cards/HandCard");
+		deck.magicCard = Resources.Load<GameObject>("Cards/MagicCard");
 		return deck;
 	}
 }

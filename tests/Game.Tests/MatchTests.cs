@@ -210,4 +210,20 @@ public class MatchTests : GameTest
 		}
 		Assert.Equal(new[] { hp - 2, hp - 4, hp - 6, hp - 6 }, afterEachTurn);
 	}
+
+	[Fact]
+	public void MagicCardEarnedByTwoFireUnitsBurnsTheEnemySummoner()
+	{
+		StartTrainingFromHome();
+		Assert.True(EngineLoop.RunUntil(() => gm.faseCorrente == Fase.posizionamentoSx && !ManagerUI.Instance.touchBlocked
+			&& gm.leftSS.deck.slotManager.GetCarteMagic().Count > 0 || gm.turnoCorrente > 3, 6000));
+		MagicCard fireball = gm.leftSS.deck.slotManager.GetCarteMagic().Single();
+		Assert.Equal(Element.FUOCO, fireball.info.element);
+		int hp = gm.rightSS.GetCurrentHp();
+		fireball.gameObject.SendMessage("OnMouseDown");
+		fireball.gameObject.SendMessage("OnMouseUp");
+		Assert.True(EngineLoop.RunUntil(() => !gm.usingSpecials, 300));
+		Assert.Equal(hp - (int)(gm.rightSS.maxHp * 0.15f + 0.5f), gm.rightSS.GetCurrentHp());
+		Assert.True(fireball == null);
+	}
 }
