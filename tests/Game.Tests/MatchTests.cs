@@ -82,6 +82,11 @@ public class MatchTests : GameTest
 		SummonerScript loser = drop.win == 1 ? gm.rightSS : gm.leftSS;
 		Assert.Equal(0, loser.GetCurrentHp());
 		Assert.Equal(0, EngineLoop.errorCount);
+
+		// The result screen's exit: a practice match after the training goes back to the deck.
+		gm.ExitGame();
+		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Deck_Scene", 120));
+		Assert.Same(drop, MatchManager.Instance.GetMatchInfo());
 	}
 
 	PedinaCommon Spawn(Breed breed, Element element, Side side, int x, int y)
