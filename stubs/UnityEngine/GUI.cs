@@ -66,7 +66,6 @@ namespace UnityEngine
 			return true;
 		}
 		public static bool PlayFullScreenMovie(string path, Color bgColor, FullScreenMovieControlMode controlMode) { return PlayFullScreenMovie(path, bgColor, controlMode, FullScreenMovieScalingMode.AspectFit); }
-		public static void Vibrate() { }
 	}
 }
 
