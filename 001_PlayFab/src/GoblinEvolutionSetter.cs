@@ -1,7 +1,7 @@
 using UnityEngine;
 
 
-public class GoblinEvolutionSetter : PedinaEvolutionSetter
+public class GoblinEvolutionSetter : PedinaEvolutionSetterGeneric
 {
     public string socketName;
     public string socketName2;
