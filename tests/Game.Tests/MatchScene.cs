@@ -117,6 +117,7 @@ public static class MatchScene
 		info.AddComponent<PedinaFollower>();
 		info.AddComponent<InfoCanvasPedina_Bar>();
 		foreach (string n in new[] { "popUp", "popUp2", "stats" }) Make(n, info.transform).AddComponent<TextMeshPro>();
+		Ui<TextMeshProUGUI>("hp", info.transform);
 		foreach (string n in new[] { "element", "arrow_down", "arrow_up", "special" }) Make(n, info.transform).AddComponent<SpriteRenderer>();
 
 		GameObject grid = Make("Hand", ui.transform);
