@@ -31,6 +31,11 @@ public static class CardUtil
     {
         return specials[(int)special];
     }
+    // The element's icon, from the element utility.
+    public static Sprite ToSprite(this Element element)
+    {
+        return GameUtility.element.GetSpriteFoElement(element);
+    }
     public static MagicInfo MagicCardInfo(this Element element)
     {
         return magicInfos[(int)element];

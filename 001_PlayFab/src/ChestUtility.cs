@@ -911,10 +911,6 @@ public class ChestUtility : MonoBehaviour {
 		DateTime finishDateTime = storedDateTime.AddSeconds(chestElement.secondsOpenCap);
 		TimeSpan deltaTimespan = finishDateTime.Subtract(DateTime.Now);
 		
-		// Writes the same field the free timer uses, so either timer may overwrite the other's
-		// value.
-		freeChestRemaningSeconds = (int)deltaTimespan.TotalSeconds;
-		
 		if(deltaTimespan.TotalSeconds < 0)
 		{
 			EnableChest(lastInProgress);

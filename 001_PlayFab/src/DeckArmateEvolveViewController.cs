@@ -250,7 +250,7 @@ public class DeckArmateEvolveViewController : MonoBehaviour {
         if (evoPedina == null)
         {
             Debug.LogWarning("Evoluzione non trovata");
-            // This early return skips the level-- below, so pedinaToEvolve stays one level higher.
+            pedina.level--;
             return;
         }
 

@@ -231,7 +231,7 @@ public class LeaderboardController : MonoBehaviour {
     // === POPUP USER INFO ===
     private void UserDataReady(GetUserCombinedInfoResult userData)
     {
-        // Throws if nothing has subscribed to UserDataSearchOk.
+        // LeaderboardViewController sets UserDataSearchOk/Error in its Start.
         UserDataSearchOk(userData);
     }
 
@@ -243,26 +243,27 @@ public class LeaderboardController : MonoBehaviour {
     public void ShowGlobal()
     {
         viewController.ShowGlobalLeaderboard();
-        StartCoroutine(ShowGlobal_CR());
+        StartCoroutine("ShowGlobal_CR");
         leaderboardActive = "global";
     }
 
     public void ShowWeekly()
     {
-        StartCoroutine(ShowWeekly_CR());
+        StartCoroutine("ShowWeekly_CR");
         leaderboardActive = "weekly";
     }
 
     public void ShowFriend()
     {
         viewController.ShowFriendList();
-        StartCoroutine(ShowFriendList_CR());
+        StopCoroutine("ShowFriendList_CR");
+        StartCoroutine("ShowFriendList_CR");
         leaderboardActive = "friend";
     }
 
     private IEnumerator ShowGlobal_CR()
     {
-        StopCoroutine(ShowWeekly_CR());
+        StopCoroutine("ShowWeekly_CR");
 
         // Polls every 0.1 s until one of the ready callbacks has filled the list.
         while (global == null)
@@ -318,7 +319,7 @@ public class LeaderboardController : MonoBehaviour {
     private IEnumerator ShowWeekly_CR()
     {
         Clear(targetPanelChart);
-        StopCoroutine(ShowGlobal_CR());
+        StopCoroutine("ShowGlobal_CR");
 
         while (weekly == null)
         {
@@ -364,8 +365,6 @@ public class LeaderboardController : MonoBehaviour {
 
     private IEnumerator ShowFriendList_CR()
     {       
-        StopCoroutine(ShowFriendList_CR());
-
         // Polls every 0.3 s until FriendLeaderboardReady has stored the list.
         while (friend == null)
         {

@@ -79,13 +79,11 @@ public class PanelSingleChest : MonoBehaviour {
 	/// </summary>
 	public void SetChestAvailableToTimed(){
 		ChestElement chest = GameUtility.chest.GetChestByType(this.chestInfo.ctype);
-		// The divisions run before the rounding, so with integer secondsOpenCap this truncates,
-		// e.g. 5399 s gives 1h, not 1.5.
-		int hours = Mathf.RoundToInt(chest.secondsOpenCap / 60 / 60);
+		int hours = Mathf.RoundToInt(chest.secondsOpenCap / 60f / 60f);
 		string label = string.Format("{0} {1}h", LanguageManager.Instance.GetTextValue("POPUP_CHEST_COLLECTIBLE_BUTTON_OPEN"), hours);
 		if (hours <= 0)
 		{
-			hours = Mathf.RoundToInt(chest.secondsOpenCap / 60);
+			hours = Mathf.RoundToInt(chest.secondsOpenCap / 60f);
 			label = string.Format("{0} {1}m", LanguageManager.Instance.GetTextValue("POPUP_CHEST_COLLECTIBLE_BUTTON_OPEN"), hours);
 		}
 		if (hours <= 0)

@@ -19,6 +19,8 @@ public class PedinaInfo : ScriptableObject
     public List<Sprite> avatarsDeck;
     public List<Sprite> avatarsCard;
     public List<Sprite> avatarsFull;
+    [Tooltip("Avatar della super tecnica")]
+    public Sprite avatarST;
     [Tooltip("Vita massima iniziale")]
     public int originalHealthPoint = 1;
     [Tooltip("Punti attacco iniziali")]
@@ -84,6 +86,7 @@ public class PedinaInfo : ScriptableObject
         b.avatarsDeck = a.avatarsDeck;
         b.avatarsCard = a.avatarsCard;
         b.avatarsFull = a.avatarsFull;
+        b.avatarST = a.avatarST;
         b.breed = a.breed;
         b.category = a.category;
         b.characterId = a.characterId;

@@ -25,6 +25,8 @@ public class PopupController : MonoBehaviour {
 
 	[Tooltip("Popup con le informazioni dell'utente")]
 	public PopupUserInfo popupUserInfo;
+	[Tooltip("Popup degli amici di Facebook da invitare")]
+	public GameObject popupFacebookFriends;
 	public void ChestOpened() {
 		ChestOpenedEvent();
 	}
@@ -76,6 +78,10 @@ public class PopupController : MonoBehaviour {
 
 	public void HidePopupUserInfo() {
 		popupUserInfo.Disactive();
+	}
+
+	public void ShowPopupFacebookFriends() {
+		popupFacebookFriends.SetActive(true);
 	}
 
 	/// <summary>

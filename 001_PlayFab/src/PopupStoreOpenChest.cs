@@ -80,6 +80,22 @@ public class PopupStoreOpenChest : MonoBehaviour {
         InitChestExtractionConsumable(chestInfo);
     }
 
+    /// <summary>
+    /// A prize chest (from PopupPrizeGeneric) opened at once: it is extracted like a store chest of
+    /// that type for the current arena, but nothing is paid and nothing stored is removed.
+    /// </summary>
+    public void ShowPrize(ChestType chestType)
+    {
+        ChestElement chestInfo = GameUtility.chest.GetChestByType(chestType);
+        if (chestInfo == null)
+        {
+            Hide();
+            return;
+        }
+        Show();
+        InitChestExtractionConsumable(chestInfo, true);
+    }
+
     public void Hide()
     {
         // Zero duration tweens set alpha immediately, so the next opening starts from transparent
@@ -117,7 +133,7 @@ public class PopupStoreOpenChest : MonoBehaviour {
             chestGenerated = GameUtility.chest.ExtractChestCollectible(chestInfo);
         }
 
-        if (chestGenerated.chestElement.chestType == ChestType.WOODEN || chestGenerated == null)
+        if (chestGenerated == null || chestGenerated.chestElement.chestType == ChestType.WOODEN)
         {
             Hide();
             return;
@@ -144,7 +160,7 @@ public class PopupStoreOpenChest : MonoBehaviour {
         SetChest();
     }
 
-    private void InitChestExtractionConsumable(ChestElement chestInfo)
+    private void InitChestExtractionConsumable(ChestElement chestInfo, bool prize = false)
     {
         if (originalRunePosition == Vector3.zero)
         {
@@ -156,14 +172,14 @@ public class PopupStoreOpenChest : MonoBehaviour {
         }
 
         // A failed purchase leaves the canvas open with nothing extracted.
-        if (!EconomyManager.Instance.BuyChest(chestInfo))
+        if (!prize && !EconomyManager.Instance.BuyChest(chestInfo))
         {
             return;
         }
 
         chestGenerated = GameUtility.chest.ExtractChestConsumable(chestInfo);
 
-        if (chestGenerated.chestElement.chestType == ChestType.WOODEN || chestGenerated == null)
+        if (chestGenerated == null || chestGenerated.chestElement.chestType == ChestType.WOODEN)
         {
             Hide();
             return;
@@ -198,7 +214,7 @@ public class PopupStoreOpenChest : MonoBehaviour {
 
         chestGenerated = GameUtility.chest.ExtractFreeChest();
 
-        if (chestGenerated.chestElement.chestType == ChestType.WOODEN || chestGenerated == null)
+        if (chestGenerated == null || chestGenerated.chestElement.chestType == ChestType.WOODEN)
         {
             Hide();
             return;

@@ -196,15 +196,14 @@ public class PopupStoreSpeedUp : MonoBehaviour {
         }
         else
         {
-            // Integer division happens before the cast, so the unlock time is truncated: 5400
-            // seconds shows 1h.
-            int value = Mathf.RoundToInt((float)(chestInfo.secondsOpenCap / 60 / 60));
+            // The unlock time is rounded to the nearest hour: 6000 seconds shows 2h.
+            int value = Mathf.RoundToInt(chestInfo.secondsOpenCap / 60f / 60f);
             string timer = string.Format("{0} {1}h", SmartLocalization.LanguageManager.Instance.GetTextValue("HOME_CHEST_BOX_OPEN"), value);
 
-            // Falls back to minutes, then seconds, when the larger unit truncates to zero.
+            // Falls back to minutes, then seconds, when the larger unit rounds to zero.
             if (value <= 0)
             {
-                value = Mathf.RoundToInt((float)(chestInfo.secondsOpenCap / 60));
+                value = Mathf.RoundToInt(chestInfo.secondsOpenCap / 60f);
                 timer = string.Format("{0} {1}m", SmartLocalization.LanguageManager.Instance.GetTextValue("HOME_CHEST_BOX_OPEN"), value);
             }
 

@@ -1,9 +1,11 @@
 using UnityEngine;
 
 /// <summary>
-/// Empty behaviour with no fields or logic.
+/// Quest screen GUI: holds the header panel whose currency totals QuestRewardScript counts up.
 /// </summary>
 public class QuestGuiController : MonoBehaviour {
+
+	public UserInfoPanelGUI userInfoPanel;
 
 	// Use this for initialization
 	void Start () {

@@ -30,9 +30,9 @@ public class QuestRewardScript : MonoBehaviour
         hardGainSound = RuntimeManager.CreateInstance("event:/GUI/gems_gain");
 
         questGuiController = FindObjectOfType<QuestGuiController>();
-        // With a GUI controller present but no MatchManager, nothing is shown and the drop is left
+        // Without a MatchManager or a GUI controller, nothing is shown and the drop is left
         // untouched.
-        if (MatchManager.Instance == null && questGuiController != null)
+        if (MatchManager.Instance == null || questGuiController == null)
         {
             return;
         }

@@ -164,8 +164,8 @@ public class TutorialManager_2 : MonoBehaviour {
     void ManoCheFaDragPerDarkElf()
     {
         FaseButton.Instance.makeInactive();
-        manoCheFaDrag.GetComponent<ZampaCheTiDiceDiDraggare2>().startDrag = GameManager.Instance.leftSS.deck.slotManager.GetCartePedina()[0].transform;
-        manoCheFaDrag.GetComponent<ZampaCheTiDiceDiDraggare2>().endDrag = target1;
+        manoCheFaDrag.GetComponent<ZampaCheTiDiceDiDraggare>().startDrag = GameManager.Instance.leftSS.deck.slotManager.GetCartePedina()[0].transform;
+        manoCheFaDrag.GetComponent<ZampaCheTiDiceDiDraggare>().endDrag = target1;
 
         manoCheFaDrag.SetActive(true);
     }
@@ -312,8 +312,8 @@ public class TutorialManager_2 : MonoBehaviour {
         }
         CancelInvoke("ManoCheFaDragPerDominatore");
         dominSlot = GameManager.Instance.leftSS.deck.slotManager.GetCartePedina()[0].transform;
-        manoCheFaDrag.GetComponent<ZampaCheTiDiceDiDraggare2>().startDrag = dominSlot;
-        manoCheFaDrag.GetComponent<ZampaCheTiDiceDiDraggare2>().endDrag = target1;
+        manoCheFaDrag.GetComponent<ZampaCheTiDiceDiDraggare>().startDrag = dominSlot;
+        manoCheFaDrag.GetComponent<ZampaCheTiDiceDiDraggare>().endDrag = target1;
 
         manoCheFaDrag.SetActive(true);
         faiPosizionareDominatore = true;

@@ -14,7 +14,7 @@ public class TutorialManager_3 : MonoBehaviour
 
     public static TutorialManager_3 Instance;
 
-    public ZampaCheTiDiceDiDraggare2 zampaCheDragga;
+    public ZampaCheTiDiceDiDraggare zampaCheDragga;
     public GameObject SX;
     public ManoCheDiceDiDraggare mcddd;
 

@@ -30,6 +30,8 @@ namespace UnityEngine
 	{
 		public Texture2D() { }
 		public Texture2D(int width, int height) { }
+		// Four bytes (RGBA32) per pixel of the blank placeholder.
+		public byte[] GetRawTextureData() { return new byte[width * height * 4]; }
 	}
 	public class Sprite : Object
 	{

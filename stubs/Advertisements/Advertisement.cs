@@ -1,0 +1,74 @@
+// Stand-in for Unity Ads (namespace UnityEngine.Advertisements): Advertisement, ShowOptions and ShowResult as the game
+// uses them. No ad network here: an ad is always at hand while none is on screen; Show keeps the placement in
+// `shown` and the ad ends on a later frame with the viewer's outcome. Nobody watches an ad here, so it ends
+// Skipped and grants nothing; a test that plays the viewer may set `viewerOutcome` to Finished.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Advertisements
+{
+	public enum ShowResult { Failed, Skipped, Finished }
+
+	public class ShowOptions
+	{
+		// Called once with the outcome when the ad closes.
+		public Action<ShowResult> resultCallback { get; set; }
+	}
+
+	public static class Advertisement
+	{
+		// The placements shown, in order.
+		public static readonly List<string> shown = new List<string>();
+		// How the viewer leaves the next ads.
+		public static ShowResult viewerOutcome = ShowResult.Skipped;
+
+		static bool showing;
+		static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
+
+		static Advertisement()
+		{
+			EngineLoop.onUpdate += Deliver;
+			EngineLoop.onReset += () => { shown.Clear(); pending.Clear(); showing = false; viewerOutcome = ShowResult.Skipped; };
+		}
+
+		// A placement is ready while no ad is on screen.
+		public static bool IsReady(string placementId)
+		{
+			return !showing;
+		}
+
+		public static void Show(string placementId, ShowOptions showOptions)
+		{
+			if (showing)
+			{
+				Later(() => { if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(ShowResult.Failed); });
+				return;
+			}
+			showing = true;
+			shown.Add(placementId);
+			ShowResult outcome = viewerOutcome;
+			Later(() =>
+			{
+				showing = false;
+				if (showOptions != null && showOptions.resultCallback != null) showOptions.resultCallback(outcome);
+			});
+		}
+
+		static void Later(Action action) { pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action)); }
+
+		// Closes the ads shown on earlier frames.
+		static void Deliver()
+		{
+			int due = 0;
+			while (due < pending.Count && pending[due].Key < Time.frameCount) due++;
+			if (due == 0) return;
+			KeyValuePair<int, Action>[] now = pending.GetRange(0, due).ToArray();
+			pending.RemoveRange(0, due);
+			foreach (KeyValuePair<int, Action> call in now)
+			{
+				try { call.Value(); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
+		}
+	}
+}
