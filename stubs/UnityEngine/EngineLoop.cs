@@ -48,6 +48,12 @@ namespace UnityEngine
 			return done();
 		}
 
+		// The host sends the player to the background (true) or back (false): OnApplicationPause.
+		public static void ApplicationPause(bool paused)
+		{
+			foreach (Component c in Live()) if (!c.destroyed) Send(c, "OnApplicationPause", paused);
+		}
+
 		// Forgets every object and pending call and restarts the clock: a fresh player for the next test.
 		public static void Reset()
 		{

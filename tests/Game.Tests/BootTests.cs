@@ -110,4 +110,17 @@ public class BootTests : GameTest
 		Assert.Null(Boot());
 		Assert.True(intro.OfflineMenu.activeSelf);
 	}
+
+	[Fact]
+	public void GoingToTheBackgroundSavesTheArmyAndABriefPauseKeepsTheScene()
+	{
+		Assert.Equal("Tutorial_Parte_3", Boot());
+		PlayerPrefs.DeleteKey("army_info");
+		EngineLoop.ApplicationPause(true);
+		EngineLoop.Run(5);
+		EngineLoop.ApplicationPause(false);
+		EngineLoop.Run(30);
+		Assert.NotEqual("", PlayerPrefs.GetString("army_info"));
+		Assert.Equal("Tutorial_Parte_3", SceneManager.GetActiveScene().name);
+	}
 }
