@@ -57,7 +57,7 @@ namespace UnityEngine
 		[SerializeField] internal List<Vector4> values = new List<Vector4>();
 		public Material() { }
 		public Material(Shader shader) { this.shader = shader; name = shader == null ? "" : shader.name; }
-		public Material(Material source) { shader = source.shader; color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; keys = new List<string>(source.keys); values = new List<Vector4>(source.values); }
+		public Material(Material source) { name = source.name; shader = source.shader; color = source.color; mainTexture = source.mainTexture; mainTextureOffset = source.mainTextureOffset; mainTextureScale = source.mainTextureScale; keys = new List<string>(source.keys); values = new List<Vector4>(source.values); }
 		public void SetFloat(string key, float value) { Set(key, new Vector4(value, 0, 0, 0)); }
 		public float GetFloat(string key) { int i = keys.IndexOf(key); return i < 0 ? 0 : values[i].x; }
 		public void SetColor(string key, Color value) { if (key == "_Color") color = value; else Set(key, value); }
