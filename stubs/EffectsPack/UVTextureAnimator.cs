@@ -15,7 +15,6 @@ public class UVTextureAnimator : MonoBehaviour
 	private int _frame;
 	private Renderer _renderer;
 
-	public int currentFrame { get { return _frame; } }
 
 	void OnEnable()
 	{

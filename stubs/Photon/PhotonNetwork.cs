@@ -13,7 +13,6 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public static class PhotonNetwork
 {
-	public const string versionPUN = "1.80";
 	public static readonly int MAX_VIEW_IDS = 1000;
 
 	public static string gameVersion { get; set; }
@@ -162,19 +161,6 @@ public static class PhotonNetwork
 		});
 	}
 
-	internal static void ConnectionLost()
-	{
-		bool wasInRoom = currentRoom != null;
-		state = State.Disconnected;
-		if (wasInRoom)
-		{
-			LeftRoomCleanup();
-			SendMonoMessage("OnLeftRoom");
-		}
-		SendMonoMessage("OnConnectionFail", DisconnectCause.DisconnectByServerTimeout);
-		SendMonoMessage("OnDisconnectedFromPhoton");
-	}
-
 	public static bool JoinLobby()
 	{
 		return JoinLobby(null);
@@ -196,15 +182,6 @@ public static class PhotonNetwork
 			SendMonoMessage("OnJoinedLobby");
 			SendMonoMessage("OnReceivedRoomListUpdate");
 		});
-		return true;
-	}
-
-	public static bool LeaveLobby()
-	{
-		if (state != State.JoinedLobby) return false;
-		state = State.ConnectedToMaster;
-		roomList = new RoomInfo[0];
-		PhotonServer.ToLocal(() => SendMonoMessage("OnLeftLobby"));
 		return true;
 	}
 

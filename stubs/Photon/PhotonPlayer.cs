@@ -9,7 +9,6 @@ public class PhotonPlayer : IComparable<PhotonPlayer>, IEquatable<PhotonPlayer>
 	private int actorID = -1;
 	private string nameField = "";
 	public readonly bool isLocal = false;
-	public object TagObject;
 
 	public PhotonPlayer(bool isLocal, int actorID, string name)
 	{
@@ -47,16 +46,6 @@ public class PhotonPlayer : IComparable<PhotonPlayer>, IEquatable<PhotonPlayer>
 	public bool isMasterClient { get { return PhotonNetwork.inRoom && PhotonNetwork.masterClient == this; } }
 
 	public Hashtable customProperties { get; internal set; }
-
-	public Hashtable allProperties
-	{
-		get
-		{
-			Hashtable all = (Hashtable)customProperties.Clone();
-			all[(byte)255] = name;
-			return all;
-		}
-	}
 
 	// Merges the properties (a null value removes its key); the server hands them to the others in the room.
 	public void SetCustomProperties(Hashtable propertiesToSet, Hashtable expectedValues = null, bool webForward = false)

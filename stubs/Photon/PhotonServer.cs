@@ -458,14 +458,6 @@ public static class PhotonServer
 		return list.ToArray();
 	}
 
-	// The connection of this process's client drops (as when the network goes away).
-	public static void DropLocalConnection()
-	{
-		if (!local.connected) return;
-		Disconnect(local);
-		ToLocal(() => PhotonNetwork.ConnectionLost());
-	}
-
 	// ---- what Photon can send: values are copied as serializing them would, other types are refused ----
 
 	internal static Hashtable Copy(Hashtable table)

@@ -33,7 +33,6 @@ public class PhotonView : Photon.MonoBehaviour
 	public bool isSceneView { get { return CreatorActorNr == 0; } }
 	public int CreatorActorNr { get { return viewIdField / PhotonNetwork.MAX_VIEW_IDS; } }
 	public PhotonPlayer owner { get { return PhotonPlayer.Find(ownerId); } }
-	public int OwnerActorNr { get { return ownerId; } }
 	public bool isOwnerActive { get { return ownerId != 0 && PhotonPlayer.Find(ownerId) != null; } }
 
 	// Mine when the local player owns it; a scene view (or one whose owner left) belongs to the master client.

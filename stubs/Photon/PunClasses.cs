@@ -82,7 +82,6 @@ public class TypedLobby
 	public TypedLobby() { Name = string.Empty; Type = LobbyType.Default; }
 	public TypedLobby(string name, LobbyType type) { Name = name; Type = type; }
 
-	public bool IsDefault { get { return Type == LobbyType.Default && string.IsNullOrEmpty(Name); } }
 }
 
 public class RoomOptions

@@ -4,7 +4,6 @@ using ExitGames.Client.Photon;
 
 public class RoomInfo
 {
-	public bool removedFromList { get; internal set; }
 	protected string nameField;
 	protected byte maxPlayersField;
 	protected bool openField = true;

@@ -60,7 +60,7 @@ namespace PlayFab.ClientModels
 	}
 
 	public class UserCustomIdInfo { public string CustomId; }
-	public class UserGoogleInfo { public string GoogleId; public string GoogleEmail; public string GoogleLocale; public string GoogleGender; }
+	public class UserGoogleInfo { public string GoogleId; public string GoogleEmail; }
 	public class UserGameCenterInfo { public string GameCenterId; }
 	public class UserFacebookInfo { public string FacebookId; public string FullName; }
 

@@ -28,7 +28,6 @@ namespace UnityEngine
 			set { m_Events = value.ToList(); }
 		}
 		public void AddEvent(AnimationEvent evt) { m_Events.Add(evt); }
-		public bool isLooping { get { return loop; } }
 	}
 
 	[Serializable]
@@ -87,8 +86,6 @@ namespace UnityEngine
 		public int GetInteger(string n) { float v; return values.TryGetValue(n, out v) ? (int)v : 0; }
 		public void SetFloat(string n, float v) { values[n] = v; Evaluate(); }
 		public float GetFloat(string n) { float v; return values.TryGetValue(n, out v) ? v : 0; }
-		public void SetBool(string n, bool v) { values[n] = v ? 1 : 0; Evaluate(); }
-		public bool GetBool(string n) { return GetFloat(n) != 0; }
 		public void Play(string stateName) { Play(stateName, -1, 0); }
 		public void Play(string stateName, int layer) { Play(stateName, layer, 0); }
 		public void Play(string stateName, int layer, float normalizedTime)
@@ -178,7 +175,6 @@ namespace UnityEngine
 		}
 		public EmissionModule emission { get { return new EmissionModule { ps = this }; } }
 		public bool isPlaying { get { return playing; } }
-		public bool isStopped { get { return !playing; } }
 		void Awake() { playing = playOnAwake; }
 		public void Play() { Play(true); }
 		public void Play(bool withChildren) { ForAll(withChildren, p => { p.playing = true; p.time = 0; }); }
@@ -220,7 +216,6 @@ namespace UnityEngine
 		[SerializeField] GradientAlphaKey[] m_AlphaKeys = { new GradientAlphaKey(1, 0), new GradientAlphaKey(1, 1) };
 		public GradientColorKey[] colorKeys { get { return (GradientColorKey[])m_ColorKeys.Clone(); } set { m_ColorKeys = (GradientColorKey[])value.Clone(); } }
 		public GradientAlphaKey[] alphaKeys { get { return (GradientAlphaKey[])m_AlphaKeys.Clone(); } set { m_AlphaKeys = (GradientAlphaKey[])value.Clone(); } }
-		public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys) { this.colorKeys = colorKeys; this.alphaKeys = alphaKeys; }
 		public Color Evaluate(float t)
 		{
 			Color c = Lerp(m_ColorKeys.Select(k => new KeyValuePair<float, Color>(k.time, k.color)).ToArray(), t);

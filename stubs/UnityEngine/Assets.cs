@@ -64,7 +64,6 @@ namespace UnityEngine
 		public Color GetColor(string key) { if (key == "_Color") return color; int i = keys.IndexOf(key); return i < 0 ? Color.clear : new Color(values[i].x, values[i].y, values[i].z, values[i].w); }
 		public void SetVector(string key, Vector4 value) { Set(key, value); }
 		public bool HasProperty(string key) { return key == "_Color" || keys.Contains(key); }
-		public void SetTexture(string key, Texture value) { mainTexture = value; }
 		void Set(string key, Vector4 value)
 		{
 			int i = keys.IndexOf(key);
@@ -90,7 +89,6 @@ namespace UnityEngine
 			}
 			bounds = new Bounds((min + max) / 2, max - min);
 		}
-		public void RecalculateNormals() { }
 	}
 	public class AudioClip : Object
 	{
@@ -184,7 +182,6 @@ namespace UnityEngine
 			return found.ToArray();
 		}
 
-		public static void UnloadUnusedAssets() { }
 	}
 
 	public static class JsonUtility

@@ -39,11 +39,6 @@ namespace UnityEngine
 		public bool useWorldSpace = true;
 		public int positionCount { get { return positions.Length; } set { Array.Resize(ref positions, value); } }
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
-		public Vector3 GetPosition(int index) { return positions[index]; }
-		public void SetPositions(Vector3[] p) { positions = (Vector3[])p.Clone(); }
-		public void SetVertexCount(int count) { positionCount = count; }
-		public void SetWidth(float start, float end) { startWidth = start; endWidth = end; }
-		public void SetColors(Color start, Color end) { startColor = start; endColor = end; }
 	}
 	public class TrailRenderer : Renderer { public float time = 5; public void Clear() { } }
 
@@ -55,8 +50,6 @@ namespace UnityEngine
 		public Color backgroundColor = Color.black;
 		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
 		public int cullingMask = -1;
-		public int pixelWidth { get { return Screen.width; } }
-		public int pixelHeight { get { return Screen.height; } }
 		// The first enabled camera tagged MainCamera.
 		public static Camera main
 		{
@@ -85,11 +78,6 @@ namespace UnityEngine
 			Vector3 local = Quaternion.Inverse(transform.rotation) * (world - transform.position);
 			float hh = orthographic ? orthographicSize : local.z * (float)Math.Tan(fieldOfView * Mathf.Deg2Rad / 2), hw = hh * Screen.width / Screen.height;
 			return new Vector3((local.x / hw + 1) / 2 * Screen.width, (local.y / hh + 1) / 2 * Screen.height, local.z);
-		}
-		public Vector3 WorldToViewportPoint(Vector3 world)
-		{
-			Vector3 s = WorldToScreenPoint(world);
-			return new Vector3(s.x / Screen.width, s.y / Screen.height, s.z);
 		}
 	}
 
@@ -160,16 +148,6 @@ namespace UnityEngine
 		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hit, float maxDistance)
 		{
 			return Raycast(new Ray(origin, direction), out hit, maxDistance);
-		}
-		public static RaycastHit[] RaycastAll(Ray ray)
-		{
-			List<RaycastHit> hits = new List<RaycastHit>();
-			foreach (Collider c in Object.FindObjectsOfType<Collider>())
-			{
-				float d;
-				if (c.enabled && c.Raycast(ray, out d)) hits.Add(new RaycastHit { collider = c, distance = d, point = ray.GetPoint(d) });
-			}
-			return hits.ToArray();
 		}
 	}
 
@@ -245,21 +223,10 @@ namespace UnityEngine
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 		public int length { get { return keys.Length; } }
 		public Keyframe this[int index] { get { return keys[index]; } }
-		public int AddKey(float time, float value)
-		{
-			List<Keyframe> k = keys.ToList();
-			k.Add(new Keyframe(time, value));
-			keys = k.OrderBy(x => x.time).ToArray();
-			return Array.FindIndex(keys, x => x.time == time);
-		}
 		public static AnimationCurve Linear(float t0, float v0, float t1, float v1)
 		{
 			float s = (v1 - v0) / (t1 - t0);
 			return new AnimationCurve(new Keyframe(t0, v0, 0, s), new Keyframe(t1, v1, s, 0));
-		}
-		public static AnimationCurve EaseInOut(float t0, float v0, float t1, float v1)
-		{
-			return new AnimationCurve(new Keyframe(t0, v0), new Keyframe(t1, v1));
 		}
 		public float Evaluate(float time)
 		{

@@ -37,12 +37,10 @@ namespace UnityEngine
 		public static bool developerConsoleVisible { get; set; }
 		public static void Log(object message) { Write(LogType.Log, message); }
 		public static void Log(object message, Object context) { Write(LogType.Log, message); }
-		public static void LogFormat(string format, params object[] args) { Write(LogType.Log, string.Format(format, args)); }
 		public static void LogWarning(object message) { Write(LogType.Warning, message); }
 		public static void LogWarning(object message, Object context) { Write(LogType.Warning, message); }
 		public static void LogError(object message) { Write(LogType.Error, message); }
 		public static void LogError(object message, Object context) { Write(LogType.Error, message); }
-		public static void LogErrorFormat(string format, params object[] args) { Write(LogType.Error, string.Format(format, args)); }
 		public static void LogException(Exception exception) { Write(LogType.Exception, exception); }
 		public static void LogException(Exception exception, Object context) { Write(LogType.Exception, exception); }
 		public static void DrawLine(Vector3 start, Vector3 end) { }
@@ -88,7 +86,6 @@ namespace UnityEngine
 		public static bool isEditor { get { return false; } }
 		public static RuntimePlatform platform { get { return RuntimePlatform.Android; } }
 		public static SystemLanguage systemLanguage { get { return SystemLanguage.English; } }
-		public static int targetFrameRate = -1;
 		// What the game asked the device to open, newest last (no browser here).
 		public static readonly List<string> openedUrls = new List<string>();
 		public static void OpenURL(string url) { openedUrls.Add(url); Debug.Log("OpenURL " + url); }
@@ -122,7 +119,6 @@ namespace UnityEngine
 		public static void SetString(string key, string value) { Values[key] = value; }
 		public static string GetString(string key) { return GetString(key, ""); }
 		public static string GetString(string key, string defaultValue) { object v; return Values.TryGetValue(key, out v) && v is string ? (string)v : defaultValue; }
-		public static void SetInt(string key, int value) { Values[key] = (long)value; }
 		public static int GetInt(string key) { return GetInt(key, 0); }
 		public static int GetInt(string key, int defaultValue) { object v; return Values.TryGetValue(key, out v) && v is long ? (int)(long)v : defaultValue; }
 		public static void SetFloat(string key, float value) { Values[key] = (double)value; }
@@ -140,7 +136,6 @@ namespace UnityEngine
 		public static int Range(int min, int max) { return max <= min ? min : rng.Next(min, max); }
 		public static float Range(float min, float max) { return min + (float)rng.NextDouble() * (max - min); }
 		public static Vector3 insideUnitSphere { get { return new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f)).normalized * value; } }
-		public static Vector2 insideUnitCircle { get { return new Vector2(Range(-1f, 1f), Range(-1f, 1f)).normalized * value; } }
 	}
 
 	public enum KeyCode { None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32, BackQuote = 96, Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9, A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z, UpArrow = 273, DownArrow, RightArrow, LeftArrow, F1 = 282, F2, F3, F4, F5, F6, F7, F8, F9, F10, F11, F12 }
@@ -157,12 +152,10 @@ namespace UnityEngine
 	{
 		public static Vector3 mousePosition;
 		public static Touch[] touches { get { return new Touch[0]; } }
-		public static int touchCount { get { return 0; } }
 		public static Touch GetTouch(int index) { return touches[index]; }
 		public static bool GetKey(KeyCode key) { return false; }
 		public static bool GetKeyDown(KeyCode key) { return false; }
 		public static bool GetKeyUp(KeyCode key) { return false; }
-		public static bool GetMouseButton(int button) { return false; }
 		public static bool GetMouseButtonDown(int button) { return false; }
 		public static bool GetMouseButtonUp(int button) { return false; }
 	}
@@ -171,14 +164,11 @@ namespace UnityEngine
 	{
 		public static int width = 1080;
 		public static int height = 1920;
-		public static float dpi { get { return 320; } }
 	}
 
 	public static class SystemInfo
 	{
 		public static string deviceUniqueIdentifier { get { return Environment.MachineName + "-" + Environment.UserName; } }
-		public static string deviceModel { get { return "stand-in"; } }
-		public static int systemMemorySize { get { return 4096; } }
 	}
 
 	public static class Gizmos

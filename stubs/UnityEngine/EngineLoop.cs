@@ -325,16 +325,13 @@ namespace UnityEngine
 		public static float unscaledTime { get; private set; }
 		public static float unscaledDeltaTime { get; private set; }
 		public static float realtimeSinceStartup { get { return unscaledTime; } }
-		public static float timeSinceLevelLoad { get { return time - levelLoadTime; } }
 		public static float fixedTime { get { return time; } }
 		public static float fixedDeltaTime { get; set; }
-		public static float smoothDeltaTime { get { return deltaTime; } }
 		public static int frameCount { get; private set; }
 		public static float timeScale = 1;
-		internal static float levelLoadTime;
 
 		static Time() { Reset(); }
-		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = levelLoadTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
+		internal static void Reset() { time = deltaTime = unscaledTime = unscaledDeltaTime = 0; frameCount = 0; timeScale = 1; fixedDeltaTime = 0.02f; }
 		internal static void Advance(float step)
 		{
 			frameCount++;

@@ -77,7 +77,6 @@ namespace UnityEngine
 		public static Display[] displays = { new Display() };
 		public bool active = true;
 		public int systemWidth { get { return Screen.width; } }
-		public int systemHeight { get { return Screen.height; } }
 		public void Activate() { active = true; }
 	}
 

@@ -11,8 +11,6 @@ namespace UnityEngine.SceneManagement
 	public struct Scene
 	{
 		public string name { get; internal set; }
-		public bool isLoaded { get { return name != null && SceneManager.loaded.Contains(name); } }
-		public bool IsValid() { return name != null; }
 	}
 
 	public static class SceneManager
@@ -22,10 +20,7 @@ namespace UnityEngine.SceneManagement
 		public static event Action<Scene> sceneUnloaded;
 		static SceneManager() { EngineLoop.onReset += () => { loaded.Clear(); }; }
 
-		public static int sceneCount { get { return loaded.Count; } }
 		public static Scene GetActiveScene() { return new Scene { name = EngineLoop.activeScene }; }
-		public static Scene GetSceneByName(string name) { return new Scene { name = loaded.Contains(name) ? name : null }; }
-		public static bool SetActiveScene(Scene scene) { if (!scene.isLoaded) return false; EngineLoop.activeScene = scene.name; return true; }
 
 		public static void LoadScene(string sceneName) { LoadScene(sceneName, LoadSceneMode.Single); }
 		public static void LoadScene(string sceneName, LoadSceneMode mode) { LoadSceneAsync(sceneName, mode); }
@@ -40,7 +35,6 @@ namespace UnityEngine.SceneManagement
 					EngineLoop.DestroyScene(null);
 					loaded.Clear();
 					EngineLoop.activeScene = sceneName;
-					Time.levelLoadTime = Time.time;
 				}
 				loaded.Add(sceneName);
 				string was = EngineLoop.activeScene;

@@ -65,7 +65,6 @@ namespace UnityEngine
 			return new Vector3(Div(v.x, m_LocalScale.x), Div(v.y, m_LocalScale.y), Div(v.z, m_LocalScale.z));
 		}
 		public Vector3 TransformDirection(Vector3 d) { return rotation * d; }
-		public Vector3 InverseTransformDirection(Vector3 d) { return Quaternion.Inverse(rotation) * d; }
 		static float Div(float a, float b) { return b == 0 ? 0 : a / b; }
 
 		public void Translate(Vector3 t) { Translate(t, Space.Self); }
@@ -117,17 +116,12 @@ namespace UnityEngine
 			}
 			if (wasActive != gameObject.activeInHierarchy) EngineLoop.Refresh(gameObject);
 		}
-		public void DetachChildren() { foreach (Transform c in children.ToArray()) c.SetParent(null); }
-		public int GetSiblingIndex() { return m_Parent == null ? 0 : m_Parent.children.IndexOf(this); }
 		public void SetSiblingIndex(int index)
 		{
 			if (m_Parent == null) return;
 			m_Parent.children.Remove(this);
 			m_Parent.children.Insert(Math.Max(0, Math.Min(index, m_Parent.children.Count)), this);
 		}
-		public void SetAsFirstSibling() { SetSiblingIndex(0); }
-		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
-		public bool IsChildOf(Transform p) { for (Transform t = this; t != null; t = t.m_Parent) if (t == p) return true; return false; }
 
 		// A name, or a path of names separated by '/', below this transform (inactive children too).
 		public Transform Find(string n)
@@ -142,7 +136,6 @@ namespace UnityEngine
 			}
 			return t;
 		}
-		public Transform FindChild(string n) { return Find(n); }
 	}
 
 	public class RectTransform : Transform
