@@ -140,9 +140,8 @@ namespace UnityEngine
 				foreach (string ext in new[] { ".txt", ".csv", ".bytes" , ".json" })
 					if (File.Exists(file + ext) && !(type == typeof(Object) && ext == ".json"))
 						return new TextAsset(File.ReadAllText(file + ext)) { name = Path.GetFileName(path) };
-			if (File.Exists(file + ".json") && !type.IsSealed || typeof(ScriptableObject).IsAssignableFrom(type))
+			if (File.Exists(file + ".json") && (type == typeof(Object) || typeof(ScriptableObject).IsAssignableFrom(type)))
 			{
-				if (!File.Exists(file + ".json")) return null;
 				JObject json = JObject.Parse(File.ReadAllText(file + ".json"));
 				Type t = json["$type"] != null ? Serialization.FindType((string)json["$type"]) : type;
 				json.Remove("$type");

@@ -181,7 +181,7 @@ namespace UnityEngine
 				}
 				if (reader.TokenType != JsonToken.String) { JToken.Load(reader); return null; }
 				string path = (string)reader.Value;
-				if (path.StartsWith("#")) { pendingRefs.Add(new KeyValuePair<string, Type>(path, t)); return null; }
+				if (path.StartsWith("#")) return null;
 				return Resources.Load(path, t);
 			}
 			public override void WriteJson(JsonWriter writer, object value, JsonSerializer s)
@@ -189,7 +189,6 @@ namespace UnityEngine
 				writer.WriteValue(value == null ? null : ((Object)value).name);
 			}
 		}
-		[ThreadStatic] internal static List<KeyValuePair<string, Type>> pendingRefs;
 
 		internal static void Populate(object target, JObject json)
 		{
@@ -200,7 +199,6 @@ namespace UnityEngine
 		// [ { type, fields... } ], children: [ ... ] }.
 		internal static GameObject BuildPrefab(JObject json)
 		{
-			List<KeyValuePair<FieldInfo, object>> refs = new List<KeyValuePair<FieldInfo, object>>();
 			List<Action> links = new List<Action>();
 			bool was = EngineLoop.buildingAsset;
 			EngineLoop.buildingAsset = true;
@@ -232,7 +230,6 @@ namespace UnityEngine
 				InitSerialized(c);
 				JObject fields = (JObject)cj.DeepClone();
 				fields.Remove("type");
-				pendingRefs = new List<KeyValuePair<string, Type>>();
 				Populate(c, fields);
 				foreach (JProperty p in fields.Properties())
 					if (p.Value.Type == JTokenType.String && ((string)p.Value).StartsWith("#"))
