@@ -1,10 +1,14 @@
-// The start: the host's part that Unity plays. It loads the first scene and builds its objects (the
-// Initializer and the intro screen with the UI objects it is wired to), runs the stand-in frame loop
-// and ends when the intro hands over to the next scene. The log is Debug.Log's, on the console.
-//   --data DIR   the persistent folder (PlayerPrefs); default ~/.local/share/card-battler-start
-//   --offline    the server stand-in is off: the intro shows its offline menu and the start taps
-//                "play offline" (IntroSceneController.GoOfflineGame)
-//   --frames N   frame limit (default 3000); reaching it exits with 1
+// The start: the host's part that Unity plays. It loads the first scene, builds each scene's objects as the
+// scene loads (Host and the builders in Scenes/) and runs the stand-in frame loop. The log is Debug.Log's,
+// on the console.
+//   --data DIR   the persistent folder (PlayerPrefs, and the server stand-in's file); default
+//                ~/.local/share/card-battler-start
+//   --offline    the server stand-in is off: the intro shows its offline menu (without --play the start taps
+//                "play offline", IntroSceneController.GoOfflineGame)
+//   --frames N   frame limit of the boot (default 3000); reaching it exits with 1
+//   --play       after the boot, reads the device's touch from standard input (Play), one command a line,
+//                until quit or the end of input
+// Without --play it ends when the intro hands over to the next scene.
 using System;
 using System.IO;
 using UnityEngine;
@@ -16,16 +20,17 @@ static class Program
 	static int Main(string[] args)
 	{
 		string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "card-battler-start");
-		bool offline = false;
+		bool offline = false, play = false;
 		int frames = 3000;
 		for (int i = 0; i < args.Length; i++)
 		{
 			if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
 			else if (args[i] == "--offline") offline = true;
+			else if (args[i] == "--play") play = true;
 			else if (args[i] == "--frames" && i + 1 < args.Length && int.TryParse(args[i + 1], out frames)) i++;
 			else
 			{
-				Console.Error.WriteLine("usage: start [--data DIR] [--offline] [--frames N]");
+				Console.Error.WriteLine("usage: start [--data DIR] [--offline] [--frames N] [--play]");
 				return 2;
 			}
 		}
@@ -34,67 +39,39 @@ static class Program
 		PlayFab.PlayFabServer.offline = offline;
 		Console.WriteLine("Persistent data: " + data + (offline ? " (server off)" : ""));
 
-		IntroSceneController intro = null;
-		string next = null;
-		SceneManager.sceneLoaded += (scene, mode) =>
-		{
-			if (scene.name == ScenesManager.FIRST_SCENE) intro = BuildFirstScene();
-			else if (scene.name == ScenesManager.RESTART_SCENE) new GameObject("RestartGame").AddComponent<RestartGame>();
-			else next = scene.name;
-		};
-		SceneManager.LoadScene(ScenesManager.FIRST_SCENE);
-
+		Host.Boot();
 		bool tapped = false;
 		bool done = EngineLoop.RunUntil(() =>
 		{
+			IntroSceneController intro = Host.intro;
+			if (play && intro && intro.OfflineMenu.activeInHierarchy) return true;
 			if (offline && !tapped && intro && intro.OfflineMenu.activeInHierarchy)
 			{
 				tapped = true;
 				Console.WriteLine("Offline menu shown: tapping GoOfflineGame");
 				intro.OfflineMenu.transform.Find("GoOfflineGame").GetComponent<Button>().onClick.Invoke();
 			}
-			return next != null;
+			string scene = SceneManager.GetActiveScene().name;
+			return scene != "" && scene != ScenesManager.FIRST_SCENE;
 		}, frames);
-
-		// Unity writes the prefs when the player quits
-		PlayerPrefs.Save();
 		if (!done)
 		{
+			Host.Quit();
 			Console.WriteLine("No scene after " + frames + " frames");
 			return 1;
 		}
-		Console.WriteLine("Intro routed to: " + next);
+		if (!play)
+		{
+			Host.Quit();
+			Console.WriteLine("Intro routed to: " + SceneManager.GetActiveScene().name);
+			return 0;
+		}
+
+		Play.Settle();
+		Console.WriteLine("scene: " + SceneManager.GetActiveScene().name);
+		string line;
+		while ((line = Console.ReadLine()) != null && Play.Command(line, Console.Out)) { }
+		Host.Quit();
 		return 0;
-	}
-
-	// The first scene's content: the Initializer, then the intro with its loading text, tap-to-play,
-	// progress bar and offline menu (hidden; its three buttons call the intro's methods, as wired in the scene).
-	static IntroSceneController BuildFirstScene()
-	{
-		Initializer initializer = new GameObject("Initializer").AddComponent<Initializer>();
-
-		GameObject canvas = new GameObject("IntroCanvas", typeof(RectTransform), typeof(Canvas));
-		GameObject go = new GameObject("IntroSceneController");
-		go.SetActive(false);
-		IntroSceneController intro = go.AddComponent<IntroSceneController>();
-		intro.LoadingText = UI("LoadingText", canvas.transform);
-		intro.TapToPlay = UI("TapToPlay", canvas.transform);
-		intro.progressBar = UI("ProgressBar", canvas.transform).AddComponent<Image>();
-		intro.progressBar.fillAmount = 0;
-		intro.OfflineMenu = UI("OfflineMenu", canvas.transform);
-		intro.OfflineMenu.SetActive(false);
-		UI("GoOfflineGame", intro.OfflineMenu.transform).AddComponent<Button>().onClick.AddListener(intro.GoOfflineGame);
-		UI("ReloadGame", intro.OfflineMenu.transform).AddComponent<Button>().onClick.AddListener(intro.ReloadGame);
-		UI("GoToTutorial", intro.OfflineMenu.transform).AddComponent<Button>().onClick.AddListener(intro.GoToTutorial);
-		initializer.introScene = intro;
-		go.SetActive(true);
-		return intro;
-	}
-
-	static GameObject UI(string name, Transform parent)
-	{
-		GameObject go = new GameObject(name, typeof(RectTransform));
-		go.transform.SetParent(parent, false);
-		return go;
 	}
 }

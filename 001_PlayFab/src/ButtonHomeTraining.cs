@@ -36,4 +36,13 @@ public class ButtonHomeTraining : MonoBehaviour
         // of zero gives an infinite or NaN fill.
         completedBar.fillAmount = (float) trainingInfo.cm /(float) PvpManager.Instance.numOfTrainingMatch;
     }
+
+    /// <summary>
+    /// The widget's tap plays the training match of the current step while the training is unfinished.
+    /// </summary>
+    public void ButtonTrainingPressed()
+    {
+        if (!MatchManager.Instance.trainingInfo.end)
+            MatchManager.Instance.StartMatchTraining();
+    }
 }

@@ -2,12 +2,12 @@ using System;
 
 [System.Serializable]
 public class TrainingInfoWrapper {
-    public int cm; //0 easy - 1 medium - 2 hard
+    public int cm; //training matches won: the current step
     public bool end; //true finished
 
     public TrainingInfoWrapper() {
-        // New training data starts on hard (2) and not finished.
-        cm = 2; //hard
+        // New training data starts at the first step, not finished.
+        cm = 0;
         end = false;
     }
 

@@ -5,7 +5,9 @@
 // SDK's do. The title's data ships as files in Resources/PlayFab: TitleData.json (the title data), Economy.json
 // (currencies with their starting balances, catalog, coupons) and CloudScript.json (what the cloud-script
 // functions read). Tests may take the server offline, mark a store order paid or accept a store receipt: nothing
-// is paid otherwise. EngineLoop.Reset forgets everything.
+// is paid otherwise. Its state is kept in a file in the device's persistent folder (EngineLoop.persistentDataPath),
+// read at the first call and written after each one, so a later run logs the same device into the same account.
+// EngineLoop.Reset forgets what is in memory.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -69,6 +71,17 @@ namespace PlayFab
 
 		class MatchResult { public string idWinner, idLoser; public int winnerTrophies, loserTrophies; public DateTime date; }
 
+		// What the file holds: the lists and counters below, as they are.
+		class State
+		{
+			public List<Account> accounts; public List<Order> orders; public List<MatchResult> matchResults;
+			public Dictionary<string, string> acceptedReceipts; public HashSet<string> usedReceipts, redeemedCoupons;
+			public long counter, statSeq;
+		}
+		static bool loaded;
+		static readonly JsonSerializerSettings stateJson = new JsonSerializerSettings { PreserveReferencesHandling = PreserveReferencesHandling.Objects };
+		static string StateFile { get { return Path.Combine(EngineLoop.persistentDataPath, "playfab-server.json"); } }
+
 		static readonly List<Account> accounts = new List<Account>();
 		static readonly List<Order> orders = new List<Order>();
 		static readonly Dictionary<string, string> acceptedReceipts = new Dictionary<string, string>();
@@ -95,6 +108,25 @@ namespace PlayFab
 			session = null;
 			counter = statSeq = 0;
 			titleData = null; economy = cloudScript = null;
+			loaded = false;
+		}
+
+		static void Load()
+		{
+			loaded = true;
+			if (!File.Exists(StateFile)) return;
+			State state = JsonConvert.DeserializeObject<State>(File.ReadAllText(StateFile), stateJson);
+			accounts.AddRange(state.accounts); orders.AddRange(state.orders); matchResults.AddRange(state.matchResults);
+			foreach (KeyValuePair<string, string> r in state.acceptedReceipts) acceptedReceipts[r.Key] = r.Value;
+			usedReceipts.UnionWith(state.usedReceipts); redeemedCoupons.UnionWith(state.redeemedCoupons);
+			counter = state.counter; statSeq = state.statSeq;
+		}
+
+		static void Save()
+		{
+			Directory.CreateDirectory(EngineLoop.persistentDataPath);
+			File.WriteAllText(StateFile, JsonConvert.SerializeObject(new State { accounts = accounts, orders = orders, matchResults = matchResults,
+				acceptedReceipts = acceptedReceipts, usedReceipts = usedReceipts, redeemedCoupons = redeemedCoupons, counter = counter, statSeq = statSeq }, stateJson));
 		}
 
 		// === Calls and answers ===
@@ -106,6 +138,7 @@ namespace PlayFab
 		{
 			PlayFabError error = null;
 			TResult result = null;
+			if (!offline && !loaded) Load();
 			if (offline)
 				error = Error(api, PlayFabErrorCode.ConnectionError, "Cannot resolve destination host", 0);
 			else if (request == null)
@@ -116,6 +149,7 @@ namespace PlayFab
 			{
 				try { result = handler(session, request); }
 				catch (Failure f) { error = Error(api, f.code, f.Message, 400); }
+				Save();
 			}
 
 			if (error != null)

@@ -9,56 +9,7 @@ using Xunit;
 // The boot through the first scene: the Initializer, PlayFabManager's login and the intro's routing.
 public class BootTests : GameTest
 {
-	IntroSceneController intro;
-	string next;
-
-	public BootTests() { SceneManager.sceneLoaded += OnSceneLoaded; }
-
-	public override void Dispose()
-	{
-		SceneManager.sceneLoaded -= OnSceneLoaded;
-		// The app quits: the managers go with their objects, so their Instance is free for the next test.
-		foreach (GameObject go in Object.FindObjectsOfType<GameObject>())
-			if (go.transform.parent == null) Object.DestroyImmediate(go);
-		base.Dispose();
-	}
-
-	void OnSceneLoaded(Scene scene, LoadSceneMode mode)
-	{
-		if (scene.name == ScenesManager.FIRST_SCENE) intro = BuildFirstScene();
-		else next = scene.name;
-	}
-
-	// The first scene as the start builds it: the Initializer, the intro and the UI objects it is wired to.
-	static IntroSceneController BuildFirstScene()
-	{
-		Initializer initializer = new GameObject("Initializer").AddComponent<Initializer>();
-		GameObject go = new GameObject("IntroSceneController");
-		go.SetActive(false);
-		IntroSceneController intro = go.AddComponent<IntroSceneController>();
-		intro.LoadingText = new GameObject("LoadingText");
-		intro.TapToPlay = new GameObject("TapToPlay");
-		intro.progressBar = new GameObject("ProgressBar").AddComponent<Image>();
-		intro.progressBar.fillAmount = 0;
-		intro.OfflineMenu = new GameObject("OfflineMenu");
-		intro.OfflineMenu.SetActive(false);
-		GameObject play = new GameObject("GoOfflineGame");
-		play.transform.SetParent(intro.OfflineMenu.transform);
-		play.AddComponent<Button>().onClick.AddListener(intro.GoOfflineGame);
-		initializer.introScene = intro;
-		go.SetActive(true);
-		return intro;
-	}
-
-	// Loads the first scene and runs until the intro routes or shows its offline menu.
-	string Boot()
-	{
-		SceneManager.LoadScene(ScenesManager.FIRST_SCENE);
-		EngineLoop.RunUntil(() => next != null || (intro && intro.OfflineMenu.activeSelf), 600);
-		return next;
-	}
-
-	static string Summoner(int id) { return new StoredSummonerInfo { id = id, xp = 20, nome = "Mars" }.ToJSON(); }
+	IntroSceneController intro { get { return Host.intro; } }
 
 	[Fact]
 	public void FirstRunLogsInLoadsAndGoesToTheTutorial()
@@ -73,12 +24,7 @@ public class BootTests : GameTest
 	[Fact]
 	public void ASummonerInTheServersUserDataGoesHome()
 	{
-		// An earlier install of this device saved its summoner on the server.
-		bool saved = false;
-		PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = SystemInfo.deviceUniqueIdentifier, CreateAccount = true },
-			r => PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = new Dictionary<string, string> { { "summoner_info", Summoner(1) } } },
-				u => saved = true, null), null);
-		Assert.True(EngineLoop.RunUntil(() => saved, 10));
+		SavedOnServer(new Dictionary<string, string> { { "summoner_info", Summoner(1) } });
 
 		Assert.Equal("Home_Scene", Boot());
 		Assert.Equal(1, SaveManager.Instance.LoadSummonerInfo().id);
@@ -97,7 +43,7 @@ public class BootTests : GameTest
 
 		intro.OfflineMenu.transform.Find("GoOfflineGame").GetComponent<Button>().onClick.Invoke();
 		EngineLoop.Run(2);
-		Assert.Equal("Deck_Scene", next);
+		Assert.Equal("Deck_Scene", ActiveScene);
 	}
 
 	[Fact]
@@ -121,6 +67,6 @@ public class BootTests : GameTest
 		EngineLoop.ApplicationPause(false);
 		EngineLoop.Run(30);
 		Assert.NotEqual("", PlayerPrefs.GetString("army_info"));
-		Assert.Equal("Tutorial_Parte_3", SceneManager.GetActiveScene().name);
+		Assert.Equal("Tutorial_Parte_3", ActiveScene);
 	}
 }

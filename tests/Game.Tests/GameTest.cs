@@ -1,11 +1,15 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using PlayFab;
+using PlayFab.ClientModels;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-// Each test starts a fresh player: no objects, the clock at zero, PlayerPrefs in a new temp folder.
+// Each test starts a fresh player: no objects, the clock at zero, PlayerPrefs and the server's file in a new temp folder.
 public abstract class GameTest : IDisposable
 {
 	protected GameTest()
@@ -17,7 +21,38 @@ public abstract class GameTest : IDisposable
 
 	public virtual void Dispose()
 	{
+		Host.Quit();
 		EngineLoop.Reset();
 		if (Directory.Exists(EngineLoop.persistentDataPath)) Directory.Delete(EngineLoop.persistentDataPath, true);
+	}
+
+	protected static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
+
+	// The player is launched as the start does it; runs until the intro hands over (its next scene) or shows
+	// its offline menu (null).
+	protected static string Boot()
+	{
+		Host.Boot();
+		EngineLoop.RunUntil(() => ActiveScene != "" && ActiveScene != ScenesManager.FIRST_SCENE || Host.intro && Host.intro.OfflineMenu.activeSelf, 600);
+		return ActiveScene != ScenesManager.FIRST_SCENE ? ActiveScene : null;
+	}
+
+	// An earlier install of this device saved these user data on the server.
+	protected static void SavedOnServer(Dictionary<string, string> data)
+	{
+		bool saved = false;
+		PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = SystemInfo.deviceUniqueIdentifier, CreateAccount = true },
+			r => PlayFabClientAPI.UpdateUserData(new UpdateUserDataRequest { Data = data }, u => saved = true, null), null);
+		Assert.True(EngineLoop.RunUntil(() => saved, 10));
+	}
+
+	protected static string Summoner(int id) { return new StoredSummonerInfo { id = id, xp = 20, nome = "Mars" }.ToJSON(); }
+
+	// A typed command of the start's --play, and what it printed.
+	protected static string Play(string command)
+	{
+		StringWriter output = new StringWriter();
+		global::Play.Command(command, output);
+		return output.ToString();
 	}
 }

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -7,34 +8,14 @@ public class MatchTests : GameTest
 {
 	GameManager gm { get { return GameManager.Instance; } }
 
-	// The persistent managers as the first scene leaves them, a saved summoner and a finished
-	// training, then Home's training button.
+	// A player with a summoner and a finished training, back on Home: the training camp's tap.
 	void StartTrainingFromHome()
 	{
-		PlayerPrefs.SetString("summoner_info", new StoredSummonerInfo { id = 1, xp = 0, nome = "Tester" }.ToJSON());
-		PlayerPrefs.SetString("training_info", "{\"cm\":0,\"end\":true}");
-		GameObject managers = new GameObject("Managers");
-		foreach (System.Type t in new[] { typeof(SaveManager), typeof(ScenesManager), typeof(CSVReader), typeof(EconomyManager), typeof(GameUtility),
-			typeof(DeckManager), typeof(MatchManager), typeof(PvpManager), typeof(NotificationManager), typeof(AnalyticsManager), typeof(AudioManager),
-			typeof(QualityManager), typeof(Network_MatchMaking) })
-			new GameObject(t.Name).AddComponent(t);
-		SceneManager.sceneLoaded += OnSceneLoaded;
-		EngineLoop.Run(2);
-		ButtonMapTraining training = new GameObject("ButtonTraining").AddComponent<ButtonMapTraining>();
-		training.ButtonTrainingcampPressed();
+		SavedOnServer(new Dictionary<string, string> { { "summoner_info", Summoner(1) }, { "training_info", "{\"cm\":0,\"end\":true}" } });
+		Assert.Equal("Home_Scene", Boot());
+		Play("tap Canvas/TrainingCamp");
 		Assert.True(EngineLoop.RunUntil(() => gm != null && gm.leftSS != null && gm.faseCorrente == Fase.posizionamentoSx
 			&& gm.leftSS.deck.slotManager.GetCartePedina().Count > 0, 600), "the match did not reach the player's placement");
-	}
-
-	static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
-	{
-		if (scene.name == MatchManager.matchScene) MatchScene.Build();
-	}
-
-	public override void Dispose()
-	{
-		SceneManager.sceneLoaded -= OnSceneLoaded;
-		base.Dispose();
 	}
 
 	// The player's drag of a hand card onto a free starter cell, as the pointer delivers it.

@@ -4,30 +4,34 @@ using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
-// The host's part for the match scene (Playscreen_Scene): the plainest objects that the match code
-// looks up by field, name, tag or component. Unity would load them from the scene file.
+// The host's part for the match scenes: Playscreen_Scene, and Tutorial_Parte_3, the same board with the
+// tutorial's managers. The plainest objects that the match code looks up by field, name, tag or component;
+// Unity would load them from the scene file.
 public static class MatchScene
 {
-	static GameObject Make(string name, Transform parent = null)
+	internal static GameObject Make(string name, Transform parent = null)
 	{
 		GameObject go = new GameObject(name);
 		if (parent != null) go.transform.SetParent(parent, false);
 		return go;
 	}
 
-	static T Ui<T>(string name, Transform parent = null) where T : Component
+	internal static T Ui<T>(string name, Transform parent = null) where T : Component
 	{
 		return Make(name, parent).AddComponent<T>();
 	}
 
-	static GameObject Template(string name)
+	internal static GameObject Template(string name)
 	{
 		GameObject go = Make(name);
 		go.SetActive(false);
 		return go;
 	}
 
-	public static void Build()
+	public static void Build() { Build(false); }
+
+	// tutorial: GameManagerTutorialNew with the tutorial's decks and scripted opponent, and Mirai and Mars as its summoners.
+	public static GameManager Build(bool tutorial)
 	{
 		GameObject cam = Make("Main Camera");
 		cam.tag = "MainCamera";
@@ -88,10 +92,14 @@ public static class MatchScene
 		Make("Phases").AddComponent<ManagerFasePosizionamento>();
 		Make("Actions").AddComponent<ManagerFaseAzione>();
 		Make("Selection").AddComponent<SelectionManager>();
-		Make("AI").AddComponent<AiManager>();
+		if (tutorial) Make("AI").AddComponent<AITutorialNew>();
+		else Make("AI").AddComponent<AiManager>();
 		EndGameManger end = Make("EndGame", ui.transform).AddComponent<EndGameManger>();
 		end.winPanel = Make("Win", ui.transform);
 		end.losePanel = Make("Lose", ui.transform);
+		end.softMoneyText = Ui<TextMeshProUGUI>("SoftMoney", end.winPanel.transform);
+		end.hardMoneyText = Ui<TextMeshProUGUI>("HardMoney", end.winPanel.transform);
+		end.trophyText = Ui<TextMeshProUGUI>("Trophies", end.winPanel.transform);
 		end.winPanel.SetActive(false);
 		end.losePanel.SetActive(false);
 
@@ -124,7 +132,15 @@ public static class MatchScene
 		GridLayout handGrid = grid.AddComponent<GridLayout>();
 		handGrid.maxItems = GameManager.cardsNumber;
 
-		GameManager gm = Make("GameManager").AddComponent<GameManager>();
+		GameObject gmObject = Make("GameManager");
+		gmObject.SetActive(false);
+		GameManager gm = tutorial ? gmObject.AddComponent<GameManagerTutorialNew>() : gmObject.AddComponent<GameManager>();
+		if (tutorial)
+		{
+			GameObject model = Resources.Load<GameObject>("Summoners/Model");
+			((GameManagerTutorial)gm).defaultSummoner = model;
+			((GameManagerTutorial)gm).defaultEnemySummoner = model;
+		}
 		gm.leftSummonerGUI = leftHud;
 		gm.rightSummonerGUI = rightHud;
 		gm.summLeftPos = Make("SummLeftPos").transform;
@@ -144,16 +160,22 @@ public static class MatchScene
 		gm.fontanella = Template("Fontanella");
 		gm.cardScale = Vector3.one;
 		gm.startMana = 3;
-		gm.leftDeck = Deck("LeftDeck", handGrid);
-		gm.rightDeck = Deck("RightDeck", null);
+		gm.leftDeck = Deck("LeftDeck", handGrid, tutorial);
+		gm.rightDeck = Deck("RightDeck", null, tutorial);
+		// The result screen's exit (the tutorial's own goes to the summoner selection).
+		if (!tutorial)
+			foreach (GameObject panel in new[] { end.winPanel, end.losePanel })
+				Ui<Button>("Exit", panel.transform).onClick.AddListener(gm.ExitGame);
+		gmObject.SetActive(true);
+		return gm;
 	}
 
-	static MatchDeckManager Deck(string name, GridLayout grid)
+	static MatchDeckManager Deck(string name, GridLayout grid, bool tutorial)
 	{
 		GameObject go = Make(name);
 		SlotsManager slots = go.AddComponent<SlotsManager>();
 		slots.grid = grid;
-		MatchDeckManager deck = go.AddComponent<MatchDeckManager>();
+		MatchDeckManager deck = tutorial ? go.AddComponent<MatchDeckManagerTutorialNew>() : go.AddComponent<MatchDeckManager>();
 		deck.slotManager = slots;
 		deck.side = grid != null ? Side.LEFT : Side.RIGHT;
 		deck.card = Resources.Load<GameObject>("Cards/HandCard");

@@ -1,0 +1,47 @@
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+// The host's part of the scenes. Unity loads a scene's objects from its scene file; here each scene that a job
+// opens has a builder, called when the scene loads. A scene without one loads empty.
+public static class Host
+{
+	// The first scene's intro, as its builder made it.
+	public static IntroSceneController intro;
+
+	static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
+	{
+		{ ScenesManager.FIRST_SCENE, () => intro = FirstScene.Build() },
+		{ ScenesManager.RESTART_SCENE, () => new GameObject("RestartGame").AddComponent<RestartGame>() },
+		{ "Tutorial_Parte_3", TutorialScene.Build },
+		{ "SummonerSelection_Scene", SummonerSelectionScene.Build },
+		{ "Home_Scene", HomeScene.Build },
+		{ MatchManager.matchScene, MatchScene.Build },
+	};
+
+	static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
+	{
+		Action build;
+		if (builders.TryGetValue(scene.name, out build)) build();
+	}
+
+	// The player is launched: the builders wait for their scenes and the first scene loads.
+	public static void Boot()
+	{
+		SceneManager.sceneLoaded -= OnSceneLoaded;
+		SceneManager.sceneLoaded += OnSceneLoaded;
+		SceneManager.LoadScene(ScenesManager.FIRST_SCENE);
+	}
+
+	// The player quits: every object goes, the managers too; the builders stop listening.
+	public static void Quit()
+	{
+		SceneManager.sceneLoaded -= OnSceneLoaded;
+		// Unity writes the prefs when the player quits
+		PlayerPrefs.Save();
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
+			if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
+		intro = null;
+	}
+}
