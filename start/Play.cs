@@ -12,10 +12,12 @@ using UnityEngine.UI;
 // The device's touch, typed: one command a line. After each the frames run until the scene settles, then the
 // active scene is printed (the log lines are Debug's, printed as they come).
 //   show                 each active button by its path, each active text with its content; in a match the
-//                        hand cards (number, name, mana cost) and the player's free cells
+//                        hand cards (number, name, mana cost), the player's free cells and the tutorial's
+//                        hints (what a drag hint drags where, the card a tap hint taps)
 //   tap PATH             what a finger's tap sends: the pointer-click handlers (a Button's onClick), else
-//                        OnMouseDown then OnMouseUpAsButton
-//   drag CARD CELL       the hand card (its number in show) dragged onto the board cell "x,y"
+//                        OnMouseDown, OnMouseUp and OnMouseUpAsButton; "card N" is the hand card numbered N
+//   drag CARD CELL       the hand card (its number in show) dragged onto the board cell "x,y"; CARD may also be
+//                        the cell "x,y" of one of the player's units, dragged to another cell
 //   type PATH TEXT       sets an input field's text
 //   wait SECONDS         that much stand-in time passes
 public static class Play
@@ -77,49 +79,100 @@ public static class Play
 		{
 			CardPedina unit = hand[i] as CardPedina;
 			MagicCard magic = hand[i] as MagicCard;
-			if (unit != null) output.WriteLine("card " + (i + 1) + ": " + unit.info.breed + " " + unit.info.element + ", mana " + unit.info.manaCost);
+			if (unit != null && unit.pc != null) output.WriteLine("card " + (i + 1) + ": " + unit.info.breed + " " + unit.info.element + ", on the board at "
+				+ unit.pc.GetCurrentWP().coordinate.x + "," + unit.pc.GetCurrentWP().coordinate.y + (unit.pc.IsSpecialActionAvailable() ? ", special ready" : ""));
+			else if (unit != null) output.WriteLine("card " + (i + 1) + ": " + unit.info.breed + " " + unit.info.element + ", mana " + unit.info.manaCost);
 			else if (magic != null) output.WriteLine("card " + (i + 1) + ": magic " + magic.info.element);
 		}
 		output.WriteLine("mana " + gm.leftSS.GetMana() + ", phase " + gm.faseCorrente + ", turn " + gm.turnoCorrente);
 		output.WriteLine("free cells: " + string.Join(" ", BoardManager.Instance.getStarter(Side.LEFT)
 			.Where(w => w != null && !w.checkCharacter()).Select(w => w.coordinate.x + "," + w.coordinate.y)));
+		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.CompareTag("Hint")))
+		{
+			ManoCheDiceDiDraggare drag = go.GetComponent<ManoCheDiceDiDraggare>();
+			ZampaCheTiDiceDiDraggare paw = go.GetComponent<ZampaCheTiDiceDiDraggare>();
+			Card tapped = drag == null && paw == null && go.name == "TutorialTap" ? NearestCard(go) : null;
+			output.WriteLine("hint " + PathOf(go.transform) + (drag != null && drag.startDrag != null ? ": card " + (HandCards().IndexOf(drag.startDrag.GetComponent<Card>()) + 1) + " to cell " + Cell(drag.startDrag.GetComponent<TutorialCardPositiong>() ? drag.startDrag.GetComponent<TutorialCardPositiong>().WPCoord : drag.endDrag)
+				: paw != null ? ": cell " + Cell(paw.startDrag.position) + " to cell " + Cell(paw.endDrag.position)
+				: tapped != null ? ": card " + (HandCards().IndexOf(tapped) + 1) : ""));
+		}
 	}
 
-	// The player's cards still in hand (a placed unit's card stays to use its special).
+	// The board cell nearest to a point.
+	static string Cell(Vector3 point)
+	{
+		WayPointScript wp = UnityEngine.Object.FindObjectsOfType<WayPointScript>().OrderBy(w => Vector3.Distance(w.transform.position, point)).First();
+		return wp.coordinate.x + "," + wp.coordinate.y;
+	}
+
+	// The hand card nearest to a tap hint.
+	static Card NearestCard(GameObject tap)
+	{
+		return HandCards().OrderBy(c => Vector3.Distance(c.transform.position, tap.transform.position)).FirstOrDefault();
+	}
+
+	// The player's cards in hand (a placed unit's card stays to use its special).
 	static List<Card> HandCards()
 	{
-		return GameManager.Instance.leftSS.deck.slotManager.GetCarte().Where(c => c != null && !(c is CardPedina && ((CardPedina)c).pc != null)).ToList();
+		return GameManager.Instance.leftSS.deck.slotManager.GetCarte().Where(c => c != null).ToList();
 	}
 
 	static bool Tap(string path, TextWriter output)
 	{
-		GameObject go = Find(path, output);
+		int n;
+		List<Card> hand = GameManager.Instance != null && GameManager.Instance.leftSS != null ? HandCards() : new List<Card>();
+		GameObject go = path.StartsWith("card ") && int.TryParse(path.Substring(5), out n) && n >= 1 && n <= hand.Count ? hand[n - 1].gameObject : Find(path, output);
 		if (go == null) return false;
 		IPointerClickHandler[] handlers = go.GetComponents<Component>().OfType<IPointerClickHandler>().ToArray();
 		foreach (IPointerClickHandler h in handlers) h.OnPointerClick(new PointerEventData(EventSystem.current));
 		if (handlers.Length > 0) return true;
 		go.SendMessage("OnMouseDown", null, SendMessageOptions.DontRequireReceiver);
+		go.SendMessage("OnMouseUp", null, SendMessageOptions.DontRequireReceiver);
 		go.SendMessage("OnMouseUpAsButton", null, SendMessageOptions.DontRequireReceiver);
 		return true;
 	}
 
-	// A hand card's drag: pressed, carried over the cell's collider, released.
+	// A hand card's drag: pressed, carried over the cell's collider, released. A unit's drag: its drag handle's
+	// begin, the unit entering the cell's collider, the end.
 	static bool Drag(string card, string cell, TextWriter output)
 	{
-		int n;
-		string[] xy = cell.Split(',');
-		int x = 0, y = 0;
+		int n = 0;
 		GameManager gm = GameManager.Instance;
 		if (gm == null || gm.leftSS == null) { output.WriteLine("no match"); return false; }
 		List<Card> hand = HandCards();
-		if (!int.TryParse(card, out n) || n < 1 || n > hand.Count) { output.WriteLine("no card " + card); return false; }
-		WayPointScript wp = xy.Length == 2 && int.TryParse(xy[0], out x) && int.TryParse(xy[1], out y) ? BoardManager.Instance.getWP(new Coordinate(x, y)) : null;
+		WayPointScript from = card.Contains(",") ? CellAt(card) : null;
+		PedinaCommon unit = from != null && from.checkCharacter() && from.getCharacter().side == Side.LEFT ? from.getCharacter() : null;
+		// The finger takes a unit by its handle, the grabber.
+		if (unit != null && !unit.transform.Cast<Transform>().Any(t => t.name.Contains("Grabber") && t.gameObject.activeSelf))
+		{
+			output.WriteLine("the unit at " + card + " has no handle to take");
+			return false;
+		}
+		WayPointScript wp = CellAt(cell);
+		if (unit == null && (!int.TryParse(card, out n) || n < 1 || n > hand.Count)) { output.WriteLine("no card or unit " + card); return false; }
+		if (wp == null) { output.WriteLine("no cell " + cell); return false; }
+		if (unit != null)
+		{
+			EventTrigger handle = unit.GetComponentInChildren<EventTrigger>();
+			PedinaPosizionamento dragged = unit.GetComponentInChildren<PedinaPosizionamento>();
+			handle.OnBeginDrag(new PointerEventData(EventSystem.current));
+			dragged.SendMessage("OnTriggerEnter", wp.GetComponent<Collider>());
+			handle.OnEndDrag(new PointerEventData(EventSystem.current));
+			return true;
+		}
 		CardPositioning drag = hand[n - 1].GetComponent<CardPositioning>();
-		if (wp == null || drag == null) { output.WriteLine(wp == null ? "no cell " + cell : "card " + card + " does not drag"); return false; }
+		if (drag == null) { output.WriteLine("card " + card + " does not drag"); return false; }
 		hand[n - 1].gameObject.SendMessage("OnMouseDown");
 		drag.Collision(wp.GetComponent<Collider>());
 		hand[n - 1].gameObject.SendMessage("OnMouseUp");
 		return true;
+	}
+
+	static WayPointScript CellAt(string cell)
+	{
+		string[] xy = cell.Split(',');
+		int x, y;
+		return xy.Length == 2 && int.TryParse(xy[0], out x) && int.TryParse(xy[1], out y) ? BoardManager.Instance.getWP(new Coordinate(x, y)) : null;
 	}
 
 	static bool Type(string path, string text, TextWriter output)
@@ -132,15 +185,25 @@ public static class Play
 		return true;
 	}
 
-	// Runs frames until nothing has been logged for a second and, in a match, the match waits for the player
-	// (its placement turn, a dialogue or the result); at most ten minutes of stand-in time.
+	// Runs frames until for two seconds nothing has been logged and nothing has changed (the scene, the match's
+	// phase and turn, the dialogue) and, in a match, the match waits for the player (its placement turn, a dialogue
+	// or the result); at most ten minutes of stand-in time.
 	public static void Settle()
 	{
 		int quiet = 0;
+		string state = null;
 		Application.LogCallback heard = (message, stack, type) => quiet = 0;
 		Application.logMessageReceived += heard;
 		int second = Mathf.CeilToInt(1f / EngineLoop.frameTime);
-		EngineLoop.RunUntil(() => quiet++ >= second && MatchWaitsForPlayer(), second * 600);
+		EngineLoop.RunUntil(() =>
+		{
+			GameManager gm = GameManager.Instance;
+			string now = SceneManager.GetActiveScene().name + (gm != null ? " " + gm.faseCorrente + " " + gm.turnoCorrente : "")
+				+ (NotificationManager.Instance != null ? " " + NotificationManager.Instance.currentDialogue : "");
+			if (now != state) quiet = 0;
+			state = now;
+			return quiet++ >= 2 * second && MatchWaitsForPlayer();
+		}, second * 600);
 		Application.logMessageReceived -= heard;
 	}
 

@@ -353,14 +353,15 @@ public class SummonerScript : MonoBehaviour {
     }
 
     /// <summary>
-    /// Charges stop at chargesForSpecial only when they land on it exactly. An increment that steps
-    /// past it skips the ready state and keeps counting.
+    /// Charges stop at chargesForSpecial: the increment that reaches it, or would step past it,
+    /// fills the charges and makes the special ready.
     /// </summary>
     public void AddSpecialCharge(int i=1)
     {
         if (specialAbilityCharges == chargesForSpecial)
             return;
 
+        i = Mathf.Min(i, chargesForSpecial - specialAbilityCharges);
         specialAbilityCharges += i;
         indicatorsManager.AddCharge(i);
         if (specialAbilityCharges == chargesForSpecial)

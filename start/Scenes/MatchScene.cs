@@ -30,7 +30,7 @@ public static class MatchScene
 
 	public static void Build() { Build(false); }
 
-	// tutorial: GameManagerTutorialNew with the tutorial's decks and scripted opponent, and Mirai and Mars as its summoners.
+	// tutorial: GameManagerTutorialNew with the tutorial's decks and scripted opponent.
 	public static GameManager Build(bool tutorial)
 	{
 		GameObject cam = Make("Main Camera");
@@ -92,7 +92,8 @@ public static class MatchScene
 		Make("Phases").AddComponent<ManagerFasePosizionamento>();
 		Make("Actions").AddComponent<ManagerFaseAzione>();
 		Make("Selection").AddComponent<SelectionManager>();
-		if (tutorial) Make("AI").AddComponent<AITutorialNew>();
+		AISummoner tutorialAI = null;
+		if (tutorial) tutorialAI = Make("AI").AddComponent<AITutorialNew>();
 		else Make("AI").AddComponent<AiManager>();
 		EndGameManger end = Make("EndGame", ui.transform).AddComponent<EndGameManger>();
 		end.winPanel = Make("Win", ui.transform);
@@ -118,7 +119,8 @@ public static class MatchScene
 		bar.popUp = Ui<TextMeshProUGUI>("PopUp", follower.transform);
 		bar.icon = Make("Icon", follower.transform).AddComponent<SpriteRenderer>();
 		follower.SetActive(true);
-		follower.transform.SetParent(Template("Prefabs").transform);
+		Transform prefabs = Template("Prefabs").transform;
+		follower.transform.SetParent(prefabs);
 
 		GameObject info = Template("InfoCanvas");
 		PedinaGui gui = info.AddComponent<PedinaGui>();
@@ -135,12 +137,6 @@ public static class MatchScene
 		GameObject gmObject = Make("GameManager");
 		gmObject.SetActive(false);
 		GameManager gm = tutorial ? gmObject.AddComponent<GameManagerTutorialNew>() : gmObject.AddComponent<GameManager>();
-		if (tutorial)
-		{
-			GameObject model = Resources.Load<GameObject>("Summoners/Model");
-			((GameManagerTutorial)gm).defaultSummoner = model;
-			((GameManagerTutorial)gm).defaultEnemySummoner = model;
-		}
 		gm.leftSummonerGUI = leftHud;
 		gm.rightSummonerGUI = rightHud;
 		gm.summLeftPos = Make("SummLeftPos").transform;
@@ -154,7 +150,8 @@ public static class MatchScene
 		gm.leftSummonerAvatar = Ui<Image>("LeftAvatar", ui.transform);
 		gm.rightSummonerAvatar = Ui<Image>("RightAvatar", ui.transform);
 		gm.infoCanvasPrefab = gui;
-		gm.grabberPrefab = Template("Grabber");
+		// The unit's handle that a finger takes it by.
+		gm.grabberPrefab = Make("Grabber", prefabs);
 		gm.grabberPrefab.AddComponent<RectTransform>();
 		gm.draggerPrefab = Template("Dragger");
 		gm.fontanella = Template("Fontanella");
@@ -162,6 +159,7 @@ public static class MatchScene
 		gm.startMana = 3;
 		gm.leftDeck = Deck("LeftDeck", handGrid, tutorial);
 		gm.rightDeck = Deck("RightDeck", null, tutorial);
+		if (tutorial) tutorialAI.deck = gm.rightDeck.slotManager;
 		// The result screen's exit (the tutorial's own goes to the summoner selection).
 		if (!tutorial)
 			foreach (GameObject panel in new[] { end.winPanel, end.losePanel })
