@@ -31,16 +31,24 @@ public static class Play
 		float seconds;
 		bool acted = true;
 		if (command == "quit") return false;
-		else if (command == "show") { Show(output); return true; }
-		else if (command == "tap" && words.Length >= 2) acted = Tap(line.Trim().Substring(3).Trim(), output);
-		else if (command == "drag" && words.Length == 3) acted = Drag(words[1], words[2], output);
-		else if (command == "type" && words.Length == 3) acted = Type(words[1], words[2], output);
-		else if (command == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
-			EngineLoop.Run(Mathf.CeilToInt(seconds / EngineLoop.frameTime));
-		else
+		try
 		{
-			output.WriteLine("commands: show, tap PATH, drag CARD CELL, type PATH TEXT, wait SECONDS, quit");
-			return true;
+			if (command == "show") { Show(output); return true; }
+			else if (command == "tap" && words.Length >= 2) acted = Tap(line.Trim().Substring(3).Trim(), output);
+			else if (command == "drag" && words.Length == 3) acted = Drag(words[1], words[2], output);
+			else if (command == "type" && words.Length == 3) acted = Type(words[1], words[2], output);
+			else if (command == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
+				EngineLoop.Run(Mathf.CeilToInt(seconds / EngineLoop.frameTime));
+			else
+			{
+				output.WriteLine("commands: show, tap PATH, drag CARD CELL, type PATH TEXT, wait SECONDS, quit");
+				return true;
+			}
+		}
+		catch (Exception e)
+		{
+			// As Unity's input does: the handler's exception is logged and the player goes on.
+			Debug.LogException(e);
 		}
 		if (acted) Settle();
 		output.WriteLine("scene: " + SceneManager.GetActiveScene().name);

@@ -29,10 +29,12 @@ public class EndGameManger : MonoBehaviour
 		drop.win = winner;
 		drop.dateOfMatch = DateTime.Now;
 
+		// The tutorial pays its own drop only (none on a replay) and counts on no leaderboard.
+		bool tutorial = GameManager.Instance is GameManagerTutorial;
 		int trophyChange = 0;
 		if (winner == 1)
 		{
-			GiveRewards(drop);
+			GiveRewards(drop, tutorial);
 			trophyChange = drop.trophyWinLose;
 		}
 		else
@@ -43,18 +45,19 @@ public class EndGameManger : MonoBehaviour
 		}
 
 		PlayFabManager pfm = PlayFabManager.Instance;
-		if (!drop.training && !drop.friend && pfm != null && !pfm.offlineMode && pfm.playerStatistics != null)
+		if (!tutorial && !drop.training && !drop.friend && pfm != null && !pfm.offlineMode && pfm.playerStatistics != null)
 			pfm.TrackLeaderboardStat(trophyChange, Mathf.Max(0, EconomyManager.Instance.GetTrophy() + trophyChange));
 
 		MatchManager.Instance.SetMatchInfo(drop);
 		ShowResult(drop, trophyChange);
 	}
 
-	// A win gives the arena's money and the next chest of the reward progression, if a slot is free.
-	void GiveRewards(Drop drop)
+	// A win gives the arena's money and the next chest of the reward progression, if a slot is free;
+	// the tutorial gives what its drop holds.
+	void GiveRewards(Drop drop, bool tutorial)
 	{
 		int arena = EconomyManager.Instance.GetCurrentArena();
-		EconomyRewardElement reward = EconomyManager.Instance.economyReward;
+		EconomyRewardElement reward = tutorial ? null : EconomyManager.Instance.economyReward;
 		if (drop.droppedSoftMoney == 0 && reward != null && reward.softMoneyMaxReach.Count >= arena)
 			drop.droppedSoftMoney = reward.softMoneyMaxReach[arena - 1];
 		if (drop.droppedHardMoney == 0 && reward != null && reward.hardMoneyMaxReach.Count >= arena)
@@ -68,7 +71,7 @@ public class EndGameManger : MonoBehaviour
 		else
 			drop.droppedHardMoney = 0;
 
-		if (drop.droppedChest == ChestType.NONE && GameUtility.chest != null && GameUtility.chest.isActive)
+		if (!tutorial && drop.droppedChest == ChestType.NONE && GameUtility.chest != null && GameUtility.chest.isActive)
 			drop.droppedChest = GameUtility.chest.GetNextDroppableChest();
 		if (drop.droppedChest != ChestType.NONE && GameUtility.chest != null && GameUtility.chest.isActive)
 			GameUtility.chest.AddNewChest(drop.droppedChest, arena);

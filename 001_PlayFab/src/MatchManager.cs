@@ -110,7 +110,7 @@ public class MatchManager : MonoBehaviour
 
 	/// <summary>
 	/// A skipped tutorial counts as won: its drop (the first reward GameManagerTutorial set) reads
-	/// as a win, and since no match end runs, its soft money and chest are given here.
+	/// as a win, and since no match end runs, its money and chest are given here.
 	/// </summary>
 	public void SetTutorialCompleted()
 	{
@@ -119,6 +119,10 @@ public class MatchManager : MonoBehaviour
 
 		if (matchInfo.droppedSoftMoney > 0 && EconomyManager.Instance != null)
 			EconomyManager.Instance.AddSoftMoney(matchInfo.droppedSoftMoney, true);
+		if (matchInfo.droppedHardMoney > 0 && PlayFabManager.Instance != null && !PlayFabManager.Instance.offlineMode)
+			PlayFabManager.Instance.AddHardMoney(matchInfo.droppedHardMoney, r => EconomyManager.EconomyStatusUpdated(), e => Debug.LogError(e.ErrorMessage));
+		else
+			matchInfo.droppedHardMoney = 0;
 		if (matchInfo.droppedChest != ChestType.NONE && GameUtility.chest != null && GameUtility.chest.isActive && EconomyManager.Instance != null)
 			GameUtility.chest.AddNewChest(matchInfo.droppedChest, EconomyManager.Instance.GetCurrentArena());
 	}

@@ -41,11 +41,14 @@ public class PedinaPosizionamento : MonoBehaviour
 
     /// <summary>
     /// Registers EndDrag on the game's timeout event so a drag still in progress is ended when the
-    /// timer runs out.
+    /// timer runs out; outside a match (a unit shown in a popup) there is none.
     /// </summary>
     public void OnEnable()
     {
-        GameManager.Instance.endTimeout += EndDrag;
+        if (GameManager.Instance != null)
+        {
+            GameManager.Instance.endTimeout += EndDrag;
+        }
     }
 
     public void OnDisable()

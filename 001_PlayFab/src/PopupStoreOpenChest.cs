@@ -375,6 +375,9 @@ public class PopupStoreOpenChest : MonoBehaviour {
                         if (chestGenerated.runeList.Count == 0)
                         {
                             NotificationManager.Instance.ShowDialogue(LanguageManager.Instance.GetTextValue("DIALOG_RUNE"), Character.ALLEN_TALKING, Side.RIGHT, true, false, false);
+                            // The tutorial chest's last rune ends the tutorial outside the match.
+                            SaveManager.Instance.SaveTutorial(1);
+                            tutorial.gameObject.SetActive(false);
                         }
                     }
                 }

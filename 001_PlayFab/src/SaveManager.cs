@@ -182,6 +182,14 @@ public class SaveManager : MonoBehaviour
 		}
 		return 0;
 	}
+
+	/// <summary>
+	/// The tutorial outside the match is over (its chest revealed): kept on the device and the server.
+	/// </summary>
+	public void SaveTutorial(int tutorial)
+	{
+		Write(TUTORIAL_KEY, tutorial.ToString(), true);
+	}
 	#endregion
 
 	#region ANALYTICS

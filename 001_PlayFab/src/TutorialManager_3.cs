@@ -328,7 +328,8 @@ public class TutorialManager_3 : MonoBehaviour
         }
         else if (PlayFabManager.Instance.offlineMode)
         {
-            ScenesManager.Instance.LoadlLevel("Playscreen_Scene", "");
+            // The offline game: a match against the computer with its own drop.
+            MatchManager.Instance.StartMatchTraining();
         }
         else
         {

@@ -2,45 +2,90 @@ using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
 
-// The host's part for Home_Scene: the top bar (HomeGuiController.userInfoPanel), the arena, the training widget
-// and the training camp.
+// The host's part for Home_Scene: the top bar (HomeGuiController.userInfoPanel), the arena, the training widget and
+// camp, the reward of the last match (RewardScript), the chest slots, the free chest, the popups (PopupController:
+// open chest, speed-up, news, review, user info) and the tutorial outside the match, hidden until RewardScript shows it.
 public static class HomeScene
 {
+	public const int chestSlots = 4;
+
 	public static void Build()
 	{
+		MatchScene.Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
 		Transform ui = MatchScene.Make("Canvas").AddComponent<Canvas>().transform;
-		GameObject bar = MatchScene.Make("UserInfoPanel", ui);
-		bar.SetActive(false);
-		UserInfoPanelGUI info = bar.AddComponent<UserInfoPanelGUI>();
-		info.textSoftMoney = MatchScene.Ui<TextMeshProUGUI>("SoftMoney", bar.transform);
-		info.textHardMoney = MatchScene.Ui<TextMeshProUGUI>("HardMoney", bar.transform);
-		info.userImage = MatchScene.Ui<Image>("UserImage", bar.transform);
-		info.textUsername = MatchScene.Ui<TextMeshProUGUI>("Username", bar.transform);
-		info.textTropy = MatchScene.Ui<TextMeshProUGUI>("Trophies", bar.transform);
-		info.imageSummoner = MatchScene.Ui<Image>("Summoner", bar.transform);
-		info.levelSummoner = MatchScene.Ui<TextMeshProUGUI>("Level", bar.transform);
-		info.summonerXpValue = MatchScene.Ui<TextMeshProUGUI>("Xp", bar.transform);
-		info.summonerBarXp = MatchScene.Ui<Image>("XpBar", bar.transform);
-
-		GameObject go = MatchScene.Make("HomeGuiController");
-		go.SetActive(false);
-		HomeGuiController home = go.AddComponent<HomeGuiController>();
+		ui.gameObject.SetActive(false);
+		UserInfoPanelGUI info = Wiring.Fill(MatchScene.Make("UserInfoPanel", ui).AddComponent<UserInfoPanelGUI>());
+		HomeGuiController home = MatchScene.Make("HomeGuiController", ui).AddComponent<HomeGuiController>();
 		home.userInfoPanel = info;
-		home.textArena = MatchScene.Ui<TextMeshProUGUI>("Arena", ui);
+		Wiring.Fill(home);
+		Wiring.Button("ArenaInfo", ui, home.ButtonArenaInfoPressed);
+		Wiring.Button("Close", home.arenaInfoPanel.transform, home.ButtonArenaInfoClosePressed);
 
-		GameObject widget = MatchScene.Make("TrainingWidget", ui);
-		widget.SetActive(false);
-		ButtonHomeTraining training = widget.AddComponent<ButtonHomeTraining>();
-		training.completedBar = MatchScene.Ui<Image>("Bar", widget.transform);
-		training.TextCompletedStep = MatchScene.Ui<TextMeshProUGUI>("Step", widget.transform);
-		widget.AddComponent<Button>().onClick.AddListener(training.ButtonTrainingPressed);
-
-		ButtonMapTraining camp = MatchScene.Ui<Button>("TrainingCamp", ui).gameObject.AddComponent<ButtonMapTraining>();
-		camp.icon = MatchScene.Ui<Image>("Icon", camp.transform);
+		ButtonHomeTraining training = Wiring.Fill(MatchScene.Ui<Button>("TrainingWidget", ui).gameObject.AddComponent<ButtonHomeTraining>());
+		training.GetComponent<Button>().onClick.AddListener(training.ButtonTrainingPressed);
+		ButtonMapTraining camp = Wiring.Fill(MatchScene.Ui<Button>("TrainingCamp", ui).gameObject.AddComponent<ButtonMapTraining>());
 		camp.GetComponent<Button>().onClick.AddListener(camp.ButtonTrainingcampPressed);
 
-		bar.SetActive(true);
-		go.SetActive(true);
-		widget.SetActive(true);
+		PopupController popups = MatchScene.Make("Popups", ui).AddComponent<PopupController>();
+		popups.popupOpenChest = Popup<PopupStoreOpenChest>("PopupOpenChest", ui);
+		popups.popupOpenChest.allCanvas = popups.popupOpenChest.gameObject;
+		popups.popupOpenChest.GetComponent<Button>().onClick.AddListener(popups.popupOpenChest.BackgroundTapped);
+		popups.popupOpenChest.cardObject.armyStars = Wiring.Items("Star", popups.popupOpenChest.cardObject.transform, 5);
+		PopupStoreSpeedUp speedUp = popups.popupSpeedupChest = Popup<PopupStoreSpeedUp>("PopupSpeedUp", ui);
+		speedUp.canvas = speedUp.gameObject;
+		speedUp.popupController = popups;
+		speedUp.stripeDescription = new TextMeshProUGUI[4];
+		for (int i = 0; i < 4; i++) speedUp.stripeDescription[i] = MatchScene.Ui<TextMeshProUGUI>("Stripe" + i, speedUp.transform);
+		speedUp.buttonOpen = Wiring.Button("Open", speedUp.transform, speedUp.OpenButtonPressed).gameObject;
+		speedUp.buttonSpeedUp = Wiring.Button("SpeedUp", speedUp.transform, speedUp.BuyButtonPressed).gameObject;
+		speedUp.backButton = Wiring.Button("Back", speedUp.transform, speedUp.CloseButtonPressed).gameObject;
+		Wiring.Fill(popups);
+
+		PanelChestHome chests = MatchScene.Make("Chests", ui).AddComponent<PanelChestHome>();
+		chests.chestPanelArray = new PanelSingleChest[chestSlots];
+		for (int i = 0; i < chestSlots; i++)
+		{
+			PanelSingleChest slot = MatchScene.Ui<Button>("Slot" + i, chests.transform).gameObject.AddComponent<PanelSingleChest>();
+			slot.buttonOpen = MatchScene.Make("buttonOpen", slot.transform);
+			slot.textOpen = MatchScene.Ui<TextMeshProUGUI>("textOpen", slot.buttonOpen.transform);
+			slot.buttonReady = MatchScene.Make("buttonReady", slot.transform);
+			slot.textReady = MatchScene.Ui<TextMeshProUGUI>("textReady", slot.buttonReady.transform);
+			slot.buttonSpeedUp = MatchScene.Make("buttonSpeedUp", slot.transform);
+			slot.textSpeedUp = MatchScene.Ui<TextMeshProUGUI>("textSpeedUp", slot.buttonSpeedUp.transform);
+			slot.timerText = MatchScene.Ui<TextMeshProUGUI>("timerText", slot.buttonSpeedUp.transform);
+			Wiring.Fill(slot);
+			slot.GetComponent<Button>().onClick.AddListener(slot.ChestPressed);
+			chests.chestPanelArray[i] = slot;
+		}
+		BoxFreeChest free = Wiring.Fill(MatchScene.Ui<Button>("FreeChest", ui).gameObject.AddComponent<BoxFreeChest>());
+		free.GetComponent<Button>().onClick.AddListener(free.FreeChestPressed);
+
+		RewardScript reward = MatchScene.Make("Reward", ui).AddComponent<RewardScript>();
+		reward.panelChestHome = chests;
+		reward.tutorial = MatchScene.Make("TutorialSeiSempreTu", ui);
+		reward.tutorial.AddComponent<TutorialSeiSempreTu>();
+		reward.tutorial.SetActive(false);
+		GameObject chestModel = MatchScene.Make("ChestAnimated", MatchScene.Template("Prefabs").transform);
+		chestModel.AddComponent<ChestAnimatePrefab>();
+		reward.ChestAnimatedPrefab = chestModel;
+		reward.winPanel = MatchScene.Make("Win", reward.transform);
+		reward.softMoneyPanel = MatchScene.Make("SoftMoney", reward.winPanel.transform);
+		reward.droppedSoftText = MatchScene.Ui<TextMeshProUGUI>("Dropped", reward.softMoneyPanel.transform);
+		reward.hardMoneyPanel = MatchScene.Make("HardMoney", reward.winPanel.transform);
+		reward.droppedHardText = MatchScene.Ui<TextMeshProUGUI>("Dropped", reward.hardMoneyPanel.transform);
+		reward.trofeiPanel = MatchScene.Make("Trophies", reward.winPanel.transform);
+		reward.droppedTrofeiText = MatchScene.Ui<TextMeshProUGUI>("Dropped", reward.trofeiPanel.transform);
+		reward.chestPanel = MatchScene.Make("Chest", reward.winPanel.transform);
+		Wiring.Fill(reward);
+		reward.winPanel.SetActive(false);
+		ui.gameObject.SetActive(true);
+	}
+
+	// A popup: its root holds the component and is the canvas it shows and hides; a tap on its background is its button.
+	static T Popup<T>(string name, Transform ui) where T : Component
+	{
+		GameObject go = MatchScene.Ui<Button>(name, ui).gameObject;
+		go.SetActive(false);
+		return Wiring.Fill(go.AddComponent<T>());
 	}
 }

@@ -10,7 +10,6 @@ public class PlayTests : GameTest
 	public void NewPlayerSkipsTheTutorialChoosesASummonerAndPlaysATrainingFromHome()
 	{
 		Assert.Equal("Tutorial_Parte_3", Boot());
-		global::Play.Settle();
 		string screen = Play("show");
 		Assert.Contains("button Canvas/SkipTutorial", screen);
 		Assert.Contains("nothing at Canvas/Nowhere", Play("tap Canvas/Nowhere"));
@@ -22,12 +21,13 @@ public class PlayTests : GameTest
 		Assert.EndsWith("scene: Home_Scene\n", Play("tap Canvas/Select").Replace("\r", ""));
 		Assert.Equal(2, DeckManager.Instance.GetSelectedSummoner().idSummoner);
 		screen = Play("show");
-		Assert.Contains("text Canvas/UserInfoPanel/Level: 1", screen);
-		Assert.Contains("text Canvas/TrainingWidget/Step: 0/6", screen);
+		Assert.Contains("text Canvas/UserInfoPanel/levelSummoner: 1", screen);
+		Assert.Contains("text Canvas/TrainingWidget/TextCompletedStep: 0/6", screen);
 
 		Play("tap Canvas/TrainingWidget");
 		Assert.Equal(MatchManager.matchScene, ActiveScene);
-		for (int turn = 0; turn < 40 && !screen.Contains("/Exit"); turn++)
+		int turn = 0;
+		for (; turn < 40 && !screen.Contains("/Exit"); turn++)
 		{
 			screen = Play("show");
 			int mana = int.Parse(Regex.Match(screen, @"mana (\d+), phase").Groups[1].Value);
@@ -37,12 +37,12 @@ public class PlayTests : GameTest
 			screen = Play("tap Canvas/FaseButton") + Play("show");
 		}
 		Drop drop = MatchManager.Instance.GetMatchInfo();
-		Assert.True(drop.training && drop.win != 0, "the match ended");
+		Assert.True(drop.training && drop.win != 0 && turn > 2, "the match was played to its end");
 		Assert.Contains(drop.win == 1 ? "button Canvas/Win/Exit" : "button Canvas/Lose/Exit", screen);
 
 		Play(drop.win == 1 ? "tap Canvas/Win/Exit" : "tap Canvas/Lose/Exit");
 		Assert.Equal("Home_Scene", ActiveScene);
-		Assert.Contains("text Canvas/TrainingWidget/Step: " + (drop.win == 1 ? "1/6" : "0/6"), Play("show"));
+		Assert.Contains("text Canvas/TrainingWidget/TextCompletedStep: " + (drop.win == 1 ? "1/6" : "0/6"), Play("show"));
 
 		// The next launch on this device: the same account, straight to Home.
 		string account = PlayFabManager.Instance.PlayFabId;
