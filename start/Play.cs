@@ -11,11 +11,13 @@ using UnityEngine.UI;
 
 // The device's touch, typed: one command a line. After each the frames run until the scene settles, then the
 // active scene is printed (the log lines are Debug's, printed as they come).
-//   show                 each active button by its path, each active text with its content; in a match the
+//   show                 each active button by its path, each active text with its content, what OnGUI drew
+//                        (gui button/label/window and its text); in a match the
 //                        hand cards (number, name, mana cost), the player's free cells and the tutorial's
 //                        hints (what a drag hint drags where, the card a tap hint taps)
 //   tap PATH             what a finger's tap sends: the pointer-click handlers (a Button's onClick), else
-//                        OnMouseDown, OnMouseUp and OnMouseUpAsButton; "card N" is the hand card numbered N
+//                        OnMouseDown, OnMouseUp and OnMouseUpAsButton; "card N" is the hand card numbered N;
+//                        "gui TEXT" presses the OnGUI button with that text
 //   drag CARD CELL       the hand card (its number in show) dragged onto the board cell "x,y"; CARD may also be
 //                        the cell "x,y" of one of the player's units, dragged to another cell
 //   type PATH TEXT       sets an input field's text
@@ -72,6 +74,7 @@ public static class Play
 				if (!string.IsNullOrEmpty(text) && ((Behaviour)c).isActiveAndEnabled) output.WriteLine("text " + PathOf(go.transform) + ": " + text);
 			}
 		}
+		foreach (string drawn in GUI.drawn) output.WriteLine("gui " + drawn);
 		GameManager gm = GameManager.Instance;
 		if (gm == null || gm.leftSS == null) return;
 		List<Card> hand = HandCards();
@@ -119,6 +122,7 @@ public static class Play
 
 	static bool Tap(string path, TextWriter output)
 	{
+		if (path.StartsWith("gui ") && GUI.drawn.Contains("button " + path.Substring(4))) { GUI.press = path.Substring(4); return true; }
 		int n;
 		List<Card> hand = GameManager.Instance != null && GameManager.Instance.leftSS != null ? HandCards() : new List<Card>();
 		GameObject go = path.StartsWith("card ") && int.TryParse(path.Substring(5), out n) && n >= 1 && n <= hand.Count ? hand[n - 1].gameObject : Find(path, output);

@@ -71,10 +71,13 @@ namespace UnityEngine
 	{
 		public delegate void LogCallback(string condition, string stackTrace, LogType type);
 		public static event LogCallback logMessageReceived;
-		public static void RegisterLogCallback(LogCallback handler) { logMessageReceived += handler; }
+		// The one handler that RegisterLogCallback keeps: a new one replaces it, null unhooks it.
+		static LogCallback registered;
+		public static void RegisterLogCallback(LogCallback handler) { registered = handler; }
 		internal static void Raise(string condition, string stackTrace, LogType type)
 		{
 			if (logMessageReceived != null) logMessageReceived(condition, stackTrace, type);
+			if (registered != null) registered(condition, stackTrace, type);
 		}
 
 		public static string persistentDataPath

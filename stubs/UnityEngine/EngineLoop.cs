@@ -82,7 +82,9 @@ namespace UnityEngine
 			foreach (Component c in LiveComponents()) if (c.live && !c.destroyed) c.EngineUpdate();
 			if (onUpdate != null) onUpdate();
 			Broadcast("LateUpdate");
+			GUI.drawn.Clear();
 			Broadcast("OnGUI");
+			GUI.press = null;
 			Resume(typeof(WaitForEndOfFrame));
 			foreach (KeyValuePair<Object, float> d in destroyQueue.ToArray())
 				if (d.Value <= Time.time) { destroyQueue.Remove(d); DestroyNow(d.Key); }

@@ -1,6 +1,8 @@
-// Stand-in for UnityEngine's immediate-mode GUI (GUI, GUILayout) and Handheld. Nothing is drawn and
-// nothing is pressed: buttons answer false, toggles and scroll views keep the value they are given.
+// Stand-in for UnityEngine's immediate-mode GUI (GUI, GUILayout) and Handheld. Nothing is drawn: the buttons,
+// labels and windows of the last frame's OnGUI are listed in GUI.drawn. A button answers true in the frame
+// when the host presses it (GUI.press, its text); toggles and scroll views keep the value they are given.
 using System;
+using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -26,19 +28,22 @@ namespace UnityEngine
 	{
 		public static Color color = Color.white, contentColor = Color.white, backgroundColor = Color.white;
 		public delegate void WindowFunction(int id);
-		public static bool Button(Rect position, string text) { return false; }
-		public static bool Button(Rect position, GUIContent content) { return false; }
-		public static void Label(Rect position, string text) { }
-		public static void Label(Rect position, string text, GUIStyle style) { }
+		public static readonly List<string> drawn = new List<string>();
+		public static string press;
+		internal static bool Draw(string kind, string text) { drawn.Add(kind + " " + text); return kind == "button" && text == press; }
+		public static bool Button(Rect position, string text) { return Draw("button", text); }
+		public static bool Button(Rect position, GUIContent content) { return Draw("button", content.text); }
+		public static void Label(Rect position, string text) { Draw("label", text); }
+		public static void Label(Rect position, string text, GUIStyle style) { Draw("label", text); }
 		public static void DragWindow() { }
 		public static void DragWindow(Rect position) { }
 	}
 
 	public static class GUILayout
 	{
-		public static bool Button(string text, params GUILayoutOption[] options) { return false; }
-		public static bool Button(GUIContent content, params GUILayoutOption[] options) { return false; }
-		public static void Label(string text, params GUILayoutOption[] options) { }
+		public static bool Button(string text, params GUILayoutOption[] options) { return GUI.Draw("button", text); }
+		public static bool Button(GUIContent content, params GUILayoutOption[] options) { return GUI.Draw("button", content.text); }
+		public static void Label(string text, params GUILayoutOption[] options) { GUI.Draw("label", text); }
 		public static bool Toggle(bool value, string text, params GUILayoutOption[] options) { return value; }
 		public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options) { return value; }
 		public static void BeginHorizontal(params GUILayoutOption[] options) { }
@@ -48,6 +53,7 @@ namespace UnityEngine
 		public static GUILayoutOption ExpandWidth(bool expand) { return new GUILayoutOption(); }
 		public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options)
 		{
+			GUI.Draw("window", text);
 			func(id);
 			return screenRect;
 		}
