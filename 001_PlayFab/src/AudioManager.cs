@@ -8,9 +8,9 @@ public class AudioManager : MonoBehaviour
 	public static AudioManager Instance = null;
 
 	[FMODUnity.EventRef]
-	public string winJingle;
+	public string winJingle = "event:/Jingle/win";
 	[FMODUnity.EventRef]
-	public string loseJingle;
+	public string loseJingle = "event:/Jingle/lose";
 
 	// The winner of the last match ended, as given to EndMatch (0 before any).
 	public int lastWinner;

@@ -427,6 +427,7 @@ public class NotificationManager : MonoBehaviour
 	{
 		lastMessage = text;
 		shownMessages.Add(text);
+		Debug.Log("Message: " + text);
 	}
 	#endregion
 

@@ -9,6 +9,21 @@ public class PopupSettings : MonoBehaviour {
     public GameObject popupSettings;
     public GameObject popupChangeName;
     public GameObject popupChangeLanguage;
+    public InputField nameField;
+
+    void OnEnable()
+    {
+        PlayFabManager.Instance.UpdatePlayerNameOk += NameChanged;
+        PlayFabManager.Instance.UpdatePlayerNameError += NameRefused;
+    }
+
+    void OnDisable()
+    {
+        if (PlayFabManager.Instance == null)
+            return;
+        PlayFabManager.Instance.UpdatePlayerNameOk -= NameChanged;
+        PlayFabManager.Instance.UpdatePlayerNameError -= NameRefused;
+    }
 
     public void ShowPopupSettings()
     {
@@ -33,6 +48,25 @@ public class PopupSettings : MonoBehaviour {
         popupChangeName.SetActive(false);
     }   
 
+    public void ChangeName()
+    {
+        PlayFabManager.Instance.UpdatePlayerName(nameField.text);
+    }
+
+    void NameChanged(string name)
+    {
+        HidePopupChangeName();
+        // The top bar shows the new name too
+        UserInfoPanelGUI panel = FindObjectOfType<UserInfoPanelGUI>();
+        if (panel != null)
+            panel.SetSummonerInfo();
+    }
+
+    void NameRefused(string error)
+    {
+        NotificationManager.Instance.ShowMessageWithAnimation(error);
+    }
+
     public void ShowPopupChangeLanguage()
     {
         HidePopupSettings();
@@ -43,6 +77,13 @@ public class PopupSettings : MonoBehaviour {
     {
         ShowPopupSettings();
         popupChangeLanguage.SetActive(false);
+    }
+
+    public void ChangeLanguage(string language)
+    {
+        SmartLocalization.LanguageManager.Instance.ChangeLanguage(language);
+        SaveManager.Instance.SetLanguage(language);
+        HidePopupChangeLanguage();
     }
 
     private void Update()

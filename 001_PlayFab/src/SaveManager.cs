@@ -40,6 +40,11 @@ public class SaveManager : MonoBehaviour
 
 		Instance = this;
 		DontDestroyOnLoad(gameObject);
+
+		// The language chosen in the settings
+		string language = LoadSettings().language;
+		if (!string.IsNullOrEmpty(language))
+			SmartLocalization.LanguageManager.Instance.ChangeLanguage(language);
 	}
 
 	void OnDestroy()
@@ -267,6 +272,7 @@ public class SaveManager : MonoBehaviour
 
 	private void SaveSettings(SettingsInfoWrapper settings)
 	{
+		Debug.Log("Settings saved: " + settings.ToJSON());
 		Write(SETTINGS_KEY, settings.ToJSON(), false);
 	}
 
@@ -303,6 +309,13 @@ public class SaveManager : MonoBehaviour
 	{
 		SettingsInfoWrapper settings = LoadSettings();
 		settings.quality = quality;
+		SaveSettings(settings);
+	}
+
+	public void SetLanguage(string language)
+	{
+		SettingsInfoWrapper settings = LoadSettings();
+		settings.language = language;
 		SaveSettings(settings);
 	}
 

@@ -8,7 +8,7 @@ public class SoundManager : MonoBehaviour
 	public static SoundManager Instance = null;
 
 	[FMODUnity.EventRef]
-	public string musicEvent;
+	public string musicEvent = "event:/Music/main_theme";
 
 	public bool musicEnabled;
 	private FMOD.Studio.EventInstance music;
@@ -48,6 +48,7 @@ public class SoundManager : MonoBehaviour
 			return;
 
 		musicEnabled = true;
+		Debug.Log("Music on: " + musicEvent);
 		if (string.IsNullOrEmpty(musicEvent))
 			return;
 
@@ -60,6 +61,8 @@ public class SoundManager : MonoBehaviour
 
 	public void DisableMusic()
 	{
+		if (musicEnabled)
+			Debug.Log("Music off");
 		musicEnabled = false;
 		if (music != null)
 		{
