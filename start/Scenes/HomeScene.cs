@@ -39,6 +39,7 @@ public static class HomeScene
 		speedUp.buttonOpen = Wiring.Button("Open", speedUp.transform, speedUp.OpenButtonPressed).gameObject;
 		speedUp.buttonSpeedUp = Wiring.Button("SpeedUp", speedUp.transform, speedUp.BuyButtonPressed).gameObject;
 		speedUp.backButton = Wiring.Button("Back", speedUp.transform, speedUp.CloseButtonPressed).gameObject;
+		popups.popupSettings = SettingsPopup.Build(ui);
 		Wiring.Fill(popups);
 
 		PanelChestHome chests = MatchScene.Make("Chests", ui).AddComponent<PanelChestHome>();
