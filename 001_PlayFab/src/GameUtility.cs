@@ -13,9 +13,9 @@ public class GameUtility : MonoBehaviour
 	public static string urlNews;
 
 	[Header("Pagine esterne")]
-	public string reviewUrlAndroid;
-	public string reviewUrlIos;
-	public string newsUrl;
+	public string reviewUrlAndroid = "https://example.com/store/android";
+	public string reviewUrlIos = "https://example.com/store/ios";
+	public string newsUrl = "https://example.com/news";
 
 	private static GameUtility current;
 

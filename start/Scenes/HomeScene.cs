@@ -3,8 +3,9 @@ using UnityEngine;
 using UnityEngine.UI;
 
 // The host's part for Home_Scene: the top bar (HomeGuiController.userInfoPanel), the arena, the training widget and
-// camp, the reward of the last match (RewardScript), the chest slots, the free chest, the popups (PopupController:
-// open chest, speed-up, news, review, user info) and the tutorial outside the match, hidden until RewardScript shows it.
+// camp, the map's buttons (leaderboard, match log, quest, news, Facebook friends), the season cup, the reward of the last
+// match (RewardScript), the chest slots, the free chest, the popups (PopupController: open chest, speed-up, settings,
+// news, review, user info) and the tutorial outside the match, hidden until RewardScript shows it.
 public static class HomeScene
 {
 	public const int chestSlots = 4;
@@ -25,6 +26,22 @@ public static class HomeScene
 		training.GetComponent<Button>().onClick.AddListener(training.ButtonTrainingPressed);
 		ButtonMapTraining camp = Wiring.Fill(MatchScene.Ui<Button>("TrainingCamp", ui).gameObject.AddComponent<ButtonMapTraining>());
 		camp.GetComponent<Button>().onClick.AddListener(camp.ButtonTrainingcampPressed);
+		ButtonMapLeaderboard leaderboard = MatchScene.Ui<Button>("Leaderboard", ui).gameObject.AddComponent<ButtonMapLeaderboard>();
+		leaderboard.GetComponent<Button>().onClick.AddListener(leaderboard.ButtonLeaderboardPressed);
+		ButtonMapMatchLog matchLog = Wiring.Fill(MatchScene.Ui<Button>("MatchLog", ui).gameObject.AddComponent<ButtonMapMatchLog>());
+		matchLog.GetComponent<Button>().onClick.AddListener(matchLog.ButtonLeaderboardPressed);
+		ButtonMapQuest quest = Wiring.Fill(MatchScene.Ui<Button>("Quest", ui).gameObject.AddComponent<ButtonMapQuest>());
+		quest.GetComponent<Button>().onClick.AddListener(quest.ButtonStorePressed);
+		ButtonHomeNews news = Wiring.Fill(MatchScene.Ui<Button>("News", ui).gameObject.AddComponent<ButtonHomeNews>());
+		news.GetComponent<Button>().onClick.AddListener(news.OpenExternalBrowser);
+		ButtonHomeFacebookFriends facebook = MatchScene.Ui<Button>("FacebookFriends", ui).gameObject.AddComponent<ButtonHomeFacebookFriends>();
+		facebook.GetComponent<Button>().onClick.AddListener(facebook.Buttonclick);
+		Wiring.Fill(MatchScene.Make("SeasonCup", ui).AddComponent<PanelSeasonCupInfo>());
+		// The top bar's own buttons: the profile, the leaderboard, the store's coin and gem tabs.
+		info.userImage.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonUserInfoPressed);
+		info.textTropy.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonLeaderboardPressed);
+		info.textSoftMoney.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonSoftMoneyPressed);
+		info.textHardMoney.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonHardMoneyPressed);
 
 		PopupController popups = MatchScene.Make("Popups", ui).AddComponent<PopupController>();
 		popups.popupOpenChest = Popup<PopupStoreOpenChest>("PopupOpenChest", ui);
