@@ -146,6 +146,9 @@ public class CardPositioning : MonoBehaviour {
             Destroy(this);
 
         }
+        // Released without reaching a cell: a tap, which shows the unit's info.
+        else if (currentWP == null)
+            PopupPedina.Instance.ShowPopup(card.info);
         BoardManager.Instance.resetColors();
         RuotaScript.Instance.HideRuota();
     }

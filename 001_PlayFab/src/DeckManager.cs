@@ -23,6 +23,10 @@ public class DeckManager : MonoBehaviour
 	/// Raised whenever the army, the runes or updateAvailable change.
 	/// </summary>
 	public static Action NotificationUpdate = delegate () { };
+	/// <summary>
+	/// Raised when the summoner's xp passes a level.
+	/// </summary>
+	public static Action SummonerLevelUp = delegate () { };
 
 	public const string armyPath = "Army/Arena";
 	public const string runesPath = "Runes";
@@ -296,6 +300,14 @@ public class DeckManager : MonoBehaviour
 	}
 
 	/// <summary>
+	/// The owned cards (the live objects).
+	/// </summary>
+	public List<PedinaInfo> GetAllArmy()
+	{
+		return new List<PedinaInfo>(army);
+	}
+
+	/// <summary>
 	/// The owned cards that are in the deck, by deck position.
 	/// </summary>
 	public List<PedinaInfo> GetAllArmyInDeck()
@@ -459,7 +471,8 @@ public class DeckManager : MonoBehaviour
 
 	/// <summary>
 	/// Spends the cards and runes of the next evolution, raises the level, gives its xp to the
-	/// selected summoner, saves and raises ArmyEvolved. Does nothing when not ready.
+	/// selected summoner, saves and raises ArmyEvolved (and SummonerLevelUp when the xp passes a
+	/// level). Does nothing when not ready.
 	/// </summary>
 	public void EvolveArmy(PedinaInfo pedina)
 	{
@@ -468,6 +481,7 @@ public class DeckManager : MonoBehaviour
 
 		PedinaInfo owned = GetArmyByCharacterId(pedina.characterId);
 		PedinaEvolutionInfo next = owned.evolutions[owned.level];
+		int oldLevel = summonerLevel;
 
 		owned.numOfSameCard -= next.numOfCardForEvolution;
 		RuneElement rune = runes.Find(x => x.element == owned.element);
@@ -486,6 +500,8 @@ public class DeckManager : MonoBehaviour
 		SaveAll();
 		UpdateInfo();
 		ArmyEvolved(owned);
+		if (summonerLevel > oldLevel)
+			SummonerLevelUp();
 	}
 
 	/// <summary>

@@ -435,6 +435,7 @@ public class EconomyManager : MonoBehaviour
 		int amount = pedina.numOfSameCard * GetCardCostByRarity(rarity);
 		pedina.numOfSameCard = 0;
 		SaveManager.Instance.SaveArmyCard(pedina);
+		DeckManager.NotificationUpdate();
 
 		ChangeMoney(SOFT_MONEY, amount, true);
 	}

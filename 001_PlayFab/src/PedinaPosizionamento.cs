@@ -45,7 +45,9 @@ public class PedinaPosizionamento : MonoBehaviour
     /// </summary>
     public void OnEnable()
     {
-        GameManager.Instance.endTimeout += EndDrag;
+        // The model is shown out of a match too (the deck's popups)
+        if (GameManager.Instance != null)
+            GameManager.Instance.endTimeout += EndDrag;
     }
 
     public void OnDisable()

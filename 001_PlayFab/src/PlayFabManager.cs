@@ -686,6 +686,8 @@ public class PlayFabManager : MonoBehaviour
 			Debug.Log("Aggiornamento UserData ridondante, verificare perché viene chiamata! KEY: " + key);
 			return;
 		}
+		// Judged against the last value sent, not the one read at login.
+		userData[key] = new UserDataRecord { Value = val };
 		var data = new Dictionary<string, string>();
 		data.Add(key, val);
 		ClientUpdateUserData(data, permission);

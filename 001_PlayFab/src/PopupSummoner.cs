@@ -50,6 +50,17 @@ public class PopupSummoner : MonoBehaviour
         }
     }
 
+    // The xp that passes a level (DeckManager) shows the level-up.
+    void OnEnable()
+    {
+        DeckManager.SummonerLevelUp += ShowLevelUp;
+    }
+
+    void OnDisable()
+    {
+        DeckManager.SummonerLevelUp -= ShowLevelUp;
+    }
+
     public void ShowLevelUp()
     {
         PopupOpened();

@@ -38,6 +38,7 @@ public static class HomeScene
 		ButtonMapTraining camp = MatchScene.Ui<Button>("TrainingCamp", ui).gameObject.AddComponent<ButtonMapTraining>();
 		camp.icon = MatchScene.Ui<Image>("Icon", camp.transform);
 		camp.GetComponent<Button>().onClick.AddListener(camp.ButtonTrainingcampPressed);
+		DeckScene.HomeButton(ui);
 
 		bar.SetActive(true);
 		go.SetActive(true);

@@ -88,6 +88,7 @@ public static class MatchScene
 		wheel.bonusMalus = Ui<TextMeshProUGUI>("BonusMalus", wheel.transform);
 		wheel.bonusText = Ui<TextMeshProUGUI>("Bonus", wheel.transform);
 		wheel.noBonusText = Ui<TextMeshProUGUI>("NoBonus", wheel.transform);
+		DeckScene.UnitPopup(ui.transform);
 
 		Make("Phases").AddComponent<ManagerFasePosizionamento>();
 		Make("Actions").AddComponent<ManagerFaseAzione>();
