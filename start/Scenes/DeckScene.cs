@@ -18,8 +18,7 @@ public static class DeckScene
 		// The element tints of the 3D units
 		MatchScene.Make("CardElements").AddComponent<CardElements>().elementsSaturation = new float[7];
 		Transform ui = MatchScene.Make("Canvas").AddComponent<Canvas>().transform;
-		PopupSummoner summoner = SummonerPopup(ui);
-		TopBar(ui, summoner);
+		TopBar(ui);
 
 		GameObject go = MatchScene.Make("ArmyPopup", ui);
 		go.SetActive(false);
@@ -110,8 +109,8 @@ public static class DeckScene
 		return popup;
 	}
 
-	// The summoner's popup and its level-up notice, both hidden.
-	static PopupSummoner SummonerPopup(Transform ui)
+	// The summoner's popup of a top bar and its level-up notice, both hidden; a tap on the bar's summoner opens it.
+	internal static void SummonerPopup(Transform ui, UserInfoPanelGUI info)
 	{
 		GameObject go = MatchScene.Make("PopupSummoner", ui);
 		go.SetActive(false);
@@ -136,11 +135,12 @@ public static class DeckScene
 		popup.canvasLevelUp.SetActive(false);
 		popup.canvasPopupSummoner.SetActive(false);
 		go.SetActive(true);
-		return popup;
+		info.popupSummoner = popup;
+		info.imageSummoner.gameObject.AddComponent<Button>().onClick.AddListener(popup.ShowPopupSummoner);
 	}
 
-	// The top bar (UserInfoPanelGUI); a tap on the summoner opens its popup.
-	static void TopBar(Transform ui, PopupSummoner summoner)
+	// The top bar (UserInfoPanelGUI) with the summoner's popup.
+	static void TopBar(Transform ui)
 	{
 		GameObject bar = MatchScene.Make("UserInfoPanel", ui);
 		bar.SetActive(false);
@@ -150,11 +150,11 @@ public static class DeckScene
 		info.userImage = MatchScene.Ui<Image>("UserImage", bar.transform);
 		info.textUsername = Text("Username", bar.transform);
 		info.textTropy = Text("Trophies", bar.transform);
-		info.imageSummoner = Button("Summoner", bar.transform, summoner.ShowPopupSummoner).gameObject.AddComponent<Image>();
+		info.imageSummoner = MatchScene.Ui<Image>("Summoner", bar.transform);
 		info.levelSummoner = Text("Level", bar.transform);
 		info.summonerXpValue = Text("Xp", bar.transform);
 		info.summonerBarXp = MatchScene.Ui<Image>("XpBar", bar.transform);
-		info.popupSummoner = summoner;
+		SummonerPopup(ui, info);
 		bar.SetActive(true);
 	}
 
