@@ -4,10 +4,10 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-// The host's part for Deck_Scene: the camera and element tints (CardElements) of the 3D units, the top bar with the summoner's popup, the boxes of the
-// deck and of the army (DeckViewController, a box named "<name>_<element>" each), the unit popup with its evolution
-// popup, and a Home button. Also the parts that other scenes take from here: Home's deck button and the match's
-// unit popup (PopupPedina).
+// The host's part for Deck_Scene: the camera and element tints (CardElements) of the 3D units, the top bar with the
+// summoner's popup, the boxes of the deck and of the army (DeckViewController, a box named "<name>_<element>" each),
+// the unit popup with its evolution popup, and a Home button. Also the parts that other scenes take from here: Home's
+// deck button (and a top bar's summoner popup) and the match's unit popup (PopupPedina).
 public static class DeckScene
 {
 	public static void Build()
