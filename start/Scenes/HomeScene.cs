@@ -15,7 +15,10 @@ public static class HomeScene
 		MatchScene.Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
 		Transform ui = MatchScene.Make("Canvas").AddComponent<Canvas>().transform;
 		ui.gameObject.SetActive(false);
-		UserInfoPanelGUI info = Wiring.Fill(MatchScene.Make("UserInfoPanel", ui).AddComponent<UserInfoPanelGUI>());
+		UserInfoPanelGUI info = MatchScene.Make("UserInfoPanel", ui).AddComponent<UserInfoPanelGUI>();
+		info.imageSummoner = MatchScene.Ui<Image>("imageSummoner", info.transform);
+		DeckScene.SummonerPopup(ui, info);
+		Wiring.Fill(info);
 		HomeGuiController home = MatchScene.Make("HomeGuiController", ui).AddComponent<HomeGuiController>();
 		home.userInfoPanel = info;
 		Wiring.Fill(home);
@@ -42,6 +45,7 @@ public static class HomeScene
 		info.textTropy.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonLeaderboardPressed);
 		info.textSoftMoney.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonSoftMoneyPressed);
 		info.textHardMoney.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonHardMoneyPressed);
+		DeckScene.HomeButton(ui);
 
 		PopupController popups = MatchScene.Make("Popups", ui).AddComponent<PopupController>();
 		popups.popupOpenChest = Popup<PopupStoreOpenChest>("PopupOpenChest", ui);
