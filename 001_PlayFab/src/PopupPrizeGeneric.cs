@@ -129,9 +129,8 @@ public class PopupPrizeGeneric : MonoBehaviour
                 }, 0, coins, 1f).SetDelay(0.5f).OnComplete(() =>
                 {
                     coinGainSound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
-                    // With no chest, finishing a count-up turns on OpenNowButton, not
-                    // TapToContinueButton.
-                    if (!(chestType != ChestType.NONE))
+                    // With a chest, finishing a count-up turns on OpenNowButton.
+                    if (chestType != ChestType.NONE)
                     {
                         OpenNowButton.SetActive(true);
                     }
@@ -149,7 +148,7 @@ public class PopupPrizeGeneric : MonoBehaviour
                 }, 0, gems, 1f).SetDelay(0.5f).OnComplete(() =>
                 {
                     hardGainSound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
-                    if (!(chestType != ChestType.NONE))
+                    if (chestType != ChestType.NONE)
                     {
                         OpenNowButton.SetActive(true);
                     }

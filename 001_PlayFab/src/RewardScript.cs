@@ -56,9 +56,11 @@ public class RewardScript : MonoBehaviour
         // Training matches award no trophies, so only the money amounts and the chest are shown.
         if (MatchManager.Instance.GetMatchInfo().training) {
 
-            // A training run that has already ended and needs no end notice is simply cleared.
+            // A training run that has already ended and needs no end notice is simply cleared, and
+            // the top bar shows what the economy holds.
             if (MatchManager.Instance.trainingInfo.end && !MatchManager.Instance.notifyTrainingEnd) {
                 MatchManager.Instance.DeleteDrop();
+                homeGuiController.userInfoPanel.SetEconomyInfo();
                 return;
             }
             
@@ -100,16 +102,12 @@ public class RewardScript : MonoBehaviour
         }
         else
         {
-            List<StoredChestInfo> notFreeChestList = GameUtility.chest.notFreeChestList;
-            // Every new paid chest restarts the win animation, and each extra PartTwo invoke runs
-            // the end sequence again.
-            for (int i = 0; i < notFreeChestList.Count; i++)
+            // The new paid chests go to their slots with one win animation.
+            StoredChestInfo newChest = GameUtility.chest.notFreeChestList.Find(x => x.isNew);
+            if (newChest != null)
             {
-                if (notFreeChestList[i].isNew)
-                {
-                    chest = notFreeChestList[i].ctype;
-                    StartWinAnimation();
-                }
+                chest = newChest.ctype;
+                StartWinAnimation();
             }
         }
     }

@@ -61,6 +61,23 @@ public static class HomeScene
 		speedUp.buttonSpeedUp = Wiring.Button("SpeedUp", speedUp.transform, speedUp.BuyButtonPressed).gameObject;
 		speedUp.backButton = Wiring.Button("Back", speedUp.transform, speedUp.CloseButtonPressed).gameObject;
 		popups.popupSettings = SettingsPopup.Build(ui);
+		PopupReview review = popups.popupReview = MatchScene.Make("PopupReview", ui).AddComponent<PopupReview>();
+		review.canvas = MatchScene.Make("canvas", review.transform);
+		review.starButtons = new Button[5];
+		review.starFillImages = Wiring.Items("Fill", review.canvas.transform, 5);
+		for (int i = 0; i < 5; i++)
+		{
+			int star = i;
+			review.starButtons[i] = Wiring.Button("Star" + i, review.canvas.transform, () => review.ButtonStarPressed(star));
+			review.starFillImages[i].SetActive(false);
+		}
+		Wiring.Button("Yes", review.canvas.transform, review.ButtonYesPressed);
+		Wiring.Button("No", review.canvas.transform, review.ButtonNoPressed);
+		Wiring.Button("Maybe", review.canvas.transform, review.ButtonMaybePressed);
+		review.canvas.SetActive(false);
+		popups.popupNews = Wiring.Fill(MatchScene.Make("PopupNews", ui).AddComponent<PopupNews>());
+		Wiring.Button("Close", popups.popupNews.canvas.transform, popups.popupNews.Hide);
+		popups.popupNews.canvas.SetActive(false);
 		Wiring.Fill(popups);
 
 		PanelChestHome chests = MatchScene.Make("Chests", ui).AddComponent<PanelChestHome>();
