@@ -21,7 +21,7 @@ using UnityEngine.UI;
 //   drag CARD CELL       the hand card (its number in show) dragged onto the board cell "x,y"; CARD may also be
 //                        the cell "x,y" of one of the player's units, dragged to another cell
 //   type PATH TEXT       sets an input field's text
-//   wait SECONDS         that much stand-in time passes
+//   wait SECONDS         that much time passes, on the stand-in clock and the device's date
 public static class Play
 {
 	// Runs one command; false for quit.
@@ -40,7 +40,7 @@ public static class Play
 			else if (command == "drag" && words.Length == 3) acted = Drag(words[1], words[2], output);
 			else if (command == "type" && words.Length == 3) acted = Type(words[1], words[2], output);
 			else if (command == "wait" && words.Length == 2 && float.TryParse(words[1], NumberStyles.Float, CultureInfo.InvariantCulture, out seconds))
-				EngineLoop.Run(Mathf.CeilToInt(seconds / EngineLoop.frameTime));
+				Wait(seconds);
 			else
 			{
 				output.WriteLine("commands: show, tap PATH, drag CARD CELL, type PATH TEXT, wait SECONDS, quit");
@@ -55,6 +55,20 @@ public static class Play
 		if (acted) Settle();
 		output.WriteLine("scene: " + SceneManager.GetActiveScene().name);
 		return true;
+	}
+
+	// The player waits: the frames run at the pace of the clock, so the device's date (DateTime.Now, which the
+	// chests' timers read) moves with the stand-in time, as on a device.
+	static void Wait(float seconds)
+	{
+		System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+		int frames = Mathf.CeilToInt(seconds / EngineLoop.frameTime);
+		for (int i = 1; i <= frames; i++)
+		{
+			EngineLoop.Step();
+			int ahead = (int)(i * EngineLoop.frameTime * 1000 - clock.ElapsedMilliseconds);
+			if (ahead > 0) System.Threading.Thread.Sleep(ahead);
+		}
 	}
 
 	// The path of an object in its scene: its parents' names and its own, joined by '/'.

@@ -680,8 +680,10 @@ public class ChestUtility : MonoBehaviour {
 
 			if(retVal.Count >= numtap && numCardAvalable > 0)
 			{
-				// Assumes a COMMON group exists; with no common group yet this Find returns null.
-				retVal.Find(x => x.rarity == Rarity.COMMON).numOfCard += numCardAvalable;
+				// The rest joins the common group, or makes one when the rolls gave none yet.
+				CardExtraction common = retVal.Find(x => x.rarity == Rarity.COMMON);
+				if (common == null) retVal.Add(new CardExtraction(Rarity.COMMON, numCardAvalable));
+				else common.numOfCard += numCardAvalable;
 				numCardAvalable = 0;
 			}
 		}
@@ -745,7 +747,9 @@ public class ChestUtility : MonoBehaviour {
 
 			if(retVal.Count >= numtap && numCardAvalable > 0)
 			{
-				retVal.Find(x => x.rarity == Rarity.COMMON).numOfCard += numCardAvalable;
+				CardExtraction common = retVal.Find(x => x.rarity == Rarity.COMMON);
+				if (common == null) retVal.Add(new CardExtraction(Rarity.COMMON, numCardAvalable));
+				else common.numOfCard += numCardAvalable;
 				numCardAvalable = 0;
 			}
 		}

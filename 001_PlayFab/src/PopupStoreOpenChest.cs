@@ -171,9 +171,10 @@ public class PopupStoreOpenChest : MonoBehaviour {
             originalCardPosition = cardObject.transform.localPosition;
         }
 
-        // A failed purchase leaves the canvas open with nothing extracted.
+        // A failed purchase closes the canvas with nothing extracted.
         if (!prize && !EconomyManager.Instance.BuyChest(chestInfo))
         {
+            Hide();
             return;
         }
 

@@ -349,7 +349,7 @@ public class PopupStoreSpeedUp : MonoBehaviour {
 
         if (Input.GetKeyUp(KeyCode.Escape) && canvas.activeSelf)
         {
-            canvas.SetActive(false);
+            CloseButtonPressed();
 
             return;
         }
