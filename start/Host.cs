@@ -17,6 +17,7 @@ public static class Host
 		{ "Tutorial_Parte_3", TutorialScene.Build },
 		{ "SummonerSelection_Scene", SummonerSelectionScene.Build },
 		{ "Home_Scene", HomeScene.Build },
+		{ "Store_Scene", StoreScene.Build },
 		{ MatchManager.matchScene, MatchScene.Build },
 	};
 

@@ -163,9 +163,11 @@ public class EconomyManager : MonoBehaviour
 
 	/// <summary>
 	/// Online the change goes to the server and the balance (kept also in the saved copy) is
-	/// updated when it answers; otherwise the saved copy changes at once.
+	/// updated when it answers; otherwise the saved copy changes at once. paid runs once the money
+	/// is taken, before the listeners are told; a refused charge runs nothing and shows the
+	/// empty-money notice.
 	/// </summary>
-	private void ChangeMoney(string currency, int delta, bool notify)
+	private void ChangeMoney(string currency, int delta, bool notify, Action paid = null)
 	{
 		if (delta == 0)
 			return;
@@ -178,6 +180,8 @@ public class EconomyManager : MonoBehaviour
 			else
 				info.hm = Mathf.Max(0, info.hm + delta);
 			Save(info);
+			if (paid != null)
+				paid();
 			if (notify)
 				EconomyStatusUpdated();
 			return;
@@ -190,11 +194,15 @@ public class EconomyManager : MonoBehaviour
 			else
 				info.hm = result.Balance;
 			Save(info);
+			if (paid != null)
+				paid();
 			if (notify)
 				EconomyStatusUpdated();
 		};
 		Action<PlayFabError> error = (PlayFabError e) => {
 			Debug.LogError("EconomyManager: " + currency + " change of " + delta + " failed: " + e.ErrorMessage);
+			if (paid != null)
+				NotificationManager.Instance.ShowNotificationEmptyMoney(currency == HARD_MONEY);
 			// The listeners redraw with the unchanged balance.
 			EconomyStatusUpdated();
 		};
@@ -403,7 +411,8 @@ public class EconomyManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Pays and adds the copies to the army; false when not buyable or not affordable.
+	/// Pays, then adds the copies to the army once the coins are taken; false when not buyable or
+	/// not affordable.
 	/// </summary>
 	private bool BuyCards(int characterId, Rarity rarity, int count)
 	{
@@ -413,13 +422,13 @@ public class EconomyManager : MonoBehaviour
 		if (cost > GetSoftMoney())
 			return false;
 
-		Chest bought = new Chest();
-		for (int i = 0; i < count; i++)
-			bought.pedineList.Add(DeckManager.Instance.GetArmyCloneByCharacterId(characterId));
-		DeckManager.Instance.AddChestExtracted(bought);
-		AddPurchased(true, characterId, count);
-
-		ChangeMoney(SOFT_MONEY, -cost, true);
+		ChangeMoney(SOFT_MONEY, -cost, true, () => {
+			Chest bought = new Chest();
+			for (int i = 0; i < count; i++)
+				bought.pedineList.Add(DeckManager.Instance.GetArmyCloneByCharacterId(characterId));
+			DeckManager.Instance.AddChestExtracted(bought);
+			AddPurchased(true, characterId, count);
+		});
 		return true;
 	}
 
@@ -497,13 +506,13 @@ public class EconomyManager : MonoBehaviour
 		if (cost > GetSoftMoney())
 			return false;
 
-		Chest bought = new Chest();
-		for (int i = 0; i < count; i++)
-			bought.runeList.Add(DeckManager.Instance.GetRuneCloneById(runeId));
-		DeckManager.Instance.AddChestExtracted(bought);
-		AddPurchased(false, runeId, count);
-
-		ChangeMoney(SOFT_MONEY, -cost, true);
+		ChangeMoney(SOFT_MONEY, -cost, true, () => {
+			Chest bought = new Chest();
+			for (int i = 0; i < count; i++)
+				bought.runeList.Add(DeckManager.Instance.GetRuneCloneById(runeId));
+			DeckManager.Instance.AddChestExtracted(bought);
+			AddPurchased(false, runeId, count);
+		});
 		return true;
 	}
 	#endregion
@@ -528,8 +537,7 @@ public class EconomyManager : MonoBehaviour
 		if (cost > GetHardMoney())
 			return false;
 
-		ChangeMoney(HARD_MONEY, -cost, false);
-		ChangeMoney(SOFT_MONEY, NumOfCoinsForPack(index), true);
+		ChangeMoney(HARD_MONEY, -cost, false, () => ChangeMoney(SOFT_MONEY, NumOfCoinsForPack(index), true));
 		return true;
 	}
 	#endregion

@@ -50,11 +50,16 @@ public class PopupStoreBuyCard : MonoBehaviour
     }
 
     /// <summary>
-    /// Re-enables the buttons that a purchase disabled, once the economy reports the result.
+    /// Re-enables the buttons that a purchase disabled, once the economy reports the result, and
+    /// redraws the counts and costs: a purchase is granted when the server takes the money.
     /// </summary>
     void EconomyStatusUpdated()
     {			buttonAll.interactable = true;
         buttonSingle.interactable = true;
+        if (activeSelf && pedina != null)
+            SetPopupPedina(pedina);
+        else if (activeSelf && runa != null)
+            SetPopupRuna(runa);
     }
 
     public void SetPopupPedina(PedinaInfo pedina)

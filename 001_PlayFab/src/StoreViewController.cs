@@ -39,12 +39,15 @@ public class StoreViewController : MonoBehaviour {
 		DOTween.To(()=>scroll.verticalNormalizedPosition, x=>scroll.verticalNormalizedPosition = x, 0.3f, 0.5f).SetEase(Ease.OutQuad);
 	}
 
+	// Only the slots the offer has filled: the others hold no card yet.
 	public void UpdateEconomyInfo() {
 		foreach (PanelSingleCardStore cardBox in cardStoreList) {
-			cardBox.RedrawBox();
+			if (cardBox.gameObject.activeSelf)
+				cardBox.RedrawBox();
 		}
 		foreach (PanelSingleRuneStore cardBox in runeStoreList) {
-			cardBox.RedrawBox();
+			if (cardBox.gameObject.activeSelf)
+				cardBox.RedrawBox();
 		}
 	}
 

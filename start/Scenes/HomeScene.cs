@@ -39,6 +39,7 @@ public static class HomeScene
 		camp.icon = MatchScene.Ui<Image>("Icon", camp.transform);
 		camp.GetComponent<Button>().onClick.AddListener(camp.ButtonTrainingcampPressed);
 
+		StoreScene.Home(ui, info);
 		bar.SetActive(true);
 		go.SetActive(true);
 		widget.SetActive(true);
