@@ -40,12 +40,11 @@ public static class HomeScene
 		ButtonHomeFacebookFriends facebook = MatchScene.Ui<Button>("FacebookFriends", ui).gameObject.AddComponent<ButtonHomeFacebookFriends>();
 		facebook.GetComponent<Button>().onClick.AddListener(facebook.Buttonclick);
 		Wiring.Fill(MatchScene.Make("SeasonCup", ui).AddComponent<PanelSeasonCupInfo>());
-		// The top bar's own buttons: the profile, the leaderboard, the store's coin and gem tabs.
+		// The top bar's own buttons: the profile, the leaderboard (the store's coin and gem tabs go with the store's button).
 		info.userImage.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonUserInfoPressed);
 		info.textTropy.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonLeaderboardPressed);
-		info.textSoftMoney.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonSoftMoneyPressed);
-		info.textHardMoney.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonHardMoneyPressed);
 		DeckScene.HomeButton(ui);
+		StoreScene.Home(ui, info);
 
 		PopupController popups = MatchScene.Make("Popups", ui).AddComponent<PopupController>();
 		popups.popupOpenChest = Popup<PopupStoreOpenChest>("PopupOpenChest", ui);
