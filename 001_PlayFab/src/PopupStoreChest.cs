@@ -111,9 +111,8 @@ public class PopupStoreChest : MonoBehaviour {
 			else
 			{
 				costValue.color = Color.white;
+				chest3D.Shake();
 			}
-			// Shake runs even after Close on the hard-money path, unlike the soft-money branch.
-			chest3D.Shake();
 		}
 		else
 		{

@@ -47,10 +47,7 @@ public static class HomeScene
 		StoreScene.Home(ui, info);
 
 		PopupController popups = MatchScene.Make("Popups", ui).AddComponent<PopupController>();
-		popups.popupOpenChest = Popup<PopupStoreOpenChest>("PopupOpenChest", ui);
-		popups.popupOpenChest.allCanvas = popups.popupOpenChest.gameObject;
-		popups.popupOpenChest.GetComponent<Button>().onClick.AddListener(popups.popupOpenChest.BackgroundTapped);
-		popups.popupOpenChest.cardObject.armyStars = Wiring.Items("Star", popups.popupOpenChest.cardObject.transform, 5);
+		popups.popupOpenChest = OpenChestPopup(ui);
 		PopupStoreSpeedUp speedUp = popups.popupSpeedupChest = Popup<PopupStoreSpeedUp>("PopupSpeedUp", ui);
 		speedUp.canvas = speedUp.gameObject;
 		speedUp.popupController = popups;
@@ -119,8 +116,18 @@ public static class HomeScene
 		ui.gameObject.SetActive(true);
 	}
 
+	// The reveal of a chest: a tap on its background shows the next card or rune.
+	internal static PopupStoreOpenChest OpenChestPopup(Transform ui)
+	{
+		PopupStoreOpenChest popup = Popup<PopupStoreOpenChest>("PopupOpenChest", ui);
+		popup.allCanvas = popup.gameObject;
+		popup.GetComponent<Button>().onClick.AddListener(popup.BackgroundTapped);
+		popup.cardObject.armyStars = Wiring.Items("Star", popup.cardObject.transform, 5);
+		return popup;
+	}
+
 	// A popup: its root holds the component and is the canvas it shows and hides; a tap on its background is its button.
-	static T Popup<T>(string name, Transform ui) where T : Component
+	internal static T Popup<T>(string name, Transform ui) where T : Component
 	{
 		GameObject go = MatchScene.Ui<Button>(name, ui).gameObject;
 		go.SetActive(false);

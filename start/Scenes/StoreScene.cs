@@ -5,7 +5,8 @@ using UnityEngine.UI;
 
 // The host's part for Store_Scene: the top bar, the offer's timer, five card and three rune tiles (the server's
 // cards and runes of a day), the two coin packs of the price table, the card/rune and coin-pack popups and the
-// close button. Home's store button comes from Home(). Store chests are not built.
+// close button, the chests on sale (rare and extraordinary for coins, legendary for gems) with their popup and
+// reveal. Home's store button comes from Home().
 public static class StoreScene
 {
 	public static void Build()
@@ -39,6 +40,29 @@ public static class StoreScene
 			tile.boxButton.onClick.AddListener(tile.BoxPressed);
 			view.cardStoreList.Add(tile);
 		}
+		GameObject onSaleChests = MatchScene.Make("Chests", ui);
+		onSaleChests.SetActive(false);
+		PanelChestStore chests = onSaleChests.AddComponent<PanelChestStore>();
+		chests.chestPanelArray = new PanelSingleChestConsumable[3];
+		ChestType[] onSale = { ChestType.RARE_CHEST, ChestType.EXTRAORDINARY, ChestType.LEGGENDARY };
+		for (int i = 0; i < onSale.Length; i++)
+		{
+			PanelSingleChestConsumable chest = MatchScene.Ui<Button>(onSale[i].ToString(), chests.transform).gameObject.AddComponent<PanelSingleChestConsumable>();
+			chest.chestType = onSale[i];
+			chest.buttonBuy = MatchScene.Make("buttonBuy", chest.transform);
+			chest.buttonBuy.AddComponent<EffectSpriteShine>();
+			chest.GetComponent<Button>().onClick.AddListener(chest.ChestPressed);
+			chests.chestPanelArray[i] = Wiring.Fill(chest);
+		}
+		PopupStoreChest info = view.popupController.popupInfoChestConsumable = HomeScene.Popup<PopupStoreChest>("PopupChest", ui);
+		info.canvas = info.gameObject;
+		info.stripeDescription = new TextMeshProUGUI[6];
+		for (int i = 0; i < 6; i++) info.stripeDescription[i] = MatchScene.Ui<TextMeshProUGUI>("Stripe" + i, info.transform);
+		Wiring.Button("Buy", info.transform, info.BuyButtonPressed);
+		Wiring.Button("Close", info.transform, info.CloseButtonPressed);
+		view.popupController.popupOpenChest = HomeScene.OpenChestPopup(ui);
+		onSaleChests.SetActive(true);
+
 		view.runeStoreList = new List<PanelSingleRuneStore>();
 		for (int i = 1; i <= 3; i++)
 		{

@@ -143,4 +143,23 @@ public class StoreTests : GameTest
 		Assert.Equal("Not enough gems", NotificationManager.Instance.lastMessage);
 		Assert.Equal(0, Money("sm", 0));
 	}
+
+	[Fact]
+	public void AStoreChestBoughtWithCoinsOpensAtOnceAndOneWithoutGemsIsRefused()
+	{
+		InStore(1000, 0);
+		ChestElement rare = GameUtility.chest.GetChestByType(ChestType.RARE_CHEST);
+		int price = EconomyManager.Instance.CalculateChestCost(rare);
+		Play("tap Canvas/Chests/RARE_CHEST");
+		Play("tap Canvas/PopupChest/Buy");
+		Assert.Contains("text Canvas/UserInfoPanel/SoftMoney: " + (1000 - price) + "\n", Show());
+		int revealed = 0;
+		for (; revealed < 20 && Show().Contains("button Canvas/PopupOpenChest"); revealed++) Play("tap Canvas/PopupOpenChest");
+		Assert.True(revealed > 1, "the chest was revealed card by card");
+
+		Play("tap Canvas/Chests/LEGGENDARY");
+		Play("tap Canvas/PopupChest/Buy");
+		Assert.Equal("Not enough gems", NotificationManager.Instance.lastMessage);
+		Assert.DoesNotContain("button Canvas/PopupOpenChest", Show());
+	}
 }
