@@ -19,6 +19,7 @@ public static class Host
 		{ "Home_Scene", HomeScene.Build },
 		{ "Deck_Scene", DeckScene.Build },
 		{ MatchManager.matchScene, MatchScene.Build },
+		{ QuestScene.editorScene, QuestScene.Build },
 	};
 
 	static void OnSceneLoaded(Scene scene, LoadSceneMode mode)

@@ -165,11 +165,14 @@ public class BoardManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Training matches take the schema of their step, every other match the first one (the
-	/// index GetTrainingSchema also falls back on). Null when the schemas are not loaded.
+	/// A quest match takes its own walls, training matches the schema of their step, every other
+	/// match the first one (the index GetTrainingSchema also falls back on). Null when the schemas
+	/// are not loaded.
 	/// </summary>
 	BoardSchema GetMatchSchema()
 	{
+		if (MatchManager.Instance != null && MatchManager.Instance.GetMatchInfo().walls != null)
+			return QuestWallSchema.CovertToBoardSchema(MatchManager.Instance.GetMatchInfo().walls);
 		BoardSchemaUtility utility = FindObjectOfType<BoardSchemaUtility>();
 		if (utility == null || !utility.isActive)
 			return null;

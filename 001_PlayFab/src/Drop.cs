@@ -28,6 +28,8 @@ public class Drop
 	public int enemyTrophy;
 
 	public int userTrophy;
+	// A quest match's walls, placed instead of the arena's board schema.
+	public QuestWallSchema walls;
 
 	public Drop()
 	{

@@ -59,6 +59,9 @@ public class MapDot : MonoBehaviour
 		// Hides the button's own image at once; the instantiated graphic draws the node instead.
 		this.gameObject.GetComponent<Image>().DOFade(0,0);
 
+		// The label, the tap and the graphic are set once: OnEnable runs again each time the map shows.
+		if(dotGraphic == null)
+		{
 		// Assumes that any child holds a TextMeshProUGUI; a child without one makes this line
 		// throw.
 		if(gameObject.transform.childCount > 0)
@@ -79,6 +82,7 @@ public class MapDot : MonoBehaviour
 		go.transform.localScale = Vector3.one;
 		dotGraphic = go.GetComponent<StoryModePallinoPrefab>();
 		dotGraphic.controller = this;
+		}
 
 		//gestione di quest e storie..
 		if(idQuest < 0 && idStoria < 0)
@@ -382,7 +386,8 @@ public class MapDot : MonoBehaviour
 		}
 		else if(quest != null)
 		{
-			QuestManager.Instance.GoToQuest(quest);
+			// The quest's panel lists its matches; its Play starts the next one.
+			QuestManager.Instance.ShowQuest(quest, string.Empty);
 		}
 	}
 

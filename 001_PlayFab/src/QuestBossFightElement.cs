@@ -41,15 +41,14 @@ public class QuestBossFightElement : ScriptableObject
 
 
 	/// <summary>
-	/// Every pawn gets customId 1, because the counter is never incremented. The deck is changed in
-	/// place and returned.
+	/// Numbers the pawns 1, 2, ... The deck is changed in place and returned.
 	/// </summary>
 	public static DeckEnemy PrepareEnemyDeck(DeckEnemy bfDeck)
 	{
 		int customId = 1;
 		foreach(var pedina in bfDeck.deck)
 		{
-			pedina.customId = customId;
+			pedina.customId = customId++;
 		}
 
 		return bfDeck;

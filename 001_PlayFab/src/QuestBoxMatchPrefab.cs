@@ -44,8 +44,10 @@ public class QuestBoxMatchPrefab : MonoBehaviour {
 		currentMatch = matchElement;
 		currentBossFight = null;
         matchName.text = SmartLocalization.LanguageManager.Instance.GetTextValue("MATCH_TITLE_" + currentMatch.idMatch);
-		softMoneyValueText.text = currentMatch.drop.droppedSoftMoney.ToString();
-		hardMoneyValueText.text = currentMatch.drop.droppedHardMoney.ToString();
+		// A wave match pays its dropOrde.
+		Drop drop = currentMatch.matchType == QuestMatchElement.Type.ORDE ? (Drop)currentMatch.dropOrde : currentMatch.drop;
+		softMoneyValueText.text = drop.droppedSoftMoney.ToString();
+		hardMoneyValueText.text = drop.droppedHardMoney.ToString();
 	}
 
 	public void SetInfo(QuestBossFightElement bossfightElement){

@@ -179,8 +179,7 @@ public class QuestManager : MonoBehaviour
 			orde.pedinaOrde = QuestMatchElement.PrepareEnemyDeckOrde(match.deck);
 			// Without a set count, the waves are as many as the highest wave number.
 			orde.numOfOndate = match.dropOrde != null && match.dropOrde.numOfOndate > 0 ? match.dropOrde.numOfOndate : orde.pedinaOrde.Select(x => x.ordataNum).DefaultIfEmpty(0).Max();
-			orde.droppedEnemyDeck = new DeckEnemy();
-			orde.droppedEnemyDeck.summonerLevel = match.deck.levelSummoner;
+			orde.droppedEnemyDeck = QuestMatchElement.PrepareEnemyDeck(match.deck, match.matchType);
 			CopyReward(match.dropOrde, orde);
 			drop = orde;
 		}
@@ -193,6 +192,7 @@ public class QuestManager : MonoBehaviour
 		}
 		drop.enemySummonerID = match.deck.idSummoner;
 		drop.enemyUsername = LanguageManager.Instance.GetTextValue("MATCH_TITLE_" + match.idMatch);
+		drop.walls = match.walls;
 		return drop;
 	}
 
@@ -207,6 +207,7 @@ public class QuestManager : MonoBehaviour
 		drop.droppedEnemyDeck = QuestBossFightElement.PrepareEnemyDeck(QuestMatchElement.PrepareEnemyDeck(boss.deck, QuestMatchElement.Type.NORMAL));
 		drop.enemySummonerID = boss.deck.idSummoner;
 		drop.enemyUsername = LanguageManager.Instance.GetTextValue("BOSS_FIGHT_" + boss.idMatch);
+		drop.walls = boss.walls;
 		CopyReward(boss.drop, drop);
 		return drop;
 	}

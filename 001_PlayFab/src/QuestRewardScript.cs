@@ -30,9 +30,9 @@ public class QuestRewardScript : MonoBehaviour
         hardGainSound = RuntimeManager.CreateInstance("event:/GUI/gems_gain");
 
         questGuiController = FindObjectOfType<QuestGuiController>();
-        // Without a MatchManager or a GUI controller, nothing is shown and the drop is left
-        // untouched.
-        if (MatchManager.Instance == null || questGuiController == null)
+        // Without a MatchManager or a GUI controller, or after another match (RewardScript's),
+        // nothing is shown and the drop is left untouched.
+        if (MatchManager.Instance == null || questGuiController == null || !(MatchManager.Instance.GetMatchInfo() is DropElementQuest || MatchManager.Instance.GetMatchInfo() is DropOrdeQuest || MatchManager.Instance.GetMatchInfo() is DropBossfightQuest))
         {
             return;
         }

@@ -116,7 +116,7 @@ public class QuestSetterController : MonoBehaviour
     }
     void SetQuestMatchNormalToModify(QuestMatchElement questMatchElement)
     {
-        createNewMatch.gameObject.SetActive(false);
+        getQuestMatchGenerator.gameObject.SetActive(false);
         createQuestMatchGeneratorNormal.modifyQuestMatchElement = questMatchElement;
         createQuestMatchGeneratorNormal.gameObject.SetActive(true);
     }
@@ -326,7 +326,7 @@ public class QuestSetterController : MonoBehaviour
                     }
                 }
             }
-            error = CheckPerfectIntegrity(match.idMatch);
+            error |= CheckPerfectIntegrity(match.idMatch);
 
             if (error)
             {
@@ -341,19 +341,24 @@ public class QuestSetterController : MonoBehaviour
         }
         return !error;
     }
+    /// <summary>
+    /// A match belongs to one quest: each use of its id after the first is an error.
+    /// </summary>
     bool CheckPerfectIntegrity(int idMatch)
     {
         bool error = false;
+        bool found = false;
         List<QuestElement> questList = Resources.LoadAll("Quests", typeof(QuestElement)).Cast<QuestElement>().ToList();
         foreach (QuestElement quest in questList)
         {
             foreach (int idInMatchQuest in quest.listOfMatchId)
             {
-                if (idInMatchQuest == idMatch)
+                if (idInMatchQuest == idMatch && found)
                 {
                     error = true;
                     Debug.LogError("Trovato un match con ID " + idMatch + " nella quest " + quest.idQuest);
                 }
+                found |= idInMatchQuest == idMatch;
 
             }
         }

@@ -28,7 +28,7 @@ public class QuestWallSchema
 	public static BoardSchema CovertToBoardSchema(QuestWallSchema wallSchema)
 	{
 		BoardSchema bs = UnityEngine.ScriptableObject.CreateInstance<BoardSchema>();
-		bs.schema = wallSchema.coordinate.ConvertAll(c => new BoardBox { coordinates = c });
+		bs.schema = wallSchema.coordinate.ConvertAll(c => new BoardBox { coordinates = c, stuff = UnityEngine.Resources.Load<UnityEngine.GameObject>("Board/Wall") });
 		return bs;
 	}
 }

@@ -53,6 +53,9 @@ public class RewardScript : MonoBehaviour
         }
         Drop drop = MatchManager.Instance.GetMatchInfo();
         
+        // A quest match's drop is QuestRewardScript's.
+        if (drop is DropElementQuest || drop is DropOrdeQuest || drop is DropBossfightQuest) return;
+
         // Training matches award no trophies, so only the money amounts and the chest are shown.
         if (MatchManager.Instance.GetMatchInfo().training) {
 

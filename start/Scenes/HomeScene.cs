@@ -100,6 +100,7 @@ public static class HomeScene
 		reward.chestPanel = MatchScene.Make("Chest", reward.winPanel.transform);
 		Wiring.Fill(reward);
 		reward.winPanel.SetActive(false);
+		QuestScene.Home(ui, info);
 		ui.gameObject.SetActive(true);
 	}
 

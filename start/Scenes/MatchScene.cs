@@ -160,6 +160,7 @@ public static class MatchScene
 		gm.startMana = 3;
 		gm.leftDeck = Deck("LeftDeck", handGrid, tutorial);
 		gm.rightDeck = Deck("RightDeck", null, tutorial);
+		gm.rightDeck.ondateRimanenti = Ui<TextMeshProUGUI>("Waves", ui.transform);
 		if (tutorial) tutorialAI.deck = gm.rightDeck.slotManager;
 		// The result screen's exit (the tutorial's own goes to the summoner selection).
 		if (!tutorial)
