@@ -20,6 +20,7 @@ public static class Host
 		{ "Deck_Scene", DeckScene.Build },
 		{ "Store_Scene", StoreScene.Build },
 		{ MatchManager.matchScene, MatchScene.Build },
+		{ QuestScene.editorScene, QuestScene.Build },
 	};
 
 	static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
