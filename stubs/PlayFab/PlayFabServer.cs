@@ -38,6 +38,10 @@ namespace PlayFab
 		// A test's own call: the store receipt passes validation (once) and grants the catalog item itemId.
 		public static void AcceptReceipt(string receipt, string itemId) { acceptedReceipts[receipt] = itemId; }
 
+		// The title's administrator, as on the server's dashboard: bans an account (its logins fail), sets a title data key.
+		public static void BanUser(string playFabId) { ById(playFabId).banned = true; Save(); }
+		public static void SetTitleData(string key, string value) { TitleData[key] = value; }
+
 		internal class Failure : Exception
 		{
 			public readonly PlayFabErrorCode code;
@@ -49,6 +53,7 @@ namespace PlayFab
 		internal class Account
 		{
 			public string playFabId, customId, googleId, googleEmail, displayName;
+			public bool banned;
 			public DateTime created;
 			public DateTime? firstLogin, lastLogin;
 			public readonly Dictionary<string, UserDataRecord> data = new Dictionary<string, UserDataRecord>();
@@ -250,6 +255,7 @@ namespace PlayFab
 
 		static LoginResult LogIn(Account account, bool created)
 		{
+			if (account.banned) throw Fail(PlayFabErrorCode.AccountBanned, "The account making this request is currently banned");
 			DateTime? previous = account.lastLogin;
 			account.lastLogin = DateTime.UtcNow;
 			if (account.firstLogin == null) account.firstLogin = account.lastLogin;
@@ -337,7 +343,7 @@ namespace PlayFab
 			{
 				PlayFabId = account.playFabId,
 				Created = account.created,
-				TitleInfo = new UserTitleInfo { DisplayName = account.displayName, Created = account.created, FirstLogin = account.firstLogin, LastLogin = account.lastLogin, isBanned = false }
+				TitleInfo = new UserTitleInfo { DisplayName = account.displayName, Created = account.created, FirstLogin = account.firstLogin, LastLogin = account.lastLogin, isBanned = account.banned }
 			};
 			if (own)
 			{
