@@ -18,6 +18,7 @@ public static class Host
 		{ "SummonerSelection_Scene", SummonerSelectionScene.Build },
 		{ "Home_Scene", HomeScene.Build },
 		{ "Deck_Scene", DeckScene.Build },
+		{ "LogMatch_Scene", MatchLogScene.Build },
 		{ MatchManager.matchScene, MatchScene.Build },
 	};
 

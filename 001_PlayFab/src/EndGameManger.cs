@@ -49,6 +49,7 @@ public class EndGameManger : MonoBehaviour
 			pfm.TrackLeaderboardStat(trophyChange, Mathf.Max(0, EconomyManager.Instance.GetTrophy() + trophyChange));
 
 		MatchManager.Instance.SetMatchInfo(drop);
+		SaveManager.Instance.SaveMatchLog(MatchLogObject.SetDropForMatchLog(drop));
 		ShowResult(drop, trophyChange);
 	}
 

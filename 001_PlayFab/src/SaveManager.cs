@@ -224,6 +224,16 @@ public class SaveManager : MonoBehaviour
 		}
 		return log;
 	}
+
+	/// <summary>
+	/// A finished match joins the log, kept on this device only.
+	/// </summary>
+	public void SaveMatchLog(MatchLogObject match)
+	{
+		MatchLogWrapper log = LoadMatchLog();
+		log.listOfMatchLog.Add(match);
+		Write(MATCH_LOG_KEY, log.ToJSON(), false);
+	}
 	#endregion
 
 	#region REVIEW
