@@ -19,6 +19,7 @@ public static class Host
 		{ "Home_Scene", HomeScene.Build },
 		{ "Deck_Scene", DeckScene.Build },
 		{ "Store_Scene", StoreScene.Build },
+		{ "LogMatch_Scene", MatchLogScene.Build },
 		{ MatchManager.matchScene, MatchScene.Build },
 		{ QuestScene.editorScene, QuestScene.Build },
 	};
