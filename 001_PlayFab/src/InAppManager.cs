@@ -2,15 +2,18 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.Globalization;
+using PlayFab;
+using PlayFab.ClientModels;
 using UnityEngine;
+using UnityEngine.Purchasing;
 
 /// <summary>
-/// The in-app purchases of hard money (gem packs). The app store is not here: its billing answers
-/// on the next frame and answers unpaid, so nothing is granted; only a purchase that a test has
-/// marked paid (MarkPaid) is granted, through PlayFabManager's hard money. Every request is kept in
-/// purchaseRequests.
+/// The in-app purchases of hard money (gem packs): the server's catalog items sold for real money,
+/// bought at the app store (Unity Purchasing) with the prices it gives. A purchase opens the
+/// server's order, is paid at the store, its receipt goes to the server's validation and the order
+/// is confirmed, which grants the gems.
 /// </summary>
-public class InAppManager : MonoBehaviour
+public class InAppManager : MonoBehaviour, IStoreListener
 {
 	public static InAppManager Instance = null;
 
@@ -26,9 +29,13 @@ public class InAppManager : MonoBehaviour
 
 	public List<Product> products = new List<Product>();
 
-	public readonly List<string> purchaseRequests = new List<string>();
-	public readonly List<string> purchasesGranted = new List<string>();
-	private readonly List<string> paid = new List<string>();
+	private IStoreController controller;
+
+	// The store's receipt, and Google Play's payload in it
+	[Serializable]
+	private class Receipt { public string Payload; }
+	[Serializable]
+	private class GooglePayload { public string json; public string signature; }
 
 	void Awake()
 	{
@@ -48,6 +55,37 @@ public class InAppManager : MonoBehaviour
 		{
 			Instance = null;
 		}
+	}
+
+	// Once the server's catalog has come, the store is asked for its items sold for real money.
+	IEnumerator Start()
+	{
+		yield return new WaitUntil(() => PlayFabManager.Instance != null && PlayFabManager.Instance.catalogItems != null && PlayFabManager.Instance.catalogItems.Count > 0);
+		ConfigurationBuilder builder = ConfigurationBuilder.Instance(StandardPurchasingModule.Instance());
+		foreach (CatalogItem item in PlayFabManager.Instance.catalogItems)
+		{
+			if (item.RealCurrencyPrices != null)
+				builder.AddProduct(item.ItemId, ProductType.Consumable);
+		}
+		UnityPurchasing.Initialize(this, builder);
+	}
+
+	public void OnInitialized(IStoreController controller, IExtensionProvider extensions)
+	{
+		this.controller = controller;
+		foreach (UnityEngine.Purchasing.Product p in controller.products.all)
+		{
+			uint gems = 0;
+			CatalogItem item = PlayFabManager.Instance.GetCatalogItemById(p.definition.id);
+			if (item.Bundle != null && item.Bundle.BundledVirtualCurrencies != null)
+				item.Bundle.BundledVirtualCurrencies.TryGetValue("hm", out gems);
+			products.Add(new Product { id = p.definition.id, value = (int)gems, price = (float)p.metadata.localizedPrice, currency = p.metadata.isoCurrencyCode });
+		}
+	}
+
+	public void OnInitializeFailed(InitializationFailureReason error)
+	{
+		Debug.LogError("InAppManager: the store is not available: " + error);
 	}
 
 	private Product GetProduct(string id)
@@ -73,50 +111,56 @@ public class InAppManager : MonoBehaviour
 		return product != null ? product.currency : string.Empty;
 	}
 
-	/// <summary>
-	/// A test's own call: the billing will answer paid for the next purchase of this product.
-	/// </summary>
-	public void MarkPaid(string id)
-	{
-		paid.Add(id);
-	}
-
+	// The server's order first, then the store's payment.
 	public void OnPurchaseClicked(string id)
 	{
-		purchaseRequests.Add(id);
-		StartCoroutine(Purchase_CR(id));
+		PlayFabManager pfm = PlayFabManager.Instance;
+		if (controller == null || pfm == null || pfm.offlineMode)
+		{
+			PurchaseFailed(id, PurchaseFailureReason.PurchasingUnavailable.ToString());
+			return;
+		}
+		pfm.StartAndPayInAppPuchase(id, (StartPurchaseResult result) => controller.InitiatePurchase(id),
+			(PlayFabError error) => PurchaseFailed(id, error.ErrorMessage));
 	}
 
-	IEnumerator Purchase_CR(string id)
+	public void OnPurchaseFailed(UnityEngine.Purchasing.Product product, PurchaseFailureReason reason)
 	{
-		// The billing answers on a later frame.
-		yield return null;
+		PurchaseFailed(product.definition.id, reason.ToString());
+	}
 
-		Product product = GetProduct(id);
-		bool isPaid = product != null && paid.Remove(id);
+	// A paid purchase: the receipt goes to the server's validation, then the order is confirmed and its gems arrive.
+	public PurchaseProcessingResult ProcessPurchase(PurchaseEventArgs e)
+	{
+		string id = e.purchasedProduct.definition.id;
+		string currency = e.purchasedProduct.metadata.isoCurrencyCode;
+		int price = (int)(e.purchasedProduct.metadata.localizedPrice * 100);
+		string payload = JsonUtility.FromJson<Receipt>(e.purchasedProduct.receipt).Payload;
 		PlayFabManager pfm = PlayFabManager.Instance;
-
-		if (!isPaid || pfm == null || pfm.offlineMode)
+		if (Application.platform == RuntimePlatform.IPhonePlayer)
 		{
-			Debug.Log("InAppManager: purchase of " + id + " not paid");
-			PurchaseEnded(id);
-			yield break;
+			pfm.ValidateInAppPurchase(currency, price, payload);
 		}
-
-		pfm.AddHardMoney(product.value, (PlayFab.ClientModels.ModifyUserVirtualCurrencyResult result) => {
-			purchasesGranted.Add(id);
-			if (SaveManager.Instance != null)
-			{
-				EconomyInfoWrapper info = SaveManager.Instance.LoadEconomyInfo();
-				info.hm = result.Balance;
-				SaveManager.Instance.SaveEconomyInfo(info);
-			}
+		else
+		{
+			GooglePayload google = JsonUtility.FromJson<GooglePayload>(payload);
+			pfm.ValidateInAppPurchase(currency, price, google.json, google.signature);
+		}
+		pfm.ConfirmLastInAppPurchase((ConfirmPurchaseResult result) => {
+			pfm.virtualCurrency["hm"] += GetProduct(id).value;
+			EconomyInfoWrapper info = SaveManager.Instance.LoadEconomyInfo();
+			info.hm = pfm.GetHardMoney();
+			SaveManager.Instance.SaveEconomyInfo(info);
 			EconomyManager.EconomyStatusUpdated();
 			PurchaseEnded(id);
-		}, (PlayFab.PlayFabError error) => {
-			Debug.LogError("InAppManager: purchase of " + id + " not granted: " + error.ErrorMessage);
-			PurchaseEnded(id);
-		});
+		}, (PlayFabError error) => PurchaseFailed(id, error.ErrorMessage));
+		return PurchaseProcessingResult.Complete;
+	}
+
+	private void PurchaseFailed(string id, string message)
+	{
+		NotificationManager.Instance.ShowMessageWithAnimation(message);
+		PurchaseEnded(id);
 	}
 
 	/// <summary>

@@ -1126,7 +1126,6 @@ public class PlayFabManager : MonoBehaviour
 			Debug.Log("Got error confirm purchase inapp " + lastOrderId);
 			Debug.Log(error.ErrorMessage);
 		});
-		lastOrderId = null;
 	}
 
 	public void WritePlayerEvent(string eventName, Dictionary<string, object> body = null)

@@ -6,7 +6,7 @@ using UnityEngine.UI;
 // The host's part for Store_Scene: the top bar, the offer's timer, five card and three rune tiles (the server's
 // cards and runes of a day), the two coin packs of the price table, the card/rune and coin-pack popups and the
 // close button, the chests on sale (rare and extraordinary for coins, legendary for gems) with their popup and
-// reveal. Home's store button comes from Home().
+// reveal, two gem packs and the video for coins. Home's store button comes from Home().
 public static class StoreScene
 {
 	public static void Build()
@@ -119,6 +119,19 @@ public static class StoreScene
 			pack.AddComponent<Button>().onClick.AddListener(coins.ButtonBoxPressed);
 			pack.SetActive(true);
 		}
+
+		// The gem packs (the store's products, which their InAppElement wires) and the video for coins
+		for (int i = 1; i <= 2; i++)
+		{
+			InAppElement gems = MatchScene.Ui<Button>("GemPack" + i, ui).gameObject.AddComponent<InAppElement>();
+			gems.id = "hm_pack_" + i;
+			gems.value = MatchScene.Ui<TextMeshProUGUI>("Value", gems.transform);
+			gems.price = MatchScene.Ui<TextMeshProUGUI>("Price", gems.transform);
+			gems.currency = MatchScene.Ui<TextMeshProUGUI>("Currency", gems.transform);
+		}
+		ShowRewardedAdsForCoins video = MatchScene.Ui<Button>("Video", ui).gameObject.AddComponent<ShowRewardedAdsForCoins>();
+		video.posizionePulsante = "store";
+		video.GetComponent<Button>().onClick.AddListener(video.ShowRewardedAd);
 
 		bar.gameObject.SetActive(true);
 		go.SetActive(true);

@@ -4,9 +4,10 @@
 // and coupons used, and it answers each client call from that state. Callbacks come on a later frame, as the
 // SDK's do. The title's data ships as files in Resources/PlayFab: TitleData.json (the title data), Economy.json
 // (currencies with their starting balances, catalog, coupons) and CloudScript.json (what the cloud-script
-// functions read). Tests may take the server offline, mark a store order paid or accept a store receipt: nothing
-// is paid otherwise. Its state is kept in a file in the device's persistent folder (EngineLoop.persistentDataPath),
-// read at the first call and written after each one, so a later run logs the same device into the same account.
+// functions read). Tests may take the server offline, mark a store order paid or accept a store receipt (which pays the
+// player's open order of its item): nothing is paid otherwise. Its state is kept in a file in the device's persistent
+// folder (EngineLoop.persistentDataPath), read at the first call and written after each one, so a later run logs the
+// same device into the same account.
 // EngineLoop.Reset forgets what is in memory.
 using System;
 using System.Collections.Generic;
@@ -649,26 +650,28 @@ namespace PlayFab
 			return new ConfirmPurchaseResult { OrderId = order.id, PurchaseDate = DateTime.UtcNow, Items = items };
 		}
 
-		// A receipt is good only when a test has accepted it, and only once; it grants its item.
-		static void Validate(Account me, string receipt, string currency)
+		// A receipt is good only when a test has accepted it, and only once; it pays the player's open order of its item,
+		// so that the confirmation grants the item (once).
+		static void Validate(Account me, string receipt)
 		{
 			string itemId;
 			if (receipt == null || !acceptedReceipts.TryGetValue(receipt, out itemId)) throw Fail(PlayFabErrorCode.InvalidReceipt, "Invalid receipt");
 			if (usedReceipts.Contains(receipt)) throw Fail(PlayFabErrorCode.ReceiptAlreadyUsed, "Receipt already used");
-			CatalogItem item = Item(itemId);
+			Order order = orders.FindLast(o => o.owner == me && !o.paid && o.items.Exists(i => i.ItemId == itemId));
+			if (order == null) throw Fail(PlayFabErrorCode.PurchaseDoesNotExist, "No open order of " + itemId);
 			usedReceipts.Add(receipt);
-			Grant(me, item, currency, 0, null);
+			order.paid = true;
 		}
 
 		internal static ValidateIOSReceiptResult ValidateIOSReceipt(Account me, ValidateIOSReceiptRequest request)
 		{
-			Validate(me, request.ReceiptData, request.CurrencyCode);
+			Validate(me, request.ReceiptData);
 			return new ValidateIOSReceiptResult();
 		}
 
 		internal static ValidateGooglePlayPurchaseResult ValidateGooglePlayPurchase(Account me, ValidateGooglePlayPurchaseRequest request)
 		{
-			Validate(me, request.ReceiptJson, request.CurrencyCode);
+			Validate(me, request.ReceiptJson);
 			return new ValidateGooglePlayPurchaseResult();
 		}
 
