@@ -18,6 +18,7 @@ public static class Host
 		{ "SummonerSelection_Scene", SummonerSelectionScene.Build },
 		{ "Home_Scene", HomeScene.Build },
 		{ "Deck_Scene", DeckScene.Build },
+		{ "Leaderboard_Scene", LeaderboardScene.Build },
 		{ MatchManager.matchScene, MatchScene.Build },
 	};
 

@@ -191,13 +191,15 @@ public class BoxFriends : MonoBehaviour
 
 			if (info.IsOnline && info.IsInRoom && info.Room.StartsWith("friend"))	// Caso Friends in sfida
 			{
+				// A friend not yet on the friends' board (just added) gets a box at a later refresh.
+				PlayerLeaderboardEntry player = PlayFabManager.Instance.GetFriendLeaderboardInfo(info.Name);
+				if (player == null)
+					continue;
+
 				GameObject friendObj = Instantiate(boxOnlineUserWithMatchPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 				friendObj.SetActive(true);
 								
 				BoxOnlineUser newPlayerBox = friendObj.GetComponent<BoxOnlineUser>();
-				// Assumes the leaderboard has an entry for this name; the fields are read with no
-				// null check.
-				PlayerLeaderboardEntry player = PlayFabManager.Instance.GetFriendLeaderboardInfo(info.Name);
 
 				newPlayerBox.SetBox(player.PlayFabId, player.DisplayName, player.StatValue);
 				newPlayerBox.SetRoom(info.Room);
@@ -226,12 +228,14 @@ public class BoxFriends : MonoBehaviour
 			if (((info.IsOnline && !info.IsInRoom) || 
 				(info.IsOnline && info.IsInRoom && !info.Room.StartsWith("friend")))) // Caso Friends Online
 			{
+				PlayerLeaderboardEntry player = PlayFabManager.Instance.GetFriendLeaderboardInfo(info.Name);
+				if (player == null)
+					continue;
+
 				GameObject friendObj = Instantiate(boxOnlineUserPrefab, Vector3.zero, Quaternion.identity) as GameObject;
 				friendObj.SetActive(true);
 
 				BoxOnlineUser newPlayerBox = friendObj.GetComponent<BoxOnlineUser>();
-
-				PlayerLeaderboardEntry player = PlayFabManager.Instance.GetFriendLeaderboardInfo(info.Name);
 
 				newPlayerBox.SetBox(player.PlayFabId, player.DisplayName, player.StatValue);
 

@@ -268,8 +268,8 @@ public class DeckManager : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Local copy first, then the server's user data (PlayFabManager skips it offline). An unchanged
-	/// value is not written again.
+	/// Local copy first, then the server's user data (PlayFabManager skips it offline); the army is
+	/// public, for the other players' view of the profile. An unchanged value is not written again.
 	/// </summary>
 	private void Save(string key, string json)
 	{
@@ -278,7 +278,7 @@ public class DeckManager : MonoBehaviour
 		PlayerPrefs.SetString(key, json);
 		PlayerPrefs.Save();
 		if (PlayFabManager.Instance != null && PlayFabManager.Instance.userData != null)
-			PlayFabManager.Instance.ClientUpdateUserData(key, json);
+			PlayFabManager.Instance.ClientUpdateUserData(key, json, key == armyKey ? PlayFab.ClientModels.UserDataPermission.Public : PlayFab.ClientModels.UserDataPermission.Private);
 	}
 
 	private void PlayerNameUpdated(string nome)

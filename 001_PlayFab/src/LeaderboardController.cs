@@ -74,6 +74,8 @@ public class LeaderboardController : MonoBehaviour {
 
     void OnDisable()
     {
+        if (PlayFabManager.Instance == null)
+            return;
         PlayFabManager.Instance.UserDataReady -= UserDataReady;
         PlayFabManager.Instance.UserDataError -= UserDataError;
     }
@@ -93,6 +95,9 @@ public class LeaderboardController : MonoBehaviour {
         PlayFabManager.Instance.FriendGlobalLeaderboardReady = FriendLeaderboardReady;
         PlayFabManager.Instance.GetFriendLeaderboard();
         PlayFabManager.Instance.GetFriendList();
+        // The weekly board is the "Weekly Tournament" statistic that the matches send.
+        PlayFabClientAPI.GetLeaderboard(new GetLeaderboardRequest { StatisticName = "Weekly Tournament", MaxResultsCount = 100 },
+            (GetLeaderboardResult result) => weekly = result.Leaderboard, (PlayFabError error) => Debug.Log(error.ErrorMessage));
 
         // currentOptions is the option passed when the scene was loaded; anything other than
         // "friends" opens the global tab.
@@ -249,6 +254,7 @@ public class LeaderboardController : MonoBehaviour {
 
     public void ShowWeekly()
     {
+        viewController.ShowGlobalLeaderboard();
         StartCoroutine("ShowWeekly_CR");
         leaderboardActive = "weekly";
     }

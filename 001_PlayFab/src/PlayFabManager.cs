@@ -527,8 +527,8 @@ public class PlayFabManager : MonoBehaviour
 
 		PlayFabClientAPI.UpdateUserTitleDisplayName(request, (UpdateUserTitleDisplayNameResult result) => {
 			Debug.Log("User display name updated!");
-			UpdatePlayerNameOk(name);	
 			accountInfo.TitleInfo.DisplayName = name;
+			UpdatePlayerNameOk(name);	
 			PhotonNetwork.playerName = PlayFabManager.Instance.GetUserDisplayName();
 		}, (PlayFabError error) => {
 			Debug.Log("Got error updating user display name");

@@ -61,6 +61,7 @@ public static class HomeScene
 		speedUp.buttonSpeedUp = Wiring.Button("SpeedUp", speedUp.transform, speedUp.BuyButtonPressed).gameObject;
 		speedUp.backButton = Wiring.Button("Back", speedUp.transform, speedUp.CloseButtonPressed).gameObject;
 		popups.popupSettings = SettingsPopup.Build(ui);
+		LeaderboardScene.Home(ui, popups);
 		Wiring.Fill(popups);
 
 		PanelChestHome chests = MatchScene.Make("Chests", ui).AddComponent<PanelChestHome>();

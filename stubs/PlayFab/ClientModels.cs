@@ -158,6 +158,13 @@ namespace PlayFab.ClientModels
 	}
 	public class LinkGoogleAccountResult : PlayFabResultCommon { }
 
+	public class LinkFacebookAccountRequest : PlayFabRequestCommon
+	{
+		public string AccessToken;
+		public bool? ForceLink;
+	}
+	public class LinkFacebookAccountResult : PlayFabResultCommon { }
+
 	public class UnlinkGoogleAccountRequest : PlayFabRequestCommon { }
 	public class UnlinkGoogleAccountResult : PlayFabResultCommon { }
 

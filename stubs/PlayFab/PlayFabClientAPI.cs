@@ -24,6 +24,11 @@ namespace PlayFab
 			PlayFabServer.Serve("LinkGoogleAccount", request, PlayFabServer.LinkGoogleAccount, resultCallback, errorCallback, customData, true);
 		}
 
+		public static void LinkFacebookAccount(LinkFacebookAccountRequest request, Action<LinkFacebookAccountResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null)
+		{
+			PlayFabServer.Serve("LinkFacebookAccount", request, PlayFabServer.LinkFacebookAccount, resultCallback, errorCallback, customData, true);
+		}
+
 		public static void UnlinkGoogleAccount(UnlinkGoogleAccountRequest request, Action<UnlinkGoogleAccountResult> resultCallback, Action<PlayFabError> errorCallback, object customData = null)
 		{
 			PlayFabServer.Serve("UnlinkGoogleAccount", request, PlayFabServer.UnlinkGoogleAccount, resultCallback, errorCallback, customData, true);

@@ -7,7 +7,7 @@
 // functions read). Tests may take the server offline, mark a store order paid or accept a store receipt: nothing
 // is paid otherwise. Its state is kept in a file in the device's persistent folder (EngineLoop.persistentDataPath),
 // read at the first call and written after each one, so a later run logs the same device into the same account.
-// EngineLoop.Reset forgets what is in memory.
+// EngineLoop.Reset forgets what is in memory. A Facebook account is linked by the token of the SDK's stand-in.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -48,7 +48,7 @@ namespace PlayFab
 
 		internal class Account
 		{
-			public string playFabId, customId, googleId, googleEmail, displayName;
+			public string playFabId, customId, googleId, googleEmail, facebookId, displayName;
 			public DateTime created;
 			public DateTime? firstLogin, lastLogin;
 			public readonly Dictionary<string, UserDataRecord> data = new Dictionary<string, UserDataRecord>();
@@ -313,6 +313,22 @@ namespace PlayFab
 			return new LinkGoogleAccountResult();
 		}
 
+		internal static LinkFacebookAccountResult LinkFacebookAccount(Account me, LinkFacebookAccountRequest request)
+		{
+			string facebookId;
+			if (!Facebook.Unity.FB.UserForToken(request.AccessToken, out facebookId)) throw Fail(PlayFabErrorCode.InvalidParams, "Invalid Facebook token");
+			if (me.facebookId == facebookId) return new LinkFacebookAccountResult();
+			if (me.facebookId != null) throw Fail(PlayFabErrorCode.AccountAlreadyLinked, "This account is already linked to another Facebook account");
+			Account other = accounts.Find(a => a.facebookId == facebookId);
+			if (other != null)
+			{
+				if (request.ForceLink != true) throw Fail(PlayFabErrorCode.LinkedAccountAlreadyClaimed, "This Facebook account is already linked to another player");
+				other.facebookId = null;
+			}
+			me.facebookId = facebookId;
+			return new LinkFacebookAccountResult();
+		}
+
 		internal static UnlinkGoogleAccountResult UnlinkGoogleAccount(Account me, UnlinkGoogleAccountRequest request)
 		{
 			if (me.googleId == null) throw Fail(PlayFabErrorCode.AccountNotLinked, "No Google account is linked");
@@ -343,6 +359,7 @@ namespace PlayFab
 			{
 				if (account.customId != null) info.CustomIdInfo = new UserCustomIdInfo { CustomId = account.customId };
 				if (account.googleId != null) info.GoogleInfo = new UserGoogleInfo { GoogleId = account.googleId, GoogleEmail = account.googleEmail };
+				if (account.facebookId != null) info.FacebookInfo = new UserFacebookInfo { FacebookId = account.facebookId };
 			}
 			return info;
 		}

@@ -16,8 +16,8 @@ namespace UnityEngine
 		// Set once the request is done.
 		public string error { get { return isDone ? "Cannot resolve destination host" : null; } }
 
-		// The downloaded image; none came.
-		public Texture2D texture { get { return null; } }
+		// The downloaded image; none came, so (as Unity does for data that is no image) a small placeholder.
+		public Texture2D texture { get { return isDone ? new Texture2D(8, 8) : null; } }
 
 		public override bool keepWaiting { get { return !isDone; } }
 	}
