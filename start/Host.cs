@@ -20,6 +20,7 @@ public static class Host
 		{ "Deck_Scene", DeckScene.Build },
 		{ "Store_Scene", StoreScene.Build },
 		{ "LogMatch_Scene", MatchLogScene.Build },
+		{ "Leaderboard_Scene", LeaderboardScene.Build },
 		{ MatchManager.matchScene, MatchScene.Build },
 		{ QuestScene.editorScene, QuestScene.Build },
 	};

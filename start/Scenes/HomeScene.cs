@@ -41,7 +41,7 @@ public static class HomeScene
 		facebook.GetComponent<Button>().onClick.AddListener(facebook.Buttonclick);
 		Wiring.Fill(MatchScene.Make("SeasonCup", ui).AddComponent<PanelSeasonCupInfo>());
 		// The top bar's own buttons: the profile, the leaderboard (the store's coin and gem tabs go with the store's button).
-		info.userImage.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonUserInfoPressed);
+		info.textUsername.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonUserInfoPressed);
 		info.textTropy.gameObject.AddComponent<Button>().onClick.AddListener(info.ButtonLeaderboardPressed);
 		DeckScene.HomeButton(ui);
 		StoreScene.Home(ui, info);
@@ -74,6 +74,7 @@ public static class HomeScene
 		popups.popupNews = Wiring.Fill(MatchScene.Make("PopupNews", ui).AddComponent<PopupNews>());
 		Wiring.Button("Close", popups.popupNews.canvas.transform, popups.popupNews.Hide);
 		popups.popupNews.canvas.SetActive(false);
+		LeaderboardScene.Home(ui, popups);
 		Wiring.Fill(popups);
 
 		PanelChestHome chests = MatchScene.Make("Chests", ui).AddComponent<PanelChestHome>();
