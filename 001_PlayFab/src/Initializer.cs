@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using System;
 using System.Collections;
 using UnityEngine;
@@ -110,9 +111,21 @@ public class Initializer : MonoBehaviour
 				chest.maxFreeChestAllowed = maxFreeChestAllowed;
 			}
 			go.AddComponent(manager);
+			if (manager == typeof(MatchManager))
+				SetTrainingDecks(go.GetComponent<MatchManager>());
 			go.SetActive(true);
 		}
 		Track(manager.Name);
+	}
+
+	// MatchManager's inspector list: the enemy deck of each training step that has one (Resources/Training/<step>).
+	private static void SetTrainingDecks(MatchManager match)
+	{
+		for (int step = 0; step < PvpManager.Instance.numOfTrainingMatch; step++)
+		{
+			PedinaInfo[] deck = Resources.LoadAll<PedinaInfo>("Training/" + step);
+			match.trainingDecks.Add(deck.Length > 0 ? new TrainingDeckElement { pedineList = new List<PedinaInfo>(deck) } : null);
+		}
 	}
 
 	private int TrackPlayFab(int done, int reached)
