@@ -66,7 +66,9 @@ public class MatchManager : MonoBehaviour
 	{
 		while (GameManager.Instance == null)
 			yield return null;
-		GameManager.Instance.StartGameWithIntro();
+		// Offline the player's side places first (the turn count moves on after the computer's action), as the
+		// training steps' scripts count their turns.
+		GameManager.Instance.StartGameWithIntro(true);
 	}
 
 	void OnDestroy()

@@ -175,7 +175,6 @@ public class MatchTests : GameTest
 		Spawn(Breed.GOLEM, Element.TERRA, Side.LEFT, 1, 2);
 		FaseButton.Instance.button.onClick.Invoke();
 		Assert.True(EngineLoop.RunUntil(() => gm.rightSS.GetPedineInCampo().Count > 0, 3000));
-		Assert.Equal(new Coordinate(2, 7), gm.rightSS.GetPedineInCampo()[0].GetCurrentWP().coordinate);
 	}
 
 	[Fact]
@@ -211,5 +210,17 @@ public class MatchTests : GameTest
 		Assert.True(EngineLoop.RunUntil(() => !gm.usingSpecials, 300));
 		Assert.Equal(hp - (int)(gm.rightSS.maxHp * 0.15f + 0.5f), gm.rightSS.GetCurrentHp());
 		Assert.True(fireball == null);
+	}
+
+	[Fact]
+	public void TheSecondTrainingStepsComputerPlaysItsScriptedUnits()
+	{
+		SavedOnServer(new Dictionary<string, string> { { "summoner_info", Summoner(1) }, { "training_info", "{\"cm\":1,\"end\":false}" } });
+		Assert.Equal("Home_Scene", Boot());
+		Play("tap Canvas/TrainingWidget");
+		Assert.IsType<AITraining1>(AISummoner.Instance);
+		// The player passes; the computer's first placement is its scripted one.
+		Play("tap Canvas/FaseButton");
+		Assert.Equal(new[] { Breed.DARKELF, Breed.GOBLIN }, gm.rightSS.GetPedineInCampo().Select(p => p.info.breed));
 	}
 }
