@@ -23,12 +23,10 @@ namespace UnityEngine.Advertisements
 		public static ShowResult viewerOutcome = ShowResult.Skipped;
 
 		static bool showing;
-		static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
 
 		static Advertisement()
 		{
-			EngineLoop.onUpdate += Deliver;
-			EngineLoop.onReset += () => { shown.Clear(); pending.Clear(); showing = false; viewerOutcome = ShowResult.Skipped; };
+			EngineLoop.onReset += () => { shown.Clear(); showing = false; viewerOutcome = ShowResult.Skipped; };
 		}
 
 		// A placement is ready while no ad is on screen.
@@ -54,21 +52,6 @@ namespace UnityEngine.Advertisements
 			});
 		}
 
-		static void Later(Action action) { pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action)); }
-
-		// Closes the ads shown on earlier frames.
-		static void Deliver()
-		{
-			int due = 0;
-			while (due < pending.Count && pending[due].Key < Time.frameCount) due++;
-			if (due == 0) return;
-			KeyValuePair<int, Action>[] now = pending.GetRange(0, due).ToArray();
-			pending.RemoveRange(0, due);
-			foreach (KeyValuePair<int, Action> call in now)
-			{
-				try { call.Value(); }
-				catch (Exception e) { Debug.LogException(e); }
-			}
-		}
+		static void Later(Action action) { EngineLoop.Later(action); }
 	}
 }

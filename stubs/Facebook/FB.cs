@@ -20,12 +20,10 @@ namespace Facebook.Unity
 	{
 		const string tokenPrefix = "EAAB.standin.", sessionKey = "FacebookSdkSession";
 		public static readonly List<string> appRequests = new List<string>();
-		static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
 
 		static FB()
 		{
-			EngineLoop.onUpdate += Deliver;
-			EngineLoop.onReset += () => { pending.Clear(); appRequests.Clear(); AccessToken.CurrentAccessToken = null; };
+			EngineLoop.onReset += () => { appRequests.Clear(); AccessToken.CurrentAccessToken = null; };
 		}
 
 		public static bool IsLoggedIn { get { return AccessToken.CurrentAccessToken != null; } }
@@ -95,20 +93,7 @@ namespace Facebook.Unity
 			return userId != null;
 		}
 
-		static void Later(Action action) { pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action)); }
-
-		static void Deliver()
-		{
-			int due = 0;
-			while (due < pending.Count && pending[due].Key < Time.frameCount) due++;
-			KeyValuePair<int, Action>[] now = pending.GetRange(0, due).ToArray();
-			pending.RemoveRange(0, due);
-			foreach (KeyValuePair<int, Action> call in now)
-			{
-				try { call.Value(); }
-				catch (Exception e) { Debug.LogException(e); }
-			}
-		}
+		static void Later(Action action) { EngineLoop.Later(action); }
 	}
 
 	public class AccessToken

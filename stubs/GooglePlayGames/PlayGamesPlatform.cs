@@ -18,12 +18,10 @@ namespace GooglePlayGames
 
 		static PlayGamesPlatform instance;
 		readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
-		static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
 
 		static PlayGamesPlatform()
 		{
-			EngineLoop.onUpdate += Deliver;
-			EngineLoop.onReset += () => { pending.Clear(); instance = null; accountId = accountName = accountEmail = null; };
+			EngineLoop.onReset += () => { instance = null; accountId = accountName = accountEmail = null; };
 		}
 
 		public static PlayGamesPlatform Instance
@@ -70,21 +68,7 @@ namespace GooglePlayGames
 			return true;
 		}
 
-		internal static void Later(Action action) { pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action)); }
-
-		static void Deliver()
-		{
-			int due = 0;
-			while (due < pending.Count && pending[due].Key < Time.frameCount) due++;
-			if (due == 0) return;
-			KeyValuePair<int, Action>[] now = pending.GetRange(0, due).ToArray();
-			pending.RemoveRange(0, due);
-			foreach (KeyValuePair<int, Action> call in now)
-			{
-				try { call.Value(); }
-				catch (Exception e) { Debug.LogException(e); }
-			}
-		}
+		internal static void Later(Action action) { EngineLoop.Later(action); }
 	}
 
 	public class PlayGamesLocalUser : ILocalUser

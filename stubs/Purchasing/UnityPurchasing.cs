@@ -81,13 +81,11 @@ namespace UnityEngine.Purchasing
 
 		// Per product, the purchase data of its next purchase, paid by a test
 		static readonly Dictionary<string, string> paid = new Dictionary<string, string>();
-		static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
 		static int orders;
 
 		static UnityPurchasing()
 		{
-			EngineLoop.onUpdate += Deliver;
-			EngineLoop.onReset += () => { paid.Clear(); pending.Clear(); };
+			EngineLoop.onReset += () => { paid.Clear(); };
 		}
 
 		// A test's own call: the next purchase of this product is paid. Returns the purchase data (the receipt's json)
@@ -112,21 +110,6 @@ namespace UnityEngine.Purchasing
 			});
 		}
 
-		static void Later(Action action) { pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action)); }
-
-		// Answers what was asked on earlier frames.
-		static void Deliver()
-		{
-			int due = 0;
-			while (due < pending.Count && pending[due].Key < Time.frameCount) due++;
-			if (due == 0) return;
-			KeyValuePair<int, Action>[] now = pending.GetRange(0, due).ToArray();
-			pending.RemoveRange(0, due);
-			foreach (KeyValuePair<int, Action> call in now)
-			{
-				try { call.Value(); }
-				catch (Exception e) { Debug.LogException(e); }
-			}
-		}
+		static void Later(Action action) { EngineLoop.Later(action); }
 	}
 }

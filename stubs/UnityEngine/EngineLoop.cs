@@ -29,6 +29,7 @@ namespace UnityEngine
 		static readonly List<KeyValuePair<Object, float>> destroyQueue = new List<KeyValuePair<Object, float>>();
 		internal static readonly List<Action> endOfFrame = new List<Action>();
 		static readonly Dictionary<string, MethodInfo> methods = new Dictionary<string, MethodInfo>();
+		static readonly List<KeyValuePair<int, Action>> later = new List<KeyValuePair<int, Action>>();
 
 		class InvokeEntry { public MonoBehaviour owner; public string method; public float at, repeat; public int frame; }
 
@@ -62,7 +63,7 @@ namespace UnityEngine
 				go.destroyed = true;
 				foreach (Component c in go.components) c.destroyed = true;
 			}
-			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); endOfFrame.Clear();
+			objects.Clear(); coroutines.Clear(); invokes.Clear(); destroyQueue.Clear(); endOfFrame.Clear(); later.Clear();
 			Time.Reset();
 			activeScene = "";
 			errorCount = 0;
@@ -80,6 +81,7 @@ namespace UnityEngine
 			RunInvokes();
 			Resume(null);
 			foreach (Component c in LiveComponents()) if (c.live && !c.destroyed) c.EngineUpdate();
+			DeliverLater();
 			if (onUpdate != null) onUpdate();
 			Broadcast("LateUpdate");
 			GUI.drawn.Clear();
@@ -91,6 +93,24 @@ namespace UnityEngine
 			Action[] pending = endOfFrame.ToArray();
 			endOfFrame.Clear();
 			foreach (Action a in pending) a();
+		}
+
+		// How the stand-ins of outside services answer, as their SDKs do: the action runs on a later frame, after the
+		// frame it was asked on, in the order asked.
+		internal static void Later(Action action) { later.Add(new KeyValuePair<int, Action>(Time.frameCount, action)); }
+
+		static void DeliverLater()
+		{
+			int due = 0;
+			while (due < later.Count && later[due].Key < Time.frameCount) due++;
+			if (due == 0) return;
+			KeyValuePair<int, Action>[] now = later.GetRange(0, due).ToArray();
+			later.RemoveRange(0, due);
+			foreach (KeyValuePair<int, Action> answer in now)
+			{
+				try { answer.Value(); }
+				catch (Exception e) { Debug.LogException(e); }
+			}
 		}
 
 		internal static void Register(GameObject go) { go.scene = activeScene; objects.Add(go); }
