@@ -43,6 +43,8 @@ public static class Host
 		SceneManager.sceneLoaded -= OnSceneLoaded;
 		// Unity writes the prefs when the player quits
 		PlayerPrefs.Save();
+		// PUN leaves the server when the player quits
+		PhotonNetwork.Disconnect();
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 			if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
 		intro = null;

@@ -6,6 +6,7 @@
 //   --offline    the server stand-in is off: the intro shows its offline menu (without --play the start taps
 //                "play offline", IntroSceneController.GoOfflineGame)
 //   --frames N   frame limit of the boot (default 3000); reaching it exits with 1
+//   --server DIR the folder two starts share the server stand-ins through (PlayFab's accounts, Photon's rooms)
 //   --play       after the boot, reads the device's touch from standard input (Play), one command a line,
 //                until quit or the end of input
 // Without --play it ends when the intro hands over to the next scene.
@@ -20,6 +21,7 @@ static class Program
 	static int Main(string[] args)
 	{
 		string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "card-battler-start");
+		string server = null;
 		bool offline = false, play = false;
 		int frames = 3000;
 		for (int i = 0; i < args.Length; i++)
@@ -27,16 +29,19 @@ static class Program
 			if (args[i] == "--data" && i + 1 < args.Length) data = args[++i];
 			else if (args[i] == "--offline") offline = true;
 			else if (args[i] == "--play") play = true;
+			else if (args[i] == "--server" && i + 1 < args.Length) server = args[++i];
 			else if (args[i] == "--frames" && i + 1 < args.Length && int.TryParse(args[i + 1], out frames)) i++;
 			else
 			{
-				Console.Error.WriteLine("usage: start [--data DIR] [--offline] [--frames N] [--play]");
+				Console.Error.WriteLine("usage: start [--data DIR] [--offline] [--frames N] [--server DIR] [--play]");
 				return 2;
 			}
 		}
 		Directory.CreateDirectory(data);
 		EngineLoop.persistentDataPath = data;
 		PlayFab.PlayFabServer.offline = offline;
+		if (server != null) Directory.CreateDirectory(server);
+		PlayFab.PlayFabServer.folder = PhotonServer.folder = server;
 		Console.WriteLine("Persistent data: " + data + (offline ? " (server off)" : ""));
 
 		Host.Boot();

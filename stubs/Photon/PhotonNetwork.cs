@@ -286,7 +286,7 @@ public static class PhotonNetwork
 
 	static PhotonPlayer FromJoin(PhotonServer.Message join)
 	{
-		PhotonPlayer p = join.player;
+		PhotonPlayer p = join.player ?? new PhotonPlayer(false, join.sender, join.name);
 		p.ID = join.sender;
 		p.SetNameFromServer(join.name);
 		p.userId = join.userId;

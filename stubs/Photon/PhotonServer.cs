@@ -4,10 +4,18 @@
 // events, the lobby's room list and the friend look-up. What it sends to this process's client arrives on a
 // later frame (run from the engine stand-in's frame loop); what it sends to another device is recorded in
 // that Client's `received` list, since no second device runs here.
+// Two programs share one server through a folder both name (`folder`): the server's clients and rooms are kept in
+// photon-server.json there, read before each operation and written after it under a file lock; each program
+// takes the messages queued for its own client from the file.
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
+using System.Reflection;
+using Newtonsoft.Json;
+using Newtonsoft.Json.Linq;
+using Newtonsoft.Json.Serialization;
 using UnityEngine;
 using Hashtable = ExitGames.Client.Photon.Hashtable;
 
@@ -15,6 +23,8 @@ public static class PhotonServer
 {
 	// False: the server cannot be reached (connecting fails as it does with no network).
 	public static bool reachable = true;
+	// The folder two programs share the server through (null: this process only).
+	public static string folder;
 
 	// This process's client (PhotonNetwork).
 	public static Client local { get; private set; }
@@ -39,6 +49,7 @@ public static class PhotonServer
 		toLocal.Clear();
 		roomListPosted = false;
 		reachable = true;
+		folder = null;
 		local = new Client(true, new PhotonPlayer(true, -1, ""));
 		PhotonNetwork.ResetClient();
 	}
@@ -72,9 +83,10 @@ public static class PhotonServer
 	// One connection to the server: this process's client, or another player's device that a test drives.
 	public sealed class Client
 	{
-		public readonly bool isLocal;
+		public bool isLocal { get { return this == local; } }
 		// The player as this process's client sees it.
-		public readonly PhotonPlayer player;
+		public PhotonPlayer player { get; internal set; }
+		internal string key = Guid.NewGuid().ToString();
 		public string nickName { get; internal set; }
 		public string userId { get; internal set; }
 		public bool connected { get; internal set; }
@@ -88,7 +100,6 @@ public static class PhotonServer
 
 		internal Client(bool isLocal, PhotonPlayer player)
 		{
-			this.isLocal = isLocal;
 			this.player = player;
 		}
 
@@ -177,6 +188,8 @@ public static class PhotonServer
 
 	static void Pump()
 	{
+		if (folder != null && clients.Contains(local) && File.GetLastWriteTimeUtc(StateFile) != seen)
+			using (Open()) { }
 		int i = 0;
 		while (i < toLocal.Count)
 		{
@@ -205,10 +218,127 @@ public static class PhotonServer
 		});
 	}
 
+	// ---- the shared folder: the state is read at the first of nested operations and written after the last ----
+
+	class State { public List<Client> clients; public Dictionary<string, ServerRoom> rooms; }
+	static string StateFile { get { return Path.Combine(folder, "photon-server.json"); } }
+	static int depth;
+	static FileStream gate;
+	static DateTime seen;
+
+	internal static IDisposable Open()
+	{
+		if (folder == null) return null;
+		if (depth++ == 0)
+		{
+			gate = LockFile(Path.Combine(folder, "photon-server.lock"));
+			if (File.Exists(StateFile))
+			{
+				State s = JsonConvert.DeserializeObject<State>(File.ReadAllText(StateFile), Json);
+				clients.Clear();
+				clients.AddRange(s.clients);
+				rooms.Clear();
+				foreach (KeyValuePair<string, ServerRoom> r in s.rooms) rooms.Add(r.Key, r.Value);
+				// This program's client stays the one object PhotonNetwork holds.
+				Client me = clients.Find(c => c.key == local.key);
+				if (me != null)
+				{
+					foreach (FieldInfo f in typeof(Client).GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+						if (f.FieldType != typeof(PhotonPlayer)) f.SetValue(local, f.GetValue(me));
+					clients[clients.IndexOf(me)] = local;
+					if (local.room != null) local.room.actors[local.room.actors.IndexOf(me)] = local;
+					foreach (Message m in local.received) ToLocal(() => PhotonNetwork.Receive(m));
+					local.received.Clear();
+				}
+			}
+		}
+		return new Closer();
+	}
+
+	sealed class Closer : IDisposable
+	{
+		public void Dispose()
+		{
+			if (--depth > 0) return;
+			File.WriteAllText(StateFile, JsonConvert.SerializeObject(new State { clients = clients, rooms = rooms }, Json));
+			seen = File.GetLastWriteTimeUtc(StateFile);
+			gate.Dispose();
+		}
+	}
+
+	// Waits for the other program to let go of the lock file.
+	public static FileStream LockFile(string path)
+	{
+		for (;;)
+		{
+			try { return new FileStream(path, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None); }
+			catch (IOException) { System.Threading.Thread.Sleep(1); }
+		}
+	}
+
+	// Every field as it is (no players: the other program has its own), and property values with their types.
+	static readonly JsonSerializerSettings Json = new JsonSerializerSettings
+	{
+		PreserveReferencesHandling = PreserveReferencesHandling.Objects, ContractResolver = new Fields(), Converters = { new Typed() }
+	};
+
+	class Fields : DefaultContractResolver
+	{
+		protected override JsonObjectContract CreateObjectContract(Type t)
+		{
+			JsonObjectContract c = base.CreateObjectContract(t);
+			c.DefaultCreator = () => System.Runtime.CompilerServices.RuntimeHelpers.GetUninitializedObject(t);
+			c.DefaultCreatorNonPublic = false;
+			return c;
+		}
+
+		protected override List<MemberInfo> GetSerializableMembers(Type t)
+		{
+			return t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic).Where(f => f.FieldType != typeof(PhotonPlayer)).Cast<MemberInfo>().ToList();
+		}
+
+		protected override JsonProperty CreateProperty(MemberInfo member, MemberSerialization memberSerialization)
+		{
+			JsonProperty p = base.CreateProperty(member, memberSerialization);
+			p.Readable = p.Writable = true;
+			return p;
+		}
+	}
+
+	class Typed : JsonConverter
+	{
+		public override bool CanConvert(Type t) { return t == typeof(object[]) || t == typeof(Hashtable); }
+
+		public override void WriteJson(JsonWriter w, object value, JsonSerializer s)
+		{
+			Hashtable table = value as Hashtable;
+			w.WriteStartArray();
+			foreach (object v in table != null ? table.SelectMany(e => new[] { e.Key, e.Value }) : (object[])value)
+			{
+				w.WriteStartArray();
+				w.WriteValue(v == null ? null : v.GetType().FullName);
+				s.Serialize(w, v);
+				w.WriteEndArray();
+			}
+			w.WriteEndArray();
+		}
+
+		public override object ReadJson(JsonReader r, Type t, object existing, JsonSerializer s)
+		{
+			if (r.TokenType == JsonToken.Null) return null;
+			List<object> values = JArray.Load(r).Select(v => v[0].Type == JTokenType.Null ? null : v[1].ToObject(Type.GetType((string)v[0]), s)).ToList();
+			if (t == typeof(object[])) return values.ToArray();
+			Hashtable table = new Hashtable();
+			for (int i = 0; i < values.Count; i += 2) table[values[i]] = values[i + 1];
+			return table;
+		}
+	}
+
 	// ---- the server's operations ----
 
 	internal static void Connect(Client c, string userId)
 	{
+		using IDisposable shared = Open();
 		c.userId = userId;
 		c.player.userId = userId;
 		c.connected = true;
@@ -217,6 +347,7 @@ public static class PhotonServer
 
 	internal static void Disconnect(Client c)
 	{
+		using IDisposable shared = Open();
 		LeaveRoom(c);
 		c.connected = false;
 		clients.Remove(c);
@@ -224,6 +355,7 @@ public static class PhotonServer
 
 	internal static int CreateRoom(Client c, string roomName, RoomOptions options)
 	{
+		using IDisposable shared = Open();
 		if (!c.connected || c.room != null) return ErrorCode.OperationNotAllowedInCurrentState;
 		if (string.IsNullOrEmpty(roomName)) roomName = Guid.NewGuid().ToString();
 		if (rooms.ContainsKey(roomName)) return ErrorCode.GameIdAlreadyExists;
@@ -245,6 +377,7 @@ public static class PhotonServer
 
 	internal static int JoinRoom(Client c, string roomName)
 	{
+		using IDisposable shared = Open();
 		if (!c.connected || c.room != null) return ErrorCode.OperationNotAllowedInCurrentState;
 		ServerRoom r;
 		if (roomName == null || !rooms.TryGetValue(roomName, out r)) return ErrorCode.GameDoesNotExist;
@@ -311,6 +444,7 @@ public static class PhotonServer
 
 	internal static void LeaveRoom(Client c)
 	{
+		using IDisposable shared = Open();
 		ServerRoom r = c.room;
 		if (r == null) return;
 		int actor = c.actorNr;
@@ -333,6 +467,7 @@ public static class PhotonServer
 
 	internal static void SetPlayerProperties(Client c, Hashtable changes)
 	{
+		using IDisposable shared = Open();
 		if (c.isLocal) PhotonPlayer.Merge(c.properties, changes);
 		if (c.room == null) return;
 		foreach (Client other in c.room.actors)
@@ -341,6 +476,7 @@ public static class PhotonServer
 
 	internal static void SetNickName(Client c, string nickName)
 	{
+		using IDisposable shared = Open();
 		c.nickName = nickName;
 		if (c.room == null) return;
 		foreach (Client other in c.room.actors)
@@ -349,6 +485,7 @@ public static class PhotonServer
 
 	internal static void SetRoomState(Client c, byte maxPlayers, bool open, bool visible)
 	{
+		using IDisposable shared = Open();
 		ServerRoom r = c.room;
 		if (r == null) return;
 		r.maxPlayers = maxPlayers;
@@ -361,6 +498,7 @@ public static class PhotonServer
 
 	internal static void SetRoomProperties(Client c, Hashtable changes)
 	{
+		using IDisposable shared = Open();
 		ServerRoom r = c.room;
 		if (r == null) return;
 		PhotonPlayer.Merge(r.properties, changes);
@@ -371,6 +509,7 @@ public static class PhotonServer
 
 	internal static int[] AllocateViewIds(Client c, int count)
 	{
+		using IDisposable shared = Open();
 		int[] ids = new int[count];
 		for (int i = 0; i < count; i++) ids[i] = c.actorNr * PhotonNetwork.MAX_VIEW_IDS + (++c.lastViewId);
 		return ids;
@@ -379,6 +518,7 @@ public static class PhotonServer
 	// An instantiation is cached in the room, so players who join later build the object too.
 	internal static void RaiseInstantiate(Client c, string prefabName, Vector3 position, Quaternion rotation, int group, object[] data, int[] viewIDs)
 	{
+		using IDisposable shared = Open();
 		ServerRoom r = c.room;
 		if (r == null) return;
 		Message m = new Message
@@ -393,6 +533,7 @@ public static class PhotonServer
 
 	internal static void RaiseRpc(Client c, int viewID, string methodName, object[] parameters, PhotonTargets target, PhotonPlayer targetPlayer)
 	{
+		using IDisposable shared = Open();
 		ServerRoom r = c.room;
 		if (r == null) return;
 		Message m = new Message { type = "RPC", sender = c.actorNr, player = c.player, viewID = viewID, name = methodName, parameters = parameters };
@@ -432,6 +573,7 @@ public static class PhotonServer
 
 	internal static List<FriendInfo> FindFriends(string[] userIds)
 	{
+		using IDisposable shared = Open();
 		List<FriendInfo> found = new List<FriendInfo>();
 		foreach (string id in userIds ?? new string[0])
 		{
@@ -444,6 +586,7 @@ public static class PhotonServer
 	// The lobby lists the visible rooms, with the properties that were asked to be shown there.
 	internal static RoomInfo[] RoomList()
 	{
+		using IDisposable shared = Open();
 		List<RoomInfo> list = new List<RoomInfo>();
 		foreach (ServerRoom r in rooms.Values)
 		{

@@ -7,7 +7,8 @@
 // functions read). Tests may take the server offline, mark a store order paid or accept a store receipt: nothing
 // is paid otherwise. Its state is kept in a file in the device's persistent folder (EngineLoop.persistentDataPath),
 // read at the first call and written after each one, so a later run logs the same device into the same account.
-// EngineLoop.Reset forgets what is in memory.
+// EngineLoop.Reset forgets what is in memory. Two programs share one server through a folder both name (`folder`):
+// the file is kept there, and read again before each call under a file lock.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -25,6 +26,8 @@ namespace PlayFab
 	{
 		// While true every call fails with ConnectionError, as with no network.
 		public static bool offline;
+		// The folder two programs share the server's file in (null: the persistent folder, this process only).
+		public static string folder;
 
 		// A test's own call: the order started with StartPurchase has been paid, so ConfirmPurchase completes it.
 		public static bool MarkOrderPaid(string orderId)
@@ -85,7 +88,7 @@ namespace PlayFab
 		}
 		static bool loaded;
 		static readonly JsonSerializerSettings stateJson = new JsonSerializerSettings { PreserveReferencesHandling = PreserveReferencesHandling.Objects };
-		static string StateFile { get { return Path.Combine(EngineLoop.persistentDataPath, "playfab-server.json"); } }
+		static string StateFile { get { return Path.Combine(folder ?? EngineLoop.persistentDataPath, "playfab-server.json"); } }
 
 		static readonly List<Account> accounts = new List<Account>();
 		static readonly List<Order> orders = new List<Order>();
@@ -108,6 +111,7 @@ namespace PlayFab
 		static void Reset()
 		{
 			offline = false;
+			folder = null;
 			accounts.Clear(); orders.Clear(); acceptedReceipts.Clear(); usedReceipts.Clear(); redeemedCoupons.Clear();
 			matchResults.Clear(); pending.Clear();
 			session = null;
@@ -119,17 +123,21 @@ namespace PlayFab
 		static void Load()
 		{
 			loaded = true;
+			string id = session == null ? null : session.playFabId;
+			accounts.Clear(); orders.Clear(); matchResults.Clear(); acceptedReceipts.Clear(); usedReceipts.Clear(); redeemedCoupons.Clear();
+			session = null;
 			if (!File.Exists(StateFile)) return;
 			State state = JsonConvert.DeserializeObject<State>(File.ReadAllText(StateFile), stateJson);
 			accounts.AddRange(state.accounts); orders.AddRange(state.orders); matchResults.AddRange(state.matchResults);
 			foreach (KeyValuePair<string, string> r in state.acceptedReceipts) acceptedReceipts[r.Key] = r.Value;
 			usedReceipts.UnionWith(state.usedReceipts); redeemedCoupons.UnionWith(state.redeemedCoupons);
 			counter = state.counter; statSeq = state.statSeq;
+			session = ById(id);
 		}
 
 		static void Save()
 		{
-			Directory.CreateDirectory(EngineLoop.persistentDataPath);
+			Directory.CreateDirectory(Path.GetDirectoryName(StateFile));
 			File.WriteAllText(StateFile, JsonConvert.SerializeObject(new State { accounts = accounts, orders = orders, matchResults = matchResults,
 				acceptedReceipts = acceptedReceipts, usedReceipts = usedReceipts, redeemedCoupons = redeemedCoupons, counter = counter, statSeq = statSeq }, stateJson));
 		}
@@ -143,7 +151,8 @@ namespace PlayFab
 		{
 			PlayFabError error = null;
 			TResult result = null;
-			if (!offline && !loaded) Load();
+			using (folder != null && !offline ? PhotonServer.LockFile(Path.Combine(folder, "playfab-server.lock")) : null) {
+			if (!offline && (!loaded || folder != null)) Load();
 			if (offline)
 				error = Error(api, PlayFabErrorCode.ConnectionError, "Cannot resolve destination host", 0);
 			else if (request == null)
@@ -155,6 +164,7 @@ namespace PlayFab
 				try { result = handler(session, request); }
 				catch (Failure f) { error = Error(api, f.code, f.Message, 400); }
 				Save();
+			}
 			}
 
 			if (error != null)

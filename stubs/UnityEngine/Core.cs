@@ -171,7 +171,8 @@ namespace UnityEngine
 
 	public static class SystemInfo
 	{
-		public static string deviceUniqueIdentifier { get { return Environment.MachineName + "-" + Environment.UserName; } }
+		// Each persistent folder is a device of its own (two starts that share a server are two devices).
+		public static string deviceUniqueIdentifier { get { return Environment.MachineName + "-" + Environment.UserName + "-" + Path.GetFullPath(EngineLoop.persistentDataPath ?? ""); } }
 	}
 
 	public static class Gizmos
