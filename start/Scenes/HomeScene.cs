@@ -114,6 +114,7 @@ public static class HomeScene
 		Wiring.Fill(reward);
 		reward.winPanel.SetActive(false);
 		QuestScene.Home(ui, info);
+		FriendsBox.Build(ui);
 		ui.gameObject.SetActive(true);
 	}
 

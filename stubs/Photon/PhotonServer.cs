@@ -189,7 +189,7 @@ public static class PhotonServer
 	static void Pump()
 	{
 		if (folder != null && clients.Contains(local) && File.GetLastWriteTimeUtc(StateFile) != seen)
-			using (Open()) { }
+			using (Open()) PhotonNetwork.ReceiveRoomList(RoomList());
 		int i = 0;
 		while (i < toLocal.Count)
 		{
