@@ -110,6 +110,7 @@ public static class Play
 			else if (magic != null) output.WriteLine("card " + (i + 1) + ": magic " + magic.info.element);
 		}
 		output.WriteLine("mana " + gm.leftSS.GetMana() + ", phase " + gm.faseCorrente + ", turn " + gm.turnoCorrente);
+		output.WriteLine("opponent's units: " + string.Join(" ", gm.rightSS.GetPedineInCampo().Select(p => p.info.breed + " " + p.info.element + " at " + p.GetCurrentWP().coordinate.x + "," + p.GetCurrentWP().coordinate.y)));
 		output.WriteLine("free cells: " + string.Join(" ", BoardManager.Instance.getStarter(Side.LEFT)
 			.Where(w => w != null && !w.checkCharacter()).Select(w => w.coordinate.x + "," + w.coordinate.y)));
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.CompareTag("Hint")))
@@ -228,6 +229,8 @@ public static class Play
 				+ (NotificationManager.Instance != null ? " " + NotificationManager.Instance.currentDialogue : "");
 			if (now != state) quiet = 0;
 			state = now;
+			// Online the opponent's program plays at the clock's pace: so does this one.
+			if (gm != null && gm.onlineMode) System.Threading.Thread.Sleep((int)(EngineLoop.frameTime * 1000));
 			return quiet++ >= 2 * second && MatchWaitsForPlayer();
 		}, second * 600);
 		Application.logMessageReceived -= heard;
@@ -238,6 +241,7 @@ public static class Play
 		GameManager gm = GameManager.Instance;
 		if (gm == null || gm.gameEnded) return true;
 		if (NotificationManager.Instance != null && NotificationManager.Instance.currentDialogue != null) return true;
-		return gm.leftSS != null && gm.faseCorrente == Fase.posizionamentoSx && !ManagerUI.Instance.touchBlocked;
+		// Online, the opponent plays meanwhile: two quiet seconds are enough.
+		return gm.leftSS != null && (gm.faseCorrente == Fase.posizionamentoSx && !ManagerUI.Instance.touchBlocked || gm.onlineMode);
 	}
 }

@@ -488,7 +488,7 @@ public class SummonerScript : MonoBehaviour {
             
             foreach (PedinaCommon p in pedineInCampo)
             {
-                if (pn.cId * -1 == p.id)
+                if (pn.id * -1 == p.id)
                 {
                     spawn = true;
                     Coordinate c = new Coordinate(pn.x, pn.y);
@@ -548,7 +548,7 @@ public class SummonerScript : MonoBehaviour {
                 p.SetCurrentWP(wp);
                 p.info = DeckManager.Instance.GetArmyCloneByCharacterId(pn.cId);
                 p.info.UpgradeToLevel(pn.l + 1);
-                p.id = pn.cId * -1;
+                p.id = pn.id * -1;
                 wp.setCharacter(p);
                 pedineInCampo.Add(p);
                 prefab.transform.position = wp.transform.position;

@@ -17,8 +17,19 @@ public static class FriendsBox
 
 	static GameObject User(string name)
 	{
-		BoxOnlineUser user = Wiring.Fill(MatchScene.Make(name, MatchScene.Template("Prefabs").transform).AddComponent<BoxOnlineUser>());
-		user.joinButton.onClick.AddListener(user.JoinMatch);
-		return user.gameObject;
+		GameObject user = MatchScene.Make(name, MatchScene.Template("Prefabs").transform);
+		Wiring.Fill(user.AddComponent<BoxOnlineUser>());
+		user.AddComponent<JoinTap>();
+		return user;
+	}
+}
+
+// The box's join button calls its JoinMatch, as the prefab wires it (the stand-in's copies start with no listener).
+public class JoinTap : MonoBehaviour
+{
+	void Awake()
+	{
+		BoxOnlineUser user = GetComponent<BoxOnlineUser>();
+		if (user.joinButton) user.joinButton.onClick.AddListener(user.JoinMatch);
 	}
 }

@@ -30,16 +30,20 @@ public class OnlineTests : GameTest
 			process.BeginOutputReadLine();
 		}
 
-		// What B printed up to the end of its command (a minute at most).
-		public string Type(string command)
+		// B's command; what B printed up to its end (a minute at most), A's frames running meanwhile.
+		public string Type(string command) { Send(command); return Read(); }
+		// show ends with no scene line: a tap on nothing gives one.
+		public string Show() { Send("show"); return Type("tap -"); }
+		public void Send(string command) { process.StandardInput.WriteLine(command); }
+
+		public string Read()
 		{
-			if (command != null) process.StandardInput.WriteLine(command);
 			StringBuilder output = new StringBuilder();
 			Stopwatch clock = Stopwatch.StartNew();
 			string line;
 			while (clock.ElapsedMilliseconds < 60000)
 			{
-				if (!lines.TryTake(out line)) { global::Play.Command("wait 0.1", TextWriter.Null); continue; }
+				if (!lines.TryTake(out line)) { EngineLoop.Step(); System.Threading.Thread.Sleep((int)(EngineLoop.frameTime * 1000)); continue; }
 				output.AppendLine(line);
 				if (line.StartsWith("scene: ")) break;
 			}
@@ -65,6 +69,15 @@ public class OnlineTests : GameTest
 		return id;
 	}
 
+	// A's command and B's at once; what each printed.
+	string[] Both(string a, string command)
+	{
+		b.Send(command);
+		return new[] { "A " + Play(a), "B " + b.Read() };
+	}
+
+	Start b;
+
 	const string toHome = "tap NotificationManager/NotificationCanvas/Dialogue\ntap Canvas/SkipTutorial\ntap Canvas/Summoner_1\ntap Canvas/Select";
 
 	[Fact]
@@ -75,18 +88,31 @@ public class OnlineTests : GameTest
 		PlayFabServer.folder = PhotonServer.folder = server;
 		string bob = Named(dataB, "Bob");
 		Named(EngineLoop.persistentDataPath, "Alice");
+		Application.logMessageReceived += (m, st, t) => log.WriteLine("A log " + Time.time + " " + m);
 		Boot();
 		foreach (string command in toHome.Split('\n')) Play(command);
 		PlayFabManager.Instance.AddFriend(bob);
-		using (Start b = new Start(dataB, server))
+		using (b = new Start(dataB, server))
 		{
-			b.Type(null);
-			foreach (string command in toHome.Split('\n')) log.WriteLine(b.Type(command));
+			b.Read();
+			foreach (string command in toHome.Split('\n')) b.Type(command);
 			Play("wait 3");
-			log.WriteLine(Play("show"));
-			log.WriteLine(Play("tap Canvas/Friends/FriendMatch"));
-			log.WriteLine(b.Type("wait 3"));
-			log.WriteLine(b.Type("show"));
+			Assert.Contains("Friend(Clone)/username: Bob", Play("show"));
+			Play("tap Canvas/Friends/FriendMatch");
+			b.Type("wait 3");
+			Assert.Contains("Scene loaded: Playscreen_Scene", b.Type("tap Canvas/Friends/contentGrid/FriendWithMatch(Clone)/joinButton"));
+			Both("wait 3", "wait 3");
+			log.WriteLine("A " + Play("show"));
+			log.WriteLine(b.Show());
+			log.WriteLine("A " + Play("drag 1 0,0"));
+			log.WriteLine("A " + Play("show"));
+			log.WriteLine(string.Join("\n", Both("tap Canvas/FaseButton", "wait 6")));
+			log.WriteLine("A " + Play("show"));
+			log.WriteLine(b.Show());
+			log.WriteLine(string.Join("\n", Both("wait 3", "drag 1 1,0")));
+			log.WriteLine(string.Join("\n", Both("wait 6", "tap Canvas/FaseButton")));
+			log.WriteLine("A " + Play("show"));
+			log.WriteLine(b.Show());
 		}
 	}
 }
