@@ -3,18 +3,15 @@ using System.Collections.Concurrent;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
+using System.Text.RegularExpressions;
 using PlayFab;
 using PlayFab.ClientModels;
 using UnityEngine;
 using Xunit;
-using Xunit.Abstractions;
 
 // Two players on one server: this test is A, the start's program (--play, its own --data, the same --server) is B.
 public class OnlineTests : GameTest
 {
-	readonly ITestOutputHelper log;
-	public OnlineTests(ITestOutputHelper log) { this.log = log; }
-
 	// The second player's program, typed to through its standard input; A's frames run while B works.
 	sealed class Start : IDisposable
 	{
@@ -52,7 +49,7 @@ public class OnlineTests : GameTest
 
 		public void Dispose()
 		{
-			if (!process.HasExited) process.StandardInput.WriteLine("quit");
+			if (!process.HasExited) Send("quit");
 			if (!process.WaitForExit(20000)) process.Kill();
 		}
 	}
@@ -80,6 +77,8 @@ public class OnlineTests : GameTest
 
 	const string toHome = "tap NotificationManager/NotificationCanvas/Dialogue\ntap Canvas/SkipTutorial\ntap Canvas/Summoner_1\ntap Canvas/Select";
 
+	static int Row(string screen, string pattern) { return int.Parse(Regex.Match(screen, pattern).Groups[1].Value); }
+
 	[Fact]
 	public void FriendsMatchBetweenTwoStarts()
 	{
@@ -88,7 +87,6 @@ public class OnlineTests : GameTest
 		PlayFabServer.folder = PhotonServer.folder = server;
 		string bob = Named(dataB, "Bob");
 		Named(EngineLoop.persistentDataPath, "Alice");
-		Application.logMessageReceived += (m, st, t) => log.WriteLine("A log " + Time.time + " " + m);
 		Boot();
 		foreach (string command in toHome.Split('\n')) Play(command);
 		PlayFabManager.Instance.AddFriend(bob);
@@ -102,17 +100,30 @@ public class OnlineTests : GameTest
 			b.Type("wait 3");
 			Assert.Contains("Scene loaded: Playscreen_Scene", b.Type("tap Canvas/Friends/contentGrid/FriendWithMatch(Clone)/joinButton"));
 			Both("wait 3", "wait 3");
-			log.WriteLine("A " + Play("show"));
-			log.WriteLine(b.Show());
-			log.WriteLine("A " + Play("drag 1 0,0"));
-			log.WriteLine("A " + Play("show"));
-			log.WriteLine(string.Join("\n", Both("tap Canvas/FaseButton", "wait 6")));
-			log.WriteLine("A " + Play("show"));
-			log.WriteLine(b.Show());
-			log.WriteLine(string.Join("\n", Both("wait 3", "drag 1 1,0")));
-			log.WriteLine(string.Join("\n", Both("wait 6", "tap Canvas/FaseButton")));
-			log.WriteLine("A " + Play("show"));
-			log.WriteLine(b.Show());
+			Assert.Contains("phase posizionamentoSx", Play("show"));
+			Assert.Contains("phase posizionamentoDx", b.Show());
+
+			// A's action phase waits for B's side to mirror it.
+			Play("drag 1 0,0");
+			Play("tap Canvas/FaseButton");
+			Assert.Matches("on the board at 0,0(.|\n)*phase azioneSx", Play("show"));
+			Both("wait 6", "wait 6");
+			string a = Play("show"), shown = b.Show();
+			Assert.Contains("phase posizionamentoSx", shown);
+			Assert.Equal(7 - Row(a, @"on the board at 0,(\d)"), Row(shown, @"opponent's units: \w+ \w+ at 0,(\d)"));
+
+			Both("wait 3", "drag 1 1,0");
+			Both("wait 6", "tap Canvas/FaseButton");
+			a = Play("show");
+			Assert.Contains("phase posizionamentoSx, turn 1", a);
+			Assert.Equal(7 - Row(b.Show(), @"on the board at 1,(\d)"), Row(a, @"\w+ \w+ at 1,(\d)"));
+
+			// B quits: A's next phase kills B's summoner.
+			b.Dispose();
+			Play("wait 2");
+			Play("tap Canvas/FaseButton");
+			Assert.Contains("button Canvas/Win/Exit", Play("show"));
+			Assert.Equal(1, MatchManager.Instance.GetMatchInfo().win);
 		}
 	}
 }
