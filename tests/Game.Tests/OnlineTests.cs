@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Text;
@@ -125,5 +126,50 @@ public class OnlineTests : GameTest
 			Assert.Contains("button Canvas/Win/Exit", Play("show"));
 			Assert.Equal(1, MatchManager.Instance.GetMatchInfo().win);
 		}
+	}
+
+	// The opponent's units come by their network id: two units of one card are two, and each moves with its row mirrored.
+	[Fact]
+	public void OpponentUnitsMatchByNetworkIdWithTheRowMirrored()
+	{
+		SavedOnServer(new Dictionary<string, string> { { "summoner_info", Summoner(1) }, { "training_info", "{\"cm\":0,\"end\":true}" } });
+		Boot();
+		Play("tap Canvas/TrainingCamp");
+		Assert.True(EngineLoop.RunUntil(() => GameManager.Instance != null && GameManager.Instance.faseCorrente == Fase.posizionamentoSx, 600));
+		SummonerScript right = GameManager.Instance.rightSS;
+		int card = DeckManager.Instance.GetAllArmyInDeck()[0].characterId;
+		right.UpdatePedineInCampo(new List<PedinaNetwork> { new PedinaNetwork { cId = card, id = 1, x = 0, y = 0 }, new PedinaNetwork { cId = card, id = 2, x = 1, y = 0 } }, false);
+		right.UpdatePedineInCampo(new List<PedinaNetwork> { new PedinaNetwork { cId = card, id = 1, x = 0, y = 1 }, new PedinaNetwork { cId = card, id = 2, x = 1, y = 0 } }, false);
+		EngineLoop.Run(10);
+		List<PedinaCommon> units = right.GetPedineInCampo().FindAll(p => p.id < 0);
+		Assert.Equal(new[] { "-1 at 0,6", "-2 at 1,7" }, units.ConvertAll(p => p.id + " at " + p.GetCurrentWP().coordinate.x + "," + p.GetCurrentWP().coordinate.y));
+	}
+
+	// A phase starts when the opponent's phase mirrors this side's (Sx with Dx), or when the opponent has left.
+	[Fact]
+	public void PhaseStartsWhenBothSidesMirrorItOrTheOpponentLeaves()
+	{
+		Network_MatchMaking net = new GameObject("Network").AddComponent<Network_MatchMaking>();
+		GameObject players = new GameObject("Players");
+		players.SetActive(false);
+		net.left = players.AddComponent<NetworkPlayer>();
+		net.right = players.AddComponent<NetworkPlayer>();
+		int started = 0;
+		net.ActionSyncFaseOk = () => started++;
+		net.left.faseCorrente = Fase.azioneSx;
+		net.right.faseCorrente = Fase.posizionamentoDx;
+		net.StartCheckFase();
+		EngineLoop.Run(10);
+		Assert.Equal(0, started);
+		net.right.faseCorrente = Fase.azioneDx;
+		EngineLoop.Run(2);
+		Assert.Equal(1, started);
+
+		net.left.faseCorrente = Fase.posizionamentoDx;
+		net.StartCheckFase();
+		EngineLoop.Run(10);
+		net.OnPhotonPlayerDisconnected(null);
+		EngineLoop.Run(2);
+		Assert.Equal(2, started);
 	}
 }
