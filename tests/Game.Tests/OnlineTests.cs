@@ -119,6 +119,12 @@ public class OnlineTests : GameTest
 			Assert.Contains("phase posizionamentoSx, turn 1", a);
 			Assert.Equal(7 - Row(b.Show(), @"on the board at 1,(\d)"), Row(a, @"\w+ \w+ at 1,(\d)"));
 
+			// A's magic card plays on both boards: B's summoner (the right one on A's) is hit on both.
+			Play("tap card " + Row(a, @"card (\d+): magic"));
+			Both("wait 4", "wait 4");
+			Assert.Contains("Right Summoner Healt Bar/Hp: 25", Play("show"));
+			Assert.Contains("Left Summoner Healt Bar/Hp: 25", b.Show());
+
 			// B quits: A's next phase kills B's summoner.
 			b.Dispose();
 			Play("wait 2");
