@@ -151,7 +151,8 @@ namespace PlayFab
 		{
 			PlayFabError error = null;
 			TResult result = null;
-			using (folder != null && !offline ? PhotonServer.LockFile(Path.Combine(folder, "playfab-server.lock")) : null) {
+			// Two programs share the folder: one call at a time (the lock is the Photon stand-in's, the same file lock).
+			using FileStream gate = folder != null && !offline ? PhotonServer.LockFile(Path.Combine(folder, "playfab-server.lock")) : null;
 			if (!offline && (!loaded || folder != null)) Load();
 			if (offline)
 				error = Error(api, PlayFabErrorCode.ConnectionError, "Cannot resolve destination host", 0);
@@ -164,7 +165,6 @@ namespace PlayFab
 				try { result = handler(session, request); }
 				catch (Failure f) { error = Error(api, f.code, f.Message, 400); }
 				Save();
-			}
 			}
 
 			if (error != null)

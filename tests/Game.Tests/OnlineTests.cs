@@ -125,6 +125,13 @@ public class OnlineTests : GameTest
 			Assert.Contains("Right Summoner Healt Bar/Hp: 25", Play("show"));
 			Assert.Contains("Left Summoner Healt Bar/Hp: 25", b.Show());
 
+			// A's summoner special (charged as the tutorial charges it) plays on both: A's summoner is the right one on B's.
+			GameManager.Instance.leftSS.AddSpecialCharge(GameManager.Instance.leftSS.chargesForSpecial);
+			Play("tap Canvas/SummonerSpecial");
+			Both("wait 5", "wait 5");
+			Assert.Contains("_LEFT SUMMONER/InfoCanvas(Clone)/popUp:  +1", Play("show"));
+			Assert.Contains("_RIGHT SUMMONER/InfoCanvas(Clone)/popUp:  +1", b.Show());
+
 			// B quits: A's next phase kills B's summoner.
 			b.Dispose();
 			Play("wait 2");
