@@ -97,7 +97,6 @@ namespace PlayFab
 		static readonly HashSet<string> usedReceipts = new HashSet<string>();
 		static readonly HashSet<string> redeemedCoupons = new HashSet<string>();
 		static readonly List<MatchResult> matchResults = new List<MatchResult>();
-		static readonly List<KeyValuePair<int, Action>> pending = new List<KeyValuePair<int, Action>>();
 		static Account session;
 		static long counter, statSeq;
 		static Dictionary<string, string> titleData;
@@ -105,7 +104,6 @@ namespace PlayFab
 
 		static PlayFabServer()
 		{
-			EngineLoop.onUpdate += Deliver;
 			EngineLoop.onReset += Reset;
 		}
 
@@ -114,7 +112,7 @@ namespace PlayFab
 			offline = false;
 			folder = null;
 			accounts.Clear(); orders.Clear(); acceptedReceipts.Clear(); usedReceipts.Clear(); redeemedCoupons.Clear();
-			matchResults.Clear(); pending.Clear();
+			matchResults.Clear();
 			session = null;
 			counter = statSeq = 0;
 			titleData = null; economy = cloudScript = null;
@@ -188,22 +186,8 @@ namespace PlayFab
 			return new PlayFabError { ApiEndpoint = "/Client/" + api, Error = code, ErrorMessage = message, HttpCode = httpCode, HttpStatus = httpCode == 0 ? null : httpCode == 401 ? "Unauthorized" : "BadRequest" };
 		}
 
-		static void Later(Action action) { pending.Add(new KeyValuePair<int, Action>(Time.frameCount, action)); }
+		static void Later(Action action) { EngineLoop.Later(action); }
 
-		// Hands out the answers of the calls made on earlier frames, in the order the calls were made.
-		static void Deliver()
-		{
-			int due = 0;
-			while (due < pending.Count && pending[due].Key < Time.frameCount) due++;
-			if (due == 0) return;
-			KeyValuePair<int, Action>[] now = pending.GetRange(0, due).ToArray();
-			pending.RemoveRange(0, due);
-			foreach (KeyValuePair<int, Action> answer in now)
-			{
-				try { answer.Value(); }
-				catch (Exception e) { Debug.LogException(e); }
-			}
-		}
 
 		static Failure Fail(PlayFabErrorCode code, string message) { return new Failure(code, message); }
 

@@ -49,6 +49,23 @@ public abstract class GameTest : IDisposable
 
 	protected static string Summoner(int id) { return new StoredSummonerInfo { id = id, xp = 20, nome = "Mars" }.ToJSON(); }
 
+	// The match on screen played as a player types it: each turn the first affordable unit card dragged onto the
+	// first free cell, then the phase button, until the result shows. The last screen, and the turns played.
+	protected static string PlayToTheResult(out int turns)
+	{
+		string screen = "";
+		for (turns = 0; turns < 40 && !screen.Contains("/Exit"); turns++)
+		{
+			screen = Play("show");
+			int mana = int.Parse(System.Text.RegularExpressions.Regex.Match(screen, @"mana (\d+), phase").Groups[1].Value);
+			string cell = System.Text.RegularExpressions.Regex.Match(screen, @"free cells: (\S+)").Groups[1].Value;
+			System.Text.RegularExpressions.Match card = System.Linq.Enumerable.FirstOrDefault(System.Text.RegularExpressions.Regex.Matches(screen, @"card (\d+): \w+ \w+, mana (\d+)"), m => int.Parse(m.Groups[2].Value) <= mana);
+			if (card != null && cell != "") Play("drag " + card.Groups[1].Value + " " + cell);
+			screen = Play("tap Canvas/FaseButton") + Play("show");
+		}
+		return screen;
+	}
+
 	// A typed command of the start's --play, and what it printed.
 	protected static string Play(string command)
 	{

@@ -34,16 +34,8 @@ public class MatchLogTests : GameTest
 
 		// A practice match played to its end
 		Play("tap Canvas/TrainingCamp");
-		string screen = "";
-		for (int turn = 0; turn < 40 && !screen.Contains("/Exit"); turn++)
-		{
-			screen = Play("show");
-			int mana = int.Parse(Regex.Match(screen, @"mana (\d+), phase").Groups[1].Value);
-			string cell = Regex.Match(screen, @"free cells: (\S+)").Groups[1].Value;
-			Match card = Regex.Matches(screen, @"card (\d+): \w+ \w+, mana (\d+)").FirstOrDefault(m => int.Parse(m.Groups[2].Value) <= mana);
-			if (card != null && cell != "") Play("drag " + card.Groups[1].Value + " " + cell);
-			screen = Play("tap Canvas/FaseButton") + Play("show");
-		}
+		int turns;
+		string screen = PlayToTheResult(out turns);
 		Drop drop = MatchManager.Instance.GetMatchInfo();
 		Assert.NotEqual(0, drop.win);
 		Play(drop.win == 1 ? "tap Canvas/Win/Exit" : "tap Canvas/Lose/Exit");

@@ -26,16 +26,8 @@ public class PlayTests : GameTest
 
 		Play("tap Canvas/TrainingWidget");
 		Assert.Equal(MatchManager.matchScene, ActiveScene);
-		int turn = 0;
-		for (; turn < 40 && !screen.Contains("/Exit"); turn++)
-		{
-			screen = Play("show");
-			int mana = int.Parse(Regex.Match(screen, @"mana (\d+), phase").Groups[1].Value);
-			string cell = Regex.Match(screen, @"free cells: (\S+)").Groups[1].Value;
-			Match card = Regex.Matches(screen, @"card (\d+): \w+ \w+, mana (\d+)").FirstOrDefault(m => int.Parse(m.Groups[2].Value) <= mana);
-			if (card != null && cell != "") Play("drag " + card.Groups[1].Value + " " + cell);
-			screen = Play("tap Canvas/FaseButton") + Play("show");
-		}
+		int turn;
+		screen = PlayToTheResult(out turn);
 		Drop drop = MatchManager.Instance.GetMatchInfo();
 		Assert.True(drop.training && drop.win != 0 && turn > 2, "the match was played to its end");
 		Assert.Contains(drop.win == 1 ? "button Canvas/Win/Exit" : "button Canvas/Lose/Exit", screen);
