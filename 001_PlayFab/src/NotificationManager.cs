@@ -10,8 +10,7 @@ using SmartLocalization;
 /// tutorial messages, short animated messages, timed notifications and the reward popup.
 /// A dialogue or a tutorial message stays until the player taps it; then the events added to it run.
 /// While a blocking one is shown, isBlocking keeps the cards from being dragged. Timings run on real
-/// time, so they also work while the game is paused. What was shown is kept (lastMessage,
-/// shownMessages, currentDialogue...).
+/// time, so they also work while the game is paused. The last message is kept (lastMessage).
 /// </summary>
 public class NotificationManager : MonoBehaviour
 {
@@ -66,11 +65,8 @@ public class NotificationManager : MonoBehaviour
 	public Notification currentDialogue;
 	public Notification currentTutorialMessage;
 
-	// The last animated message or notification text, and all of them in order.
+	// The last animated message or notification text.
 	public string lastMessage;
-	public readonly List<string> shownMessages = new List<string>();
-	// The amount shown by the last reward popup.
-	public int lastReward;
 
 	private EVENT messageCallback;
 	private float messageHideAt = -1f;
@@ -426,7 +422,6 @@ public class NotificationManager : MonoBehaviour
 	private void Record(string text)
 	{
 		lastMessage = text;
-		shownMessages.Add(text);
 		Debug.Log("Message: " + text);
 	}
 	#endregion
@@ -437,7 +432,6 @@ public class NotificationManager : MonoBehaviour
 	/// </summary>
 	public void ShowVideoRewardPopup(int amount)
 	{
-		lastReward = amount;
 		rewardText.text = "+" + amount;
 		rewardPanel.SetActive(true);
 	}

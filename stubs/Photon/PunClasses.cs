@@ -121,7 +121,6 @@ namespace Photon
 		public virtual void OnPhotonJoinRoomFailed(object[] codeAndMsg) { }
 		public virtual void OnCreatedRoom() { }
 		public virtual void OnJoinedLobby() { }
-		public virtual void OnLeftLobby() { }
 		public virtual void OnFailedToConnectToPhoton(DisconnectCause cause) { }
 		public virtual void OnConnectionFail(DisconnectCause cause) { }
 		public virtual void OnDisconnectedFromPhoton() { }

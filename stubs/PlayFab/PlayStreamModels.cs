@@ -10,13 +10,9 @@ namespace PlayFab.PlayStreamModels
 	{
 		public string EventId;
 		public string EventName;
-		public string EntityType;
-		public string EntityId;
 		public string TitleId;
-		public string Source;
 		public SourceType? SourceType;
 		public DateTime Timestamp;
-		public PlayStreamEventHistory History;
 	}
 
 	public enum Region { USCentral, USEast, EUWest, Singapore, Japan, Brazil, Australia }

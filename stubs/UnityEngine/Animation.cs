@@ -66,7 +66,6 @@ namespace UnityEngine
 		[SerializeField] RuntimeAnimatorController m_Controller;
 		public float speed = 1;
 		public AnimatorCullingMode cullingMode;
-		public bool applyRootMotion;
 		[NonSerialized] readonly Dictionary<string, float> values = new Dictionary<string, float>();
 		[NonSerialized] readonly HashSet<string> triggers = new HashSet<string>();
 		[NonSerialized] AnimatorStateData state;
@@ -215,7 +214,6 @@ namespace UnityEngine
 		[SerializeField] GradientColorKey[] m_ColorKeys = { new GradientColorKey(Color.white, 0), new GradientColorKey(Color.white, 1) };
 		[SerializeField] GradientAlphaKey[] m_AlphaKeys = { new GradientAlphaKey(1, 0), new GradientAlphaKey(1, 1) };
 		public GradientColorKey[] colorKeys { get { return (GradientColorKey[])m_ColorKeys.Clone(); } set { m_ColorKeys = (GradientColorKey[])value.Clone(); } }
-		public GradientAlphaKey[] alphaKeys { get { return (GradientAlphaKey[])m_AlphaKeys.Clone(); } set { m_AlphaKeys = (GradientAlphaKey[])value.Clone(); } }
 		public Color Evaluate(float t)
 		{
 			Color c = Lerp(m_ColorKeys.Select(k => new KeyValuePair<float, Color>(k.time, k.color)).ToArray(), t);

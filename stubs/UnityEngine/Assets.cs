@@ -78,17 +78,6 @@ namespace UnityEngine
 		public Color[] colors = new Color[0];
 		public Bounds bounds { get; set; }
 		public void Clear() { vertices = new Vector3[0]; triangles = new int[0]; uv = new Vector2[0]; colors = new Color[0]; }
-		public void RecalculateBounds()
-		{
-			if (vertices.Length == 0) { bounds = new Bounds(); return; }
-			Vector3 min = vertices[0], max = vertices[0];
-			foreach (Vector3 v in vertices)
-			{
-				min = new Vector3(Math.Min(min.x, v.x), Math.Min(min.y, v.y), Math.Min(min.z, v.z));
-				max = new Vector3(Math.Max(max.x, v.x), Math.Max(max.y, v.y), Math.Max(max.z, v.z));
-			}
-			bounds = new Bounds((min + max) / 2, max - min);
-		}
 	}
 	public class AudioClip : Object
 	{

@@ -19,14 +19,13 @@ namespace UnityEngine
 		public Material material { get { return m_Materials.Length > 0 ? m_Materials[0] : null; } set { sharedMaterial = value; } }
 		public Material sharedMaterial { get { return material; } set { if (m_Materials.Length == 0) m_Materials = new Material[1]; m_Materials[0] = value; } }
 		public Material[] materials { get { return m_Materials; } set { m_Materials = value; } }
-		public Material[] sharedMaterials { get { return m_Materials; } set { m_Materials = value; } }
 		public Bounds bounds { get { return new Bounds(transform.position, transform.lossyScale); } }
 	}
 	public class SpriteRenderer : Renderer
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
+		public bool flipX;
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
@@ -34,22 +33,18 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		[SerializeField] Vector3[] positions = new Vector3[0];
-		public float startWidth, endWidth;
+		public float startWidth;
 		public Color startColor = Color.white, endColor = Color.white;
-		public bool useWorldSpace = true;
 		public int positionCount { get { return positions.Length; } set { Array.Resize(ref positions, value); } }
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
 	}
 	public class TrailRenderer : Renderer { public float time = 5; public void Clear() { } }
 
-	public enum CameraClearFlags { Skybox = 1, SolidColor = 2, Depth = 3, Nothing = 4 }
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5, fieldOfView = 60, aspect = 9f / 16f, nearClipPlane = 0.3f, farClipPlane = 1000, depth;
 		public bool orthographic;
 		public Color backgroundColor = Color.black;
-		public CameraClearFlags clearFlags = CameraClearFlags.Skybox;
-		public int cullingMask = -1;
 		// The first enabled camera tagged MainCamera.
 		public static Camera main
 		{
@@ -116,9 +111,8 @@ namespace UnityEngine
 	}
 	public class Rigidbody : Component
 	{
-		public bool isKinematic, useGravity = true;
+		public bool isKinematic;
 		public Vector3 velocity;
-		public float mass = 1;
 	}
 	public struct RaycastHit
 	{
@@ -187,11 +181,8 @@ namespace UnityEngine
 	public class Canvas : Behaviour
 	{
 		public RenderMode renderMode;
-		public Camera worldCamera;
 		public int sortingOrder;
 		public string sortingLayerName = "Default";
-		public bool overrideSorting;
-		public float scaleFactor = 1;
 	}
 	public class CanvasGroup : Behaviour
 	{

@@ -115,7 +115,6 @@ namespace UnityEngine
 
 		internal static void Register(GameObject go) { go.scene = activeScene; objects.Add(go); }
 		internal static IEnumerable<GameObject> SceneObjects() { return objects.Where(g => !g.destroyed).ToArray(); }
-		internal static IEnumerable<GameObject> AllObjects() { return objects; }
 
 		static IEnumerable<Component> LiveComponents()
 		{
@@ -416,6 +415,5 @@ namespace UnityEngine
 	{
 		public bool isDone { get; internal set; }
 		public float progress { get { return isDone ? 1 : 0; } }
-		public bool allowSceneActivation = true;
 	}
 }

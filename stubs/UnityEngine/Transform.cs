@@ -116,12 +116,6 @@ namespace UnityEngine
 			}
 			if (wasActive != gameObject.activeInHierarchy) EngineLoop.Refresh(gameObject);
 		}
-		public void SetSiblingIndex(int index)
-		{
-			if (m_Parent == null) return;
-			m_Parent.children.Remove(this);
-			m_Parent.children.Insert(Math.Max(0, Math.Min(index, m_Parent.children.Count)), this);
-		}
 
 		// A name, or a path of names separated by '/', below this transform (inactive children too).
 		public Transform Find(string n)
