@@ -57,13 +57,19 @@ public abstract class GameTest : IDisposable
 		for (turns = 0; turns < 40 && !screen.Contains("/Exit"); turns++)
 		{
 			screen = Play("show");
-			int mana = int.Parse(System.Text.RegularExpressions.Regex.Match(screen, @"mana (\d+), phase").Groups[1].Value);
-			string cell = System.Text.RegularExpressions.Regex.Match(screen, @"free cells: (\S+)").Groups[1].Value;
-			System.Text.RegularExpressions.Match card = System.Linq.Enumerable.FirstOrDefault(System.Text.RegularExpressions.Regex.Matches(screen, @"card (\d+): \w+ \w+, mana (\d+)"), m => int.Parse(m.Groups[2].Value) <= mana);
-			if (card != null && cell != "") Play("drag " + card.Groups[1].Value + " " + cell);
+			string cell = System.Text.RegularExpressions.Regex.Match(screen, @"free cells: (\S+)").Groups[1].Value, card = UnitCard(screen);
+			if (card != null && cell != "") Play("drag " + card + " " + cell);
 			screen = Play("tap Canvas/FaseButton") + Play("show");
 		}
 		return screen;
+	}
+
+	// The number of the first unit card in the hand on screen that the mana pays for, as a player picks it; null for none.
+	protected static string UnitCard(string screen)
+	{
+		int mana = int.Parse(System.Text.RegularExpressions.Regex.Match(screen, @"mana (\d+), phase").Groups[1].Value);
+		System.Text.RegularExpressions.Match card = System.Linq.Enumerable.FirstOrDefault(System.Text.RegularExpressions.Regex.Matches(screen, @"card (\d+): \w+ \w+, mana (\d+)"), m => int.Parse(m.Groups[2].Value) <= mana);
+		return card != null ? card.Groups[1].Value : null;
 	}
 
 	// A typed command of the start's --play, and what it printed.

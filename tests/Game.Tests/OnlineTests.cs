@@ -33,6 +33,7 @@ public class OnlineTests : GameTest
 		// show ends with no scene line: a tap on nothing gives one.
 		public string Show() { Send("show"); return Type("tap -"); }
 		public void Send(string command) { process.StandardInput.WriteLine(command); }
+		public bool Exited { get { return process.HasExited; } }
 
 		public string Read()
 		{
@@ -76,6 +77,21 @@ public class OnlineTests : GameTest
 
 	Start b;
 
+	// The side's show once it has the text: both sides play on a second at a time meanwhile (a minute at most).
+	string Until(string side, string pattern)
+	{
+		string screen = "";
+		for (Stopwatch clock = Stopwatch.StartNew(); clock.ElapsedMilliseconds < 60000; )
+		{
+			screen = side == "A" ? Play("show") : b.Show();
+			if (Regex.IsMatch(screen, pattern)) return screen;
+			if (b.Exited) Play("wait 1");
+			else Both("wait 1", "wait 1");
+		}
+		Assert.Fail(side + " lacked \"" + pattern + "\" after a minute; its show:\n" + screen);
+		return null;
+	}
+
 	const string toHome = "tap NotificationManager/NotificationCanvas/Dialogue\ntap Canvas/SkipTutorial\ntap Canvas/Summoner_1\ntap Canvas/Select";
 
 	static int Row(string screen, string pattern) { return int.Parse(Regex.Match(screen, pattern).Groups[1].Value); }
@@ -95,48 +111,41 @@ public class OnlineTests : GameTest
 		{
 			b.Read();
 			foreach (string command in toHome.Split('\n')) b.Type(command);
-			Play("wait 3");
-			Assert.Contains("OnlineUser(Clone)/username: Bob", Play("show"));
+			Until("A", @"OnlineUser\(Clone\)/username: Bob");
 			Play("tap Canvas/BoxFriends/Battle");
-			b.Type("wait 3");
+			Until("B", @"OnlineUserWithMatch\(Clone\)/joinButton");
 			Assert.Contains("Scene loaded: Playscreen_Scene", b.Type("tap Canvas/BoxFriends/contentGrid/OnlineUserWithMatch(Clone)/joinButton"));
-			Both("wait 3", "wait 3");
-			Assert.Contains("phase posizionamentoSx", Play("show"));
-			Assert.Contains("phase posizionamentoDx", b.Show());
+			string a = Until("A", "phase posizionamentoSx");
+			Until("B", "phase posizionamentoDx");
 
-			// A's action phase waits for B's side to mirror it.
-			Play("drag 1 0,0");
+			// A's action phase waits for B's side to mirror it; B's side then shows A's unit with its row mirrored.
+			Play("drag " + UnitCard(a) + " 0,0");
 			Play("tap Canvas/FaseButton");
-			Assert.Matches("on the board at 0,0(.|\n)*phase azioneSx", Play("show"));
-			Both("wait 6", "wait 6");
-			string a = Play("show"), shown = b.Show();
-			Assert.Contains("phase posizionamentoSx", shown);
-			Assert.Equal(7 - Row(a, @"on the board at 0,(\d)"), Row(shown, @"opponent's units: \w+ \w+ at 0,(\d)"));
+			Until("A", "on the board at 0,0(.|\n)*phase azioneSx");
+			int row = Row(Until("A", "phase posizionamentoDx"), @"on the board at 0,(\d)");
+			string shown = Until("B", @"phase posizionamentoSx(.|\n)*opponent's units: \w+ \w+ at 0," + (7 - row));
 
-			Both("wait 3", "drag 1 1,0");
-			Both("wait 6", "tap Canvas/FaseButton");
-			a = Play("show");
-			Assert.Contains("phase posizionamentoSx, turn 1", a);
-			Assert.Equal(7 - Row(b.Show(), @"on the board at 1,(\d)"), Row(a, @"\w+ \w+ at 1,(\d)"));
+			// B places the unit card it sees in its hand; A's side shows it mirrored.
+			b.Type("drag " + UnitCard(shown) + " 1,0");
+			b.Type("tap Canvas/FaseButton");
+			row = Row(Until("B", @"on the board at 1,\d(.|\n)*phase posizionamentoDx"), @"on the board at 1,(\d)");
+			a = Until("A", @"phase posizionamentoSx, turn 1\s+opponent's units: .*\w+ \w+ at 1," + (7 - row));
 
 			// A's magic card plays on both boards: B's summoner (the right one on A's) is hit on both.
 			Play("tap card " + Row(a, @"card (\d+): magic"));
-			Both("wait 4", "wait 4");
-			Assert.Contains("Right Summoner Healt Bar/Hp: 25", Play("show"));
-			Assert.Contains("Left Summoner Healt Bar/Hp: 25", b.Show());
+			Until("A", "Right Summoner Healt Bar/Hp: 25");
+			Until("B", "Left Summoner Healt Bar/Hp: 25");
 
 			// A's summoner special (charged as the tutorial charges it) plays on both: A's summoner is the right one on B's.
 			GameManager.Instance.leftSS.AddSpecialCharge(GameManager.Instance.leftSS.chargesForSpecial);
 			Play("tap Canvas/SummonerSpecial");
-			Both("wait 5", "wait 5");
-			Assert.Contains("_LEFT SUMMONER/InfoCanvas(Clone)/popUp:  +1", Play("show"));
-			Assert.Contains("_RIGHT SUMMONER/InfoCanvas(Clone)/popUp:  +1", b.Show());
+			Until("A", @"_LEFT SUMMONER/InfoCanvas\(Clone\)/popUp:  \+1");
+			Until("B", @"_RIGHT SUMMONER/InfoCanvas\(Clone\)/popUp:  \+1");
 
 			// B quits: A's next phase kills B's summoner.
 			b.Dispose();
-			Play("wait 2");
 			Play("tap Canvas/FaseButton");
-			Assert.Contains("button Canvas/Win/Exit", Play("show"));
+			Until("A", "button Canvas/Win/Exit");
 			Assert.Equal(1, MatchManager.Instance.GetMatchInfo().win);
 		}
 	}
