@@ -1,16 +1,13 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Tracks what the player does for the analytics service. The service is not here: each event is
-/// written to the log and kept in trackedEvents ("name" or "name:value"), in order. The tutorial
+/// written to the log ("name" or "name:value"), in order. The tutorial
 /// step reached is also saved (analytics_info).
 /// </summary>
 public class AnalyticsManager : MonoBehaviour
 {
 	public static AnalyticsManager Instance = null;
-
-	public readonly List<string> trackedEvents = new List<string>();
 
 	void Awake()
 	{
@@ -35,7 +32,6 @@ public class AnalyticsManager : MonoBehaviour
 	private void Track(string eventName, object value = null)
 	{
 		string tracked = value == null ? eventName : eventName + ":" + value;
-		trackedEvents.Add(tracked);
 		Debug.Log("Analytics: " + tracked);
 	}
 

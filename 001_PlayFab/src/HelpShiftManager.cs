@@ -1,15 +1,12 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Opens the support pages (FAQ, contact, privacy, terms, credits). The support service is not
-/// here: each page asked is written to the log and kept in shownPages.
+/// here: each page asked is written to the log.
 /// </summary>
 public class HelpShiftManager : MonoBehaviour
 {
 	public static HelpShiftManager Instance = null;
-
-	public readonly List<string> shownPages = new List<string>();
 
 	void Awake()
 	{
@@ -33,7 +30,6 @@ public class HelpShiftManager : MonoBehaviour
 
 	private void Show(string page)
 	{
-		shownPages.Add(page);
 		Debug.Log("HelpShift: " + page);
 	}
 

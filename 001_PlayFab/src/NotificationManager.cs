@@ -10,7 +10,7 @@ using SmartLocalization;
 /// tutorial messages, short animated messages, timed notifications and the reward popup.
 /// A dialogue or a tutorial message stays until the player taps it; then the events added to it run.
 /// While a blocking one is shown, isBlocking keeps the cards from being dragged. Timings run on real
-/// time, so they also work while the game is paused. The last message is kept (lastMessage).
+/// time, so they also work while the game is paused. Each message is written to the log.
 /// </summary>
 public class NotificationManager : MonoBehaviour
 {
@@ -64,9 +64,6 @@ public class NotificationManager : MonoBehaviour
 
 	public Notification currentDialogue;
 	public Notification currentTutorialMessage;
-
-	// The last animated message or notification text.
-	public string lastMessage;
 
 	private EVENT messageCallback;
 	private float messageHideAt = -1f;
@@ -421,7 +418,6 @@ public class NotificationManager : MonoBehaviour
 
 	private void Record(string text)
 	{
-		lastMessage = text;
 		Debug.Log("Message: " + text);
 	}
 	#endregion

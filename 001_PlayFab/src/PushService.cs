@@ -1,16 +1,13 @@
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
 /// Asks the player to allow push notifications. The notification service is not here: the request is
-/// kept in requests and granted, push is enabled in the settings and the device token is registered
+/// granted, push is enabled in the settings and the device token is registered
 /// on the server.
 /// </summary>
 public class PushService : MonoBehaviour
 {
 	public static PushService Instance = null;
-
-	public readonly List<bool> requests = new List<bool>();
 
 	void Awake()
 	{
@@ -40,7 +37,6 @@ public class PushService : MonoBehaviour
 		if (!force && SaveManager.Instance.isPushEnabled)
 			return;
 
-		requests.Add(force);
 		SaveManager.Instance.EnablePush();
 
 		PlayFabManager pfm = PlayFabManager.Instance;

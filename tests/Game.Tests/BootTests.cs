@@ -70,14 +70,6 @@ public class BootTests : GameTest
 		Assert.Equal("Tutorial_Parte_3", ActiveScene);
 	}
 
-	// What the native message boxes said during the boot.
-	static List<string> NativeMessages()
-	{
-		List<string> shown = new List<string>();
-		Application.logMessageReceived += (message, stack, type) => { if (message.StartsWith("Native message: ")) shown.Add(message); };
-		return shown;
-	}
-
 	[Fact]
 	public void ABannedAccountReachesItsMessage()
 	{
@@ -86,19 +78,17 @@ public class BootTests : GameTest
 		PlayFabClientAPI.LoginWithCustomID(new LoginWithCustomIDRequest { CustomId = SystemInfo.deviceUniqueIdentifier }, r => id = r.PlayFabId, null);
 		EngineLoop.RunUntil(() => id != null, 10);
 		PlayFabServer.BanUser(id);
-		List<string> shown = NativeMessages();
 
 		Assert.Null(Boot());
-		Assert.Contains(shown, m => m.StartsWith("Native message: " + SmartLocalization.LanguageManager.Instance.GetTextValue("POPUP_BANNED_TITLE")));
+		Assert.Contains(Logged("Native message: "), m => m.StartsWith(SmartLocalization.LanguageManager.Instance.GetTextValue("POPUP_BANNED_TITLE")));
 	}
 
 	[Fact]
 	public void ANewerVersionOnTheServerAsksForTheUpdate()
 	{
 		PlayFabServer.SetTitleData("version", "2.0");
-		List<string> shown = NativeMessages();
 
 		Assert.Null(Boot());
-		Assert.Contains(shown, m => m.StartsWith("Native message: " + SmartLocalization.LanguageManager.Instance.GetTextValue("POPUP_UPDATE_AVAILABLE_TITLE")));
+		Assert.Contains(Logged("Native message: "), m => m.StartsWith(SmartLocalization.LanguageManager.Instance.GetTextValue("POPUP_UPDATE_AVAILABLE_TITLE")));
 	}
 }

@@ -60,7 +60,7 @@ public class ChestTests : GameTest
 		Play("tap Canvas/PopupSpeedUp/Open");
 		Play("tap Canvas/Chests/Slot1");
 		Play("tap Canvas/PopupSpeedUp/SpeedUp");
-		Assert.Equal("Not enough gems", NotificationManager.Instance.lastMessage);
+		Assert.Equal("Not enough gems", LastMessage);
 		Assert.False(GameUtility.chest.notFreeChestList[1].ready);
 
 		PlayFabManager.Instance.AddHardMoney(5, r => EconomyManager.EconomyStatusUpdated(), null);

@@ -74,7 +74,7 @@ public class DeckTests : GameTest
 		OpenDeck();
 		Play("tap Canvas/Deck/Familiar_GHIACCIO");
 		Play("tap Canvas/ArmyPopup/Upgrade/Evolve");
-		Assert.Equal(LanguageManager.Instance.GetTextValue("NOTIFICATION_EVOLUTION_MISSING"), NotificationManager.Instance.lastMessage);
+		Assert.Equal(LanguageManager.Instance.GetTextValue("NOTIFICATION_EVOLUTION_MISSING"), LastMessage);
 		Assert.Equal(0, deck.GetArmyByCharacterId(2).level);
 		Play("tap Canvas/ArmyPopup/Close");
 

@@ -12,8 +12,13 @@ using Xunit;
 // Each test starts a fresh player: no objects, the clock at zero, PlayerPrefs and the server's file in a new temp folder.
 public abstract class GameTest : IDisposable
 {
+	// The game's log since the test began: Debug's lines, which the start prints.
+	static readonly List<string> log = new List<string>();
+	static GameTest() { Application.logMessageReceived += (message, stack, type) => log.Add(message); }
+
 	protected GameTest()
 	{
+		log.Clear();
 		EngineLoop.persistentDataPath = Path.Combine(Path.GetTempPath(), "game-tests-" + Guid.NewGuid().ToString("N"));
 		EngineLoop.Reset();
 		UnityEngine.Random.InitState(7);
@@ -25,6 +30,15 @@ public abstract class GameTest : IDisposable
 		EngineLoop.Reset();
 		if (Directory.Exists(EngineLoop.persistentDataPath)) Directory.Delete(EngineLoop.persistentDataPath, true);
 	}
+
+	// The lines logged that start with prefix, without it, oldest first.
+	protected static List<string> Logged(string prefix)
+	{
+		return log.FindAll(line => line.StartsWith(prefix)).ConvertAll(line => line.Substring(prefix.Length));
+	}
+
+	// The last message the player was shown (an animated message or a notification), as the game logs it.
+	protected static string LastMessage { get { List<string> shown = Logged("Message: "); return shown.Count > 0 ? shown[shown.Count - 1] : null; } }
 
 	protected static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
 

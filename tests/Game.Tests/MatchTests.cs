@@ -94,13 +94,13 @@ public class MatchTests : GameTest
 		CardPedina card = gm.leftSS.deck.slotManager.GetCartePedina()[0];
 		gm.leftSS.DecreaseMana(gm.leftSS.GetMana());
 		Assert.False(DropCard(card));
-		Assert.Equal("Not enough mana", NotificationManager.Instance.lastMessage);
+		Assert.Equal("Not enough mana", LastMessage);
 
 		gm.leftSS.SetMana(5);
 		FaseButton.Instance.button.onClick.Invoke();
 		Assert.True(EngineLoop.RunUntil(() => gm.faseCorrente != Fase.posizionamentoSx, 60));
 		Assert.False(DropCard(card));
-		Assert.Equal("Wait for your turn", NotificationManager.Instance.lastMessage);
+		Assert.Equal("Wait for your turn", LastMessage);
 		Assert.Empty(gm.leftSS.GetPedineInCampo());
 	}
 

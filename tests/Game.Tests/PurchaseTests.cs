@@ -33,12 +33,12 @@ public class PurchaseTests : GameTest
 		InStore();
 		Assert.Contains("text Canvas/GemPack1/Value: 100\ntext Canvas/GemPack1/Price: 4.99\ntext Canvas/GemPack1/Currency: EUR\n", Show());
 		Play("tap Canvas/GemPack1");
-		Assert.Equal("PaymentDeclined", NotificationManager.Instance.lastMessage);
+		Assert.Equal("PaymentDeclined", LastMessage);
 
 		// Paid at the store, but no receipt the server accepts
 		UnityPurchasing.MarkPaid("hm_pack_1");
 		Play("tap Canvas/GemPack1");
-		Assert.Equal("The order has not been paid", NotificationManager.Instance.lastMessage);
+		Assert.Equal("The order has not been paid", LastMessage);
 		Assert.Equal(0, ServerGems());
 
 		PlayFabServer.AcceptReceipt(UnityPurchasing.MarkPaid("hm_pack_1"), "hm_pack_1");

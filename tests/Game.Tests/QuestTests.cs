@@ -207,7 +207,7 @@ public class QuestTests : GameTest
 		{
 			Play("tap Canvas/Menu/CheckIntegrity");
 			Assert.Empty(errors);
-			Assert.Equal("Nessun errore riscontrato", NotificationManager.Instance.lastMessage);
+			Assert.Equal("Nessun errore riscontrato", LastMessage);
 
 			// The shipped quests with one more file: a quest without matches, a match with a pawn of level 0, a quest
 			// that reuses quest 1's first match.
@@ -227,7 +227,7 @@ public class QuestTests : GameTest
 				errors.Clear();
 				Play("tap Canvas/Menu/CheckIntegrity");
 				Assert.Equal(broken[2], errors[0]);
-				Assert.Equal("Riscontrati Errori guarda la console ", NotificationManager.Instance.lastMessage);
+				Assert.Equal("Riscontrati Errori guarda la console ", LastMessage);
 			}
 			Assert.Equal(2, errors.Count);
 		}

@@ -30,7 +30,7 @@ public class SettingsTests : GameTest
 	{
 		Play("type Canvas/PopupSettings/Settings/Coupon/Code " + code);
 		Play(Tap + "Settings/Coupon/Redeem");
-		return NotificationManager.Instance.lastMessage;
+		return LastMessage;
 	}
 
 	static bool MusicPlays { get { return FMODUnity.RuntimeManager.instances.Any(i => i.path == SoundManager.Instance.musicEvent && i.playing); } }
@@ -51,12 +51,12 @@ public class SettingsTests : GameTest
 		Play(Tap + "Settings/Music");
 		Play(Tap + "Settings/Push");
 		Assert.True(MusicPlays);
-		Assert.Single(PushService.Instance.requests);
+		Assert.Single(Logged("Register for notification OK"));
 		Assert.Contains("Settings/Push/Text: On", Play("show"));
 
 		Play(Tap + "Settings/Guide");
 		Play(Tap + "Settings/Terms");
-		Assert.Equal(new[] { "faq", "termini_di_servizio" }, HelpShiftManager.Instance.shownPages);
+		Assert.Equal(new[] { "faq", "termini_di_servizio" }, Logged("HelpShift: "));
 		Play(Tap + "Settings/Tutorial");
 		Assert.Equal("Tutorial_Parte_3", ActiveScene);
 	}
@@ -72,10 +72,10 @@ public class SettingsTests : GameTest
 		Play(Tap + "Settings/Name");
 		Play("type Canvas/PopupSettings/ChangeName/Name ab");
 		Play(Tap + "ChangeName/Ok");
-		Assert.Equal("InvalidParams", NotificationManager.Instance.lastMessage);
+		Assert.Equal("InvalidParams", LastMessage);
 		Play("type Canvas/PopupSettings/ChangeName/Name taken");
 		Play(Tap + "ChangeName/Ok");
-		Assert.Equal("NameNotAvailable", NotificationManager.Instance.lastMessage);
+		Assert.Equal("NameNotAvailable", LastMessage);
 		Play("type Canvas/PopupSettings/ChangeName/Name Gandalf");
 		Play(Tap + "ChangeName/Ok");
 		string screen = Play("show");

@@ -95,7 +95,7 @@ public class SocialTests : GameTest
 		Play("tap Canvas/Leaderboard");
 		Play("type LeaderboardCanvas/SearchName Nobody");
 		Play("tap LeaderboardCanvas/Search");
-		Assert.Equal("User not found", NotificationManager.Instance.lastMessage);
+		Assert.Equal("User not found", LastMessage);
 		Assert.DoesNotContain(Profile, Play("show"));
 
 		Play("type LeaderboardCanvas/SearchName bob");

@@ -124,23 +124,24 @@ public class StoreTests : GameTest
 		// Two copies cost more than the coins held
 		Play("tap Canvas/Card" + tile);
 		string screen = Play("tap Canvas/PopupBuyCard/Panel/BuyAll") + Show();
-		Assert.Equal("Not enough coins", NotificationManager.Instance.lastMessage);
+		Assert.Equal("Not enough coins", LastMessage);
 		Assert.Contains("text Canvas/UserInfoPanel/SoftMoney: 10\n", screen);
 		Assert.DoesNotContain("PopupBuyCard/Panel", screen);
 
 		// The server's balance is lower than the game's: it refuses the charge
 		Money("sm", -10);
 		Money("hm", -10);
-		NotificationManager.Instance.lastMessage = null;
+		int shown = Logged("Message: ").Count;
 		Play("tap Canvas/Card" + tile);
 		Play("tap Canvas/PopupBuyCard/Panel/BuySingle");
-		Assert.Equal("Not enough coins", NotificationManager.Instance.lastMessage);
+		Assert.Equal(shown + 1, Logged("Message: ").Count);
+		Assert.Equal("Not enough coins", LastMessage);
 		Assert.Equal(0, Copies(card.characterId));
 		Assert.Equal(0, EconomyManager.Instance.storeCardInfo[tile - 1].purchased);
 
 		Play("tap Canvas/CoinPack1");
 		Play("tap Canvas/PopupConvertMoney/Panel/Buy");
-		Assert.Equal("Not enough gems", NotificationManager.Instance.lastMessage);
+		Assert.Equal("Not enough gems", LastMessage);
 		Assert.Equal(0, Money("sm", 0));
 	}
 
@@ -159,7 +160,7 @@ public class StoreTests : GameTest
 
 		Play("tap Canvas/Chests/LEGGENDARY");
 		Play("tap Canvas/PopupChest/Buy");
-		Assert.Equal("Not enough gems", NotificationManager.Instance.lastMessage);
+		Assert.Equal("Not enough gems", LastMessage);
 		Assert.DoesNotContain("button Canvas/PopupOpenChest", Show());
 	}
 }
