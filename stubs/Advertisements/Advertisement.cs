@@ -1,9 +1,8 @@
 // Stand-in for Unity Ads (namespace UnityEngine.Advertisements): Advertisement, ShowOptions and ShowResult as the game
-// uses them. No ad network here: an ad is always at hand while none is on screen; Show keeps the placement in
-// `shown` and the ad ends on a later frame with the viewer's outcome. Nobody watches an ad here, so it ends
+// uses them. No ad network here: an ad is always at hand while none is on screen; a shown ad ends on a later
+// frame with the viewer's outcome. Nobody watches an ad here, so it ends
 // Skipped and grants nothing; a test that plays the viewer may set `viewerOutcome` to Finished.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine.Advertisements
 {
@@ -17,8 +16,6 @@ namespace UnityEngine.Advertisements
 
 	public static class Advertisement
 	{
-		// The placements shown, in order.
-		public static readonly List<string> shown = new List<string>();
 		// How the viewer leaves the next ads.
 		public static ShowResult viewerOutcome = ShowResult.Skipped;
 
@@ -26,7 +23,7 @@ namespace UnityEngine.Advertisements
 
 		static Advertisement()
 		{
-			EngineLoop.onReset += () => { shown.Clear(); showing = false; viewerOutcome = ShowResult.Skipped; };
+			EngineLoop.onReset += () => { showing = false; viewerOutcome = ShowResult.Skipped; };
 		}
 
 		// A placement is ready while no ad is on screen.
@@ -43,7 +40,6 @@ namespace UnityEngine.Advertisements
 				return;
 			}
 			showing = true;
-			shown.Add(placementId);
 			ShowResult outcome = viewerOutcome;
 			Later(() =>
 			{

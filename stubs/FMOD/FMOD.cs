@@ -1,6 +1,6 @@
 // Stand-in for the FMOD Studio sound engine and its Unity integration (namespaces FMOD, FMOD.Studio,
 // FMODUnity). It plays nothing: RuntimeManager makes event instances that keep their path, parameters
-// and state, and every start is recorded in RuntimeManager.played so tests can see which sound was asked for.
+// and state.
 using System;
 using System.Collections.Generic;
 
@@ -26,7 +26,6 @@ namespace FMOD.Studio
 		public RESULT start()
 		{
 			playing = true;
-			FMODUnity.RuntimeManager.played.Add(new FMODUnity.PlayedEvent(path, parameters, UnityEngine.Time.time));
 			return RESULT.OK;
 		}
 		public RESULT stop(STOP_MODE mode) { playing = false; return RESULT.OK; }
@@ -52,26 +51,11 @@ namespace FMODUnity
 	[AttributeUsage(AttributeTargets.Field)]
 	public class EventRefAttribute : Attribute { }
 
-	// One start of an event: its path, the parameters it had then, and the game time.
-	public class PlayedEvent
-	{
-		public readonly string path;
-		public readonly Dictionary<string, float> parameters;
-		public readonly float time;
-		public PlayedEvent(string path, Dictionary<string, float> parameters, float time)
-		{
-			this.path = path; this.parameters = new Dictionary<string, float>(parameters); this.time = time;
-		}
-		public override string ToString() { return path; }
-	}
-
 	public static class RuntimeManager
 	{
-		// Every event started, oldest first; cleared when the engine stand-in resets.
-		public static readonly List<PlayedEvent> played = new List<PlayedEvent>();
-		// Every instance made, oldest first.
+		// Every instance made, oldest first; cleared when the engine stand-in resets.
 		public static readonly List<FMOD.Studio.EventInstance> instances = new List<FMOD.Studio.EventInstance>();
-		static RuntimeManager() { UnityEngine.EngineLoop.onReset += () => { played.Clear(); instances.Clear(); }; }
+		static RuntimeManager() { UnityEngine.EngineLoop.onReset += instances.Clear; }
 
 		public static FMOD.Studio.EventInstance CreateInstance(string path)
 		{

@@ -1,5 +1,5 @@
 // Stand-in for the Google Play Games plugin (namespace GooglePlayGames): the platform and its signed-in user.
-// The device has one Google account (derived from the device id unless the host or a test sets another);
+// The device has one Google account, derived from the device id;
 // Authenticate signs it in and reports success on a later frame, as the plugin does. Its access token names the
 // account, so the PlayFab stand-in can tell which Google account a token belongs to, as PlayFab asks Google.
 using System;
@@ -13,15 +13,12 @@ namespace GooglePlayGames
 	{
 		const string tokenPrefix = "ya29.standin.";
 
-		// The device's Google account; null fields take their value from the device id at first use.
-		public static string accountId, accountName, accountEmail;
-
 		static PlayGamesPlatform instance;
 		readonly PlayGamesLocalUser user = new PlayGamesLocalUser();
 
 		static PlayGamesPlatform()
 		{
-			EngineLoop.onReset += () => { instance = null; accountId = accountName = accountEmail = null; };
+			EngineLoop.onReset += () => instance = null;
 		}
 
 		public static PlayGamesPlatform Instance
@@ -47,16 +44,12 @@ namespace GooglePlayGames
 
 		internal static string DeviceAccountId()
 		{
-			if (accountId == null)
-			{
-				int hash = 17;
-				foreach (char c in SystemInfo.deviceUniqueIdentifier) hash = unchecked(hash * 31 + c);
-				accountId = "1" + ((uint)hash).ToString("D10");
-			}
-			return accountId;
+			int hash = 17;
+			foreach (char c in SystemInfo.deviceUniqueIdentifier) hash = unchecked(hash * 31 + c);
+			return "1" + ((uint)hash).ToString("D10");
 		}
-		internal static string DeviceAccountName() { return accountName ?? (accountName = "Player" + DeviceAccountId().Substring(DeviceAccountId().Length - 4)); }
-		internal static string DeviceAccountEmail() { return accountEmail ?? (accountEmail = DeviceAccountName().ToLowerInvariant() + "@gmail.com"); }
+		internal static string DeviceAccountName() { return "Player" + DeviceAccountId().Substring(DeviceAccountId().Length - 4); }
+		internal static string DeviceAccountEmail() { return DeviceAccountName().ToLowerInvariant() + "@gmail.com"; }
 
 		// Google's answer to "whose token is this": the account id, and its e-mail when it is this device's account.
 		internal static bool AccountForToken(string token, out string id, out string email)

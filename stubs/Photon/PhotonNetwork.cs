@@ -113,12 +113,6 @@ public static class PhotonNetwork
 	static void Connected()
 	{
 		if (state != State.Connecting) return;
-		if (!PhotonServer.reachable)
-		{
-			state = State.Disconnected;
-			SendMonoMessage("OnFailedToConnectToPhoton", DisconnectCause.ExceptionOnConnect);
-			return;
-		}
 		string userId = AuthValues != null && !string.IsNullOrEmpty(AuthValues.UserId) ? AuthValues.UserId : Guid.NewGuid().ToString();
 		PhotonServer.Connect(PhotonServer.local, userId);
 		state = State.ToMaster;

@@ -21,8 +21,6 @@ using Hashtable = ExitGames.Client.Photon.Hashtable;
 
 public static class PhotonServer
 {
-	// False: the server cannot be reached (connecting fails as it does with no network).
-	public static bool reachable = true;
 	// The folder two programs share the server through (null: this process only).
 	public static string folder;
 
@@ -48,7 +46,6 @@ public static class PhotonServer
 		rooms.Clear();
 		toLocal.Clear();
 		roomListPosted = false;
-		reachable = true;
 		folder = null;
 		local = new Client(true, new PhotonPlayer(true, -1, ""));
 		PhotonNetwork.ResetClient();

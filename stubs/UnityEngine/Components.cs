@@ -25,7 +25,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX;
 	}
 	public class MeshRenderer : Renderer { }
 	public class SkinnedMeshRenderer : Renderer { public Mesh sharedMesh; }
@@ -33,7 +32,6 @@ namespace UnityEngine
 	public class LineRenderer : Renderer
 	{
 		[SerializeField] Vector3[] positions = new Vector3[0];
-		public float startWidth;
 		public Color startColor = Color.white, endColor = Color.white;
 		public int positionCount { get { return positions.Length; } set { Array.Resize(ref positions, value); } }
 		public void SetPosition(int index, Vector3 position) { positions[index] = position; }
@@ -209,7 +207,7 @@ namespace UnityEngine
 	public class AnimationCurve
 	{
 		public Keyframe[] keys = new Keyframe[0];
-		public WrapMode preWrapMode, postWrapMode;
+		public WrapMode postWrapMode;
 		public AnimationCurve() { }
 		public AnimationCurve(params Keyframe[] keys) { this.keys = keys; }
 		public int length { get { return keys.Length; } }
