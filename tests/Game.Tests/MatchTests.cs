@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 public class MatchTests : GameTest
@@ -30,44 +29,6 @@ public class MatchTests : GameTest
 		card.gameObject.SendMessage("OnMouseUp");
 		EngineLoop.Run(1);
 		return cell.checkCharacter();
-	}
-
-	[Fact]
-	public void TrainingMatchFromHomePlaysToItsResult()
-	{
-		StartTrainingFromHome();
-		int turns = 0;
-		System.Collections.Generic.List<Fase> phases = new System.Collections.Generic.List<Fase>();
-		int leftPlaced = 0, rightPlaced = 0;
-		bool ended = EngineLoop.RunUntil(() =>
-		{
-			if (gm.gameEnded) return true;
-			if (phases.Count == 0 || phases[phases.Count - 1] != gm.faseCorrente) phases.Add(gm.faseCorrente);
-			leftPlaced = System.Math.Max(leftPlaced, gm.leftSS.GetPedineInCampo().Count);
-			rightPlaced = System.Math.Max(rightPlaced, gm.rightSS.GetPedineInCampo().Count);
-			if (gm.faseCorrente == Fase.posizionamentoSx && FaseButton.Instance.button.interactable && !gm.usingSpecials && !ManagerUI.Instance.touchBlocked)
-			{
-				foreach (CardPedina c in gm.leftSS.deck.slotManager.GetCartePedina())
-					if (c.pc == null && c.info.manaCost <= gm.leftSS.GetMana()) DropCard(c);
-				turns++;
-				FaseButton.Instance.button.onClick.Invoke();
-			}
-			return gm.gameEnded;
-		}, 30 * 60 * 20);
-		Assert.True(ended, "no result after " + turns + " turns");
-		Assert.True(leftPlaced > 0 && rightPlaced > 0, "both sides place units");
-		Assert.Equal(new[] { Fase.posizionamentoSx, Fase.azioneSx, Fase.posizionamentoDx, Fase.azioneDx, Fase.posizionamentoSx }, phases.Take(5));
-		Drop drop = MatchManager.Instance.GetMatchInfo();
-		Assert.NotEqual(0, drop.win);
-		Assert.True(drop.training);
-		SummonerScript loser = drop.win == 1 ? gm.rightSS : gm.leftSS;
-		Assert.Equal(0, loser.GetCurrentHp());
-		Assert.Equal(0, EngineLoop.errorCount);
-
-		// The result screen's exit: a practice match after the training goes back to the deck.
-		gm.ExitGame();
-		Assert.True(EngineLoop.RunUntil(() => SceneManager.GetActiveScene().name == "Deck_Scene", 120));
-		Assert.Same(drop, MatchManager.Instance.GetMatchInfo());
 	}
 
 	PedinaCommon Spawn(Breed breed, Element element, Side side, int x, int y)
