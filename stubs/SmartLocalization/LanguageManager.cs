@@ -1,6 +1,6 @@
 // Stand-in for the SmartLocalization plugin (namespace SmartLocalization). A language is a JSON object of
 // key -> text at Resources path "Localization/<languageCode>" (a TextAsset); the languages supported are
-// the files found there. A key that the loaded language lacks reads as the key itself.
+// the files found there. A key that the loaded language lacks reads as null.
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
@@ -83,7 +83,7 @@ namespace SmartLocalization
 		public string GetTextValue(string key)
 		{
 			string text;
-			return key != null && texts.TryGetValue(key, out text) ? text : key;
+			return key != null && texts.TryGetValue(key, out text) ? text : null;
 		}
 	}
 }
