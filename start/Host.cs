@@ -9,6 +9,8 @@ public static class Host
 {
 	// The first scene's intro, as its builder made it.
 	public static IntroSceneController intro;
+	// The start's --scene: the scene opened where the intro routes, until it has loaded.
+	public static string opening;
 
 	static readonly Dictionary<string, Action> builders = new Dictionary<string, Action>
 	{
@@ -27,13 +29,17 @@ public static class Host
 
 	static void OnSceneLoaded(Scene scene, LoadSceneMode mode)
 	{
+		if (opening != null && scene.name != opening && scene.name != ScenesManager.FIRST_SCENE) { ScenesManager.Instance.LoadlLevel(opening); return; }
+		if (scene.name == opening) opening = null;
 		Action build;
 		if (builders.TryGetValue(scene.name, out build)) build();
 	}
 
-	// The player is launched: the builders wait for their scenes and the first scene loads.
-	public static void Boot()
+	// The player is launched: the builders wait for their scenes and the first scene loads; scene, if given, is
+	// played where the intro routes (a designer's scene played from the editor, with the managers the boot made).
+	public static void Boot(string scene = null)
 	{
+		opening = scene;
 		SceneManager.sceneLoaded -= OnSceneLoaded;
 		SceneManager.sceneLoaded += OnSceneLoaded;
 		SceneManager.LoadScene(ScenesManager.FIRST_SCENE);
@@ -50,5 +56,6 @@ public static class Host
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>())
 			if (go.transform.parent == null) UnityEngine.Object.DestroyImmediate(go);
 		intro = null;
+		opening = null;
 	}
 }

@@ -7,6 +7,7 @@
 //                "play offline", IntroSceneController.GoOfflineGame)
 //   --frames N   frame limit of the boot (default 3000); reaching it exits with 1
 //   --server DIR the folder two starts share the server stand-ins through (PlayFab's accounts, Photon's rooms)
+//   --scene NAME the scene played where the intro routes (QuestSetter_Scene, the quest editor)
 //   --play       after the boot, reads the device's touch from standard input (Play), one command a line,
 //                until quit or the end of input
 // Without --play it ends when the intro hands over to the next scene.
@@ -21,7 +22,7 @@ static class Program
 	static int Main(string[] args)
 	{
 		string data = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".local", "share", "card-battler-start");
-		string server = null;
+		string server = null, scene = null;
 		bool offline = false, play = false;
 		int frames = 3000;
 		for (int i = 0; i < args.Length; i++)
@@ -30,10 +31,11 @@ static class Program
 			else if (args[i] == "--offline") offline = true;
 			else if (args[i] == "--play") play = true;
 			else if (args[i] == "--server" && i + 1 < args.Length) server = args[++i];
+			else if (args[i] == "--scene" && i + 1 < args.Length) scene = args[++i];
 			else if (args[i] == "--frames" && i + 1 < args.Length && int.TryParse(args[i + 1], out frames)) i++;
 			else
 			{
-				Console.Error.WriteLine("usage: start [--data DIR] [--offline] [--frames N] [--server DIR] [--play]");
+				Console.Error.WriteLine("usage: start [--data DIR] [--offline] [--frames N] [--server DIR] [--scene NAME] [--play]");
 				return 2;
 			}
 		}
@@ -44,7 +46,7 @@ static class Program
 		PlayFab.PlayFabServer.folder = PhotonServer.folder = server;
 		Console.WriteLine("Persistent data: " + data + (offline ? " (server off)" : ""));
 
-		Host.Boot();
+		Host.Boot(scene);
 		bool tapped = false;
 		bool done = EngineLoop.RunUntil(() =>
 		{
@@ -56,8 +58,8 @@ static class Program
 				Console.WriteLine("Offline menu shown: tapping GoOfflineGame");
 				intro.OfflineMenu.transform.Find("GoOfflineGame").GetComponent<Button>().onClick.Invoke();
 			}
-			string scene = SceneManager.GetActiveScene().name;
-			return scene != "" && scene != ScenesManager.FIRST_SCENE;
+			string active = SceneManager.GetActiveScene().name;
+			return active != "" && active != ScenesManager.FIRST_SCENE && Host.opening == null;
 		}, frames);
 		if (!done)
 		{
