@@ -11,7 +11,7 @@ using UnityEngine.UI;
 
 // The device's touch, typed: one command a line. After each the frames run until the scene settles, then the
 // active scene is printed (the log lines are Debug's, printed as they come).
-//   show                 each active button by its path, each active text with its content, what OnGUI drew
+//   show                 each active button by its path, each toggle that is on, each active text with its content, what OnGUI drew
 //                        (gui button/label/window and its text); in a match the
 //                        hand cards (number, name, mana cost), the player's free cells and the tutorial's
 //                        hints (what a drag hint drags where, the card a tap hint taps)
@@ -90,6 +90,8 @@ public static class Play
 		{
 			Button button = go.GetComponent<Button>();
 			if (button != null && button.isActiveAndEnabled) output.WriteLine("button " + PathOf(go.transform) + (button.IsInteractable() ? "" : " (off)"));
+			Toggle toggle = go.GetComponent<Toggle>();
+			if (toggle != null && toggle.isActiveAndEnabled && toggle.isOn) output.WriteLine("toggle " + PathOf(go.transform) + " on");
 			foreach (Component c in go.GetComponents<Component>())
 			{
 				string text = c is TMP_Text ? ((TMP_Text)c).text : c is Text ? ((Text)c).text : c is InputField ? ((InputField)c).text : null;

@@ -53,4 +53,33 @@ public class ElementQuestMatchSetterOrdeGenerator : MonoBehaviour {
 
     private List<QuestMatchPedina> listOfPedina;
 
+    /// <summary>
+    /// Each time the panel opens it shows the match to modify, or empty fields for a new one: a row for
+    /// each pedina with its wave, support and spawn cell.
+    /// </summary>
+    void OnEnable ()
+    {
+        QuestMatchElement match = modifyQuestMatchElement;
+        dropOrde = match != null ? match.dropOrde : null;
+        listOfPedina = match != null && match.deck != null ? match.deck.pedine : new List<QuestMatchPedina> ();
+        idMAtchQuest.text = match != null ? match.idMatch.ToString () : "";
+        QuestSetterController.SetDropdown (pedinaBreed, QuestSetterController.Options<Breed> (), match != null ? (object)match.pBreed : null);
+        QuestSetterController.SetDropdown (pedinaElement, QuestSetterController.Options<Element> (), match != null ? (object)match.pElement : null);
+        QuestSetterController.ShowSummoner (match != null ? match.deck : null, summonerId, summonerLevel);
+        QuestSetterController.ShowDrop (dropOrde, softMoney, hardMoney);
+        QuestSetterController.SetWalls (wallGrid, wallTogglePrefab, match != null ? match.walls : null);
+        foreach (Transform row in deckListGrid) Destroy (row.gameObject);
+        for (int i = 0; i < listOfPedina.Count; i++)
+        {
+            QuestEditorPedinaOrde row = Instantiate (DeckPedinaPrefab, deckListGrid).GetComponent<QuestEditorPedinaOrde> ();
+            row.gameObject.SetActive (true);
+            row.SetRiga (i);
+            QuestSetterController.SelectOption (row.BreedDropdown, listOfPedina[i].breed);
+            QuestSetterController.SelectOption (row.ElementDropdown, listOfPedina[i].element);
+            QuestSetterController.SelectOption (row.LevelDropdown, listOfPedina[i].level);
+            QuestSetterController.SelectOption (row.OrdataDropdown, listOfPedina[i].ordataNum);
+            row.supportToggle.isOn = listOfPedina[i].isSupport;
+            if (listOfPedina[i].spawnPosition != null) row.SetSpawnCoordinate (listOfPedina[i].spawnPosition);
+        }
+    }
 }

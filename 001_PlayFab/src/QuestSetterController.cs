@@ -3,6 +3,7 @@ using UnityEngine;
 using System.Linq;
 using System;
 using SmartLocalization;
+using UnityEngine.UI;
 
 /// <summary>
 /// Switches between the menu and the list and edit panels, and runs asset and localisation checks
@@ -184,6 +185,58 @@ public class QuestSetterController : MonoBehaviour
     #endregion
 
     #region VARIE
+
+    /// <summary>
+    /// The panels show a value as the option of its dropdown that reads as it; a value not among the
+    /// options (null for a new element) shows the first.
+    /// </summary>
+    public static void SetDropdown(Dropdown dropdown, IEnumerable<string> options, object value)
+    {
+        dropdown.ClearOptions();
+        dropdown.AddOptions(options.ToList());
+        SelectOption(dropdown, value);
+    }
+    public static void SelectOption(Dropdown dropdown, object value)
+    {
+        dropdown.value = Math.Max(0, dropdown.options.FindIndex(o => o.text == Convert.ToString(value)));
+    }
+    // One option for each value of the enum, as the deck rows list theirs.
+    public static IEnumerable<string> Options<T>()
+    {
+        return Enum.GetValues(typeof(T)).Cast<T>().Distinct().Select(v => v.ToString());
+    }
+
+    /// <summary>
+    /// The enemy summoner of a deck (levels 1 to 6, as the deck rows list them) and a drop's money; empty
+    /// for a new element.
+    /// </summary>
+    public static void ShowSummoner(QuestMatchDeck deck, Dropdown summonerId, Dropdown summonerLevel)
+    {
+        List<SummonerElement> summoners = Resources.LoadAll(DeckManager.summonersPath, typeof(SummonerElement)).Cast<SummonerElement>().OrderBy(s => s.idSummoner).ToList();
+        SetDropdown(summonerId, summoners.Select(s => s.idSummoner.ToString()), deck != null ? (object)deck.idSummoner : null);
+        if (summonerLevel != null) SetDropdown(summonerLevel, Enumerable.Range(1, 6).Select(l => l.ToString()), deck != null ? (object)deck.levelSummoner : null);
+    }
+    public static void ShowDrop(Drop drop, InputField softMoney, InputField hardMoney)
+    {
+        softMoney.text = drop != null ? drop.droppedSoftMoney.ToString() : "";
+        hardMoney.text = drop != null ? drop.droppedHardMoney.ToString() : "";
+    }
+
+    /// <summary>
+    /// The board's 4 by 8 cells as toggles named "x_y", as the horde rows name theirs; a wall's cell is on.
+    /// </summary>
+    public static void SetWalls(Transform grid, GameObject wallTogglePrefab, QuestWallSchema walls)
+    {
+        foreach (Transform cell in grid) Destroy(cell.gameObject);
+        for (int x = 0; x < 4; x++)
+            for (int y = 0; y < 8; y++)
+            {
+                GameObject cell = Instantiate(wallTogglePrefab, grid);
+                cell.name = x + "_" + y;
+                cell.SetActive(true);
+                cell.GetComponent<Toggle>().isOn = walls != null && walls.coordinate != null && walls.coordinate.Any(c => c.x == x && c.y == y);
+            }
+    }
 
     /// <summary>
     /// The checks run in order and stop at the first category that fails. Later categories are not

@@ -1,3 +1,4 @@
+using System.Linq;
 using TMPro;
 using UnityEngine;
 using UnityEngine.UI;
@@ -5,7 +6,8 @@ using UnityEngine.UI;
 // The host's part for the quests. In Home_Scene (quest matches exit there, where QuestGuiController and QuestRewardScript
 // read their drop) the story map: the chapter's nodes (MapDot, named as its gizmo names them; the side quest is a
 // MapDotReplay), the quest panel (QuestPanelController) with its match boxes, and the quest reward. QuestSetter_Scene:
-// the quest editor (QuestSetterController, its menu and panels), a designer's screen that nothing in the game opens.
+// the quest editor (QuestSetterController, its menu and panels), a designer's screen that nothing in the game opens (the start
+// plays it with --scene).
 public static class QuestScene
 {
 	public const string editorScene = "QuestSetter_Scene";
@@ -62,12 +64,21 @@ public static class QuestScene
 		return dot;
 	}
 
-	// The quest editor: its menu (the lists, the checks) and a panel for each list and each editor, with its Back.
+	// The quest editor: its menu (the lists, the checks) and a panel for each list and each editor, with its Back; each
+	// list's Modify opens the element picked in its dropdown. The editors' rows and cells come from the prefabs.
 	public static void Build()
 	{
 		MatchScene.Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
 		Transform ui = MatchScene.Make("Canvas").AddComponent<Canvas>().transform;
 		ui.gameObject.SetActive(false);
+		Transform prefabs = MatchScene.Template("EditorPrefabs").transform;
+		GameObject cell = MatchScene.Ui<Toggle>("Cell", prefabs).gameObject;
+		QuestEditorPedinaOrde ordeRow = MatchScene.Make("OrdeRow", prefabs).AddComponent<QuestEditorPedinaOrde>();
+		ordeRow.wallTogglePrefab = cell;
+		GameObject normalRow = Wiring.Fill(MatchScene.Make("NormalRow", prefabs).AddComponent<QuestEditorPedinaNormal>()).gameObject;
+		GameObject matchBox = MatchScene.Ui<Text>("MatchBox", prefabs).gameObject;
+		Wiring.Fill(ordeRow);
+
 		QuestSetterController editor = MatchScene.Make("QuestSetter", ui).AddComponent<QuestSetterController>();
 		editor.menu = MatchScene.Make("Menu", ui);
 		Transform m = editor.menu.transform;
@@ -77,26 +88,33 @@ public static class QuestScene
 		Wiring.Button("CheckIntegrity", m, editor.CheckIntegrity);
 		Wiring.Button("CheckStrings", m, editor.CheckStringIntegrity);
 
-		editor.getQuestMatchGenerator = Panel<GetQuestMatchSetterGenerator>("MatchList", ui, editor);
+		editor.getQuestMatchGenerator = Panel<GetQuestMatchSetterGenerator>("MatchList", ui, editor, null);
+		Wiring.Button("Modify", editor.getQuestMatchGenerator.transform, editor.getQuestMatchGenerator.ModifyPressed);
 		Wiring.Button("New", editor.getQuestMatchGenerator.transform, editor.CrateNewQuestMatch);
-		editor.createNewMatch = Panel<ElementQuestNewMatchGenerator>("NewMatch", ui, editor);
-		editor.createNewMatch.dropDownMatchType.captionText = MatchScene.Ui<Text>("Caption", editor.createNewMatch.dropDownMatchType.transform);
+		editor.createNewMatch = Panel<ElementQuestNewMatchGenerator>("NewMatch", ui, editor, null);
 		Wiring.Button("Go", editor.createNewMatch.transform, editor.createNewMatch.GoButtonPressed);
-		editor.createQuestMatchGeneratorElement = Panel<ElementQuestMatchSetterGenerator>("ElementMatch", ui, editor);
-		editor.createQuestMatchGeneratorOrde = Panel<ElementQuestMatchSetterOrdeGenerator>("OrdeMatch", ui, editor);
-		editor.createQuestMatchGeneratorNormal = Panel<ElementQuestMatchSetterNormalGenerator>("NormalMatch", ui, editor);
-		editor.getQuestGenerator = Panel<GetQuestSetterGenerator>("QuestList", ui, editor);
+		editor.createQuestMatchGeneratorElement = Panel<ElementQuestMatchSetterGenerator>("ElementMatch", ui, editor, p => { p.wallTogglePrefab = p.togglePrefab = cell; });
+		editor.createQuestMatchGeneratorOrde = Panel<ElementQuestMatchSetterOrdeGenerator>("OrdeMatch", ui, editor, p => { p.wallTogglePrefab = cell; p.DeckPedinaPrefab = ordeRow.gameObject; });
+		editor.createQuestMatchGeneratorNormal = Panel<ElementQuestMatchSetterNormalGenerator>("NormalMatch", ui, editor, p => { p.wallTogglePrefab = cell; p.DeckPedinaPrefab = normalRow; });
+		editor.getQuestGenerator = Panel<GetQuestSetterGenerator>("QuestList", ui, editor, null);
+		Wiring.Button("Modify", editor.getQuestGenerator.transform, editor.getQuestGenerator.ModifyPressed);
 		Wiring.Button("New", editor.getQuestGenerator.transform, editor.CreateNewQuest);
-		editor.createQuestGenerator = Panel<ElementQuestSetterGenerator>("Quest", ui, editor);
-		editor.getBossfightGenerator = Panel<GetBossFightGenerator>("BossFightList", ui, editor);
+		editor.createQuestGenerator = Panel<ElementQuestSetterGenerator>("Quest", ui, editor, p => p.matchBoxPrefab = matchBox);
+		editor.getBossfightGenerator = Panel<GetBossFightGenerator>("BossFightList", ui, editor, null);
+		Wiring.Button("Modify", editor.getBossfightGenerator.transform, editor.getBossfightGenerator.ModifyPressed);
 		Wiring.Button("New", editor.getBossfightGenerator.transform, editor.CreateNewBossFight);
-		editor.createBossfightGenerator = Panel<ElementBossfightSetterGenerator>("BossFight", ui, editor);
+		editor.createBossfightGenerator = Panel<ElementBossfightSetterGenerator>("BossFight", ui, editor, null);
+		// A dropdown shows its choice in its Label.
+		foreach (Dropdown d in ui.GetComponentsInChildren<Dropdown>(true).Concat(prefabs.GetComponentsInChildren<Dropdown>(true)))
+			d.captionText = MatchScene.Ui<Text>("Label", d.transform);
 		ui.gameObject.SetActive(true);
 	}
 
-	static T Panel<T>(string name, Transform ui, QuestSetterController editor) where T : Component
+	static T Panel<T>(string name, Transform ui, QuestSetterController editor, System.Action<T> prefabs) where T : Component
 	{
-		T panel = Wiring.Fill(MatchScene.Make(name, ui).AddComponent<T>());
+		T panel = MatchScene.Make(name, ui).AddComponent<T>();
+		if (prefabs != null) prefabs(panel);
+		Wiring.Fill(panel);
 		Wiring.Button("Back", panel.transform, editor.BackToMenu);
 		return panel;
 	}

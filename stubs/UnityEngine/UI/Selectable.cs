@@ -65,7 +65,9 @@ namespace UnityEngine.UI
 		}
 	}
 
-	public class Dropdown : Selectable
+	// A tap opens its list ("Dropdown List", an "Item N" with the option's text for each option); a tap on an item
+	// picks it and closes the list.
+	public class Dropdown : Selectable, IPointerClickHandler
 	{
 		[Serializable]
 		public class OptionData
@@ -80,6 +82,7 @@ namespace UnityEngine.UI
 		[SerializeField] List<OptionData> m_Options = new List<OptionData>();
 		[SerializeField] int m_Value;
 
+		public List<OptionData> options { get { return m_Options; } }
 		public Text captionText { get { return m_CaptionText; } set { m_CaptionText = value; RefreshShownValue(); } }
 		public int value
 		{
@@ -102,6 +105,31 @@ namespace UnityEngine.UI
 			RefreshShownValue();
 		}
 		public void ClearOptions() { m_Options.Clear(); m_Value = 0; RefreshShownValue(); }
+
+		public virtual void OnPointerClick(PointerEventData eventData)
+		{
+			if (!IsActive() || !IsInteractable() || transform.Find("Dropdown List") != null) return;
+			GameObject list = new GameObject("Dropdown List");
+			list.transform.SetParent(transform, false);
+			for (int i = 0; i < m_Options.Count; i++)
+			{
+				GameObject item = new GameObject("Item " + i);
+				item.transform.SetParent(list.transform, false);
+				item.AddComponent<Text>().text = m_Options[i].text;
+				item.AddComponent<DropdownItem>().index = i;
+			}
+		}
+
+		public class DropdownItem : MonoBehaviour, IPointerClickHandler
+		{
+			public int index;
+			public void OnPointerClick(PointerEventData eventData)
+			{
+				Dropdown dropdown = GetComponentInParent<Dropdown>();
+				dropdown.value = index;
+				Destroy(transform.parent.gameObject);
+			}
+		}
 	}
 
 	public class InputField : Selectable
