@@ -28,12 +28,12 @@ public abstract class GameTest : IDisposable
 
 	protected static string ActiveScene { get { return SceneManager.GetActiveScene().name; } }
 
-	// The player is launched as the start does it; runs until the intro hands over (its next scene) or shows
-	// its offline menu (null), then until the scene settles.
-	protected static string Boot()
+	// The player is launched as the start does it (scene: its --scene); runs until the intro hands over (its next scene)
+	// or shows its offline menu (null), then until the scene settles.
+	protected static string Boot(string scene = null)
 	{
-		Host.Boot();
-		EngineLoop.RunUntil(() => ActiveScene != "" && ActiveScene != ScenesManager.FIRST_SCENE || Host.intro && Host.intro.OfflineMenu.activeSelf, 600);
+		Host.Boot(scene);
+		EngineLoop.RunUntil(() => ActiveScene != "" && ActiveScene != ScenesManager.FIRST_SCENE && Host.opening == null || Host.intro && Host.intro.OfflineMenu.activeSelf, 600);
 		global::Play.Settle();
 		return ActiveScene != ScenesManager.FIRST_SCENE ? ActiveScene : null;
 	}

@@ -5,7 +5,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// The story map on Home, the quest matches (a wave match, a boss fight), their rewards and the quest editor's check.
+// The story map on Home, the quest matches (a wave match, a boss fight), their rewards and the quest editor's checks.
 public class QuestTests : GameTest
 {
 	// A player with a summoner on Home, with this quest progress saved on the device.
@@ -230,6 +230,56 @@ public class QuestTests : GameTest
 				Assert.Equal("Riscontrati Errori guarda la console ", NotificationManager.Instance.lastMessage);
 			}
 			Assert.Equal(2, errors.Count);
+		}
+		finally
+		{
+			Application.logMessageReceived -= log;
+			Resources.folder = shipped;
+		}
+	}
+
+	[Fact]
+	public void TheStartOpensTheEditorWhoseMatchListOpensAMatchInItsPanelAndWhoseStringCheckNamesAMissingKey()
+	{
+		Assert.Equal(QuestScene.editorScene, Boot(QuestScene.editorScene));
+		Assert.Contains("button Canvas/Menu/CheckStrings", Play("show"));
+
+		// The list has each shipped match; the wave match picked opens in its panel with its waves.
+		Play("tap Canvas/Menu/Matches");
+		string list = (Play("tap Canvas/MatchList/dropDownMatches") + Play("show")).Replace("\r", "");
+		List<QuestMatchElement> matches = Resources.LoadAll<QuestMatchElement>("QuestMatch").OrderBy(m => m.idMatch).ToList();
+		foreach (QuestMatchElement m in matches) Assert.Contains(": " + m.idMatch + " " + m.matchType + "\n", list);
+		int wave = matches.FindIndex(m => m.matchType == QuestMatchElement.Type.ORDE);
+		Play("tap Canvas/MatchList/dropDownMatches/Dropdown List/Item " + wave);
+		string panel = Play("tap Canvas/MatchList/Modify") + Play("show");
+		QuestMatchPedina last = matches[wave].deck.pedine.Last();
+		Assert.Contains("text Canvas/OrdeMatch/idMAtchQuest: " + matches[wave].idMatch, panel);
+		Assert.Contains("OrdataDropdown/Label: " + last.ordataNum, panel);
+		Assert.Contains("panelPosition/" + last.spawnPosition.x + "_" + last.spawnPosition.y + " on", panel);
+		Assert.DoesNotContain("Canvas/MatchList", panel);
+		Assert.Contains("button Canvas/Menu/Matches", Play("tap Canvas/OrdeMatch/Back") + Play("show"));
+
+		// The log: the errors, and the messages the notification shows.
+		List<string> logged = new List<string>();
+		Application.LogCallback log = (message, stack, type) => logged.Add(type == LogType.Error ? "error " + message : message);
+		string shipped = Resources.folder, copy = Path.Combine(EngineLoop.persistentDataPath, "Resources");
+		Application.logMessageReceived += log;
+		try
+		{
+			Play("tap Canvas/Menu/CheckStrings");
+			Assert.Equal(new[] { "Message: Nessun errore riscontrato" }, logged);
+			// The shipped matches and boss fights with a match whose keys the language file lacks.
+			foreach (string dir in new[] { "QuestMatch", "BossFight" })
+			{
+				Directory.CreateDirectory(Path.Combine(copy, dir));
+				foreach (string file in Directory.GetFiles(Path.Combine(shipped, dir))) File.Copy(file, Path.Combine(copy, dir, Path.GetFileName(file)));
+			}
+			File.WriteAllText(Path.Combine(copy, "QuestMatch", "Match99.json"), "{\"idMatch\":99,\"matchType\":\"NORMAL\"}");
+			Resources.folder = copy;
+			logged.Clear();
+			Play("tap Canvas/Menu/CheckStrings");
+			Assert.Equal("error Il match con id 99 non ha la chiave per la localizzazione", logged[0]);
+			Assert.Equal("Message: Riscontrati Errori guarda la console ", logged.Last());
 		}
 		finally
 		{
