@@ -12,11 +12,7 @@ public static class DeckScene
 {
 	public static void Build()
 	{
-		GameObject cam = MatchScene.Make("Main Camera");
-		cam.tag = "MainCamera";
-		cam.AddComponent<Camera>();
-		// The element tints of the 3D units
-		MatchScene.Make("CardElements").AddComponent<CardElements>().elementsSaturation = new float[7];
+		Units();
 		Transform ui = MatchScene.Make("Canvas").AddComponent<Canvas>().transform;
 		TopBar(ui);
 
@@ -77,6 +73,14 @@ public static class DeckScene
 		go.SetActive(true);
 
 		Button("Home", ui, () => ScenesManager.Instance.LoadlLevelWithAnimation("Home_Scene"));
+	}
+
+	// The camera and the element tints (CardElements) of the 3D units: the army's, and the units of Home's and the store's
+	// chest reveals.
+	internal static void Units()
+	{
+		MatchScene.Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+		MatchScene.Make("CardElements").AddComponent<CardElements>().elementsSaturation = new float[7];
 	}
 
 	// The result of an evolution, shown over the unit popup.

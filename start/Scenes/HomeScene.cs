@@ -12,7 +12,7 @@ public static class HomeScene
 
 	public static void Build()
 	{
-		MatchScene.Make("Main Camera").AddComponent<Camera>().tag = "MainCamera";
+		DeckScene.Units();
 		Transform ui = MatchScene.Make("Canvas").AddComponent<Canvas>().transform;
 		ui.gameObject.SetActive(false);
 		UserInfoPanelGUI info = MatchScene.Make("UserInfoPanel", ui).AddComponent<UserInfoPanelGUI>();
@@ -22,6 +22,8 @@ public static class HomeScene
 		HomeGuiController home = MatchScene.Make("HomeGuiController", ui).AddComponent<HomeGuiController>();
 		home.userInfoPanel = info;
 		Wiring.Fill(home);
+		// The arena info's texts and image are on its panel, hidden with it.
+		foreach (Component c in new Component[] { home.textArenaInfoName, home.textArenaInfoTrophies, home.imageArenaInfo }) c.transform.SetParent(home.arenaInfoPanel.transform, false);
 		Wiring.Button("ArenaInfo", ui, home.ButtonArenaInfoPressed);
 		Wiring.Button("Close", home.arenaInfoPanel.transform, home.ButtonArenaInfoClosePressed);
 

@@ -5,12 +5,14 @@ using UnityEngine.UI;
 
 // The host's part for Store_Scene: the top bar, the offer's timer, five card and three rune tiles (the server's
 // cards and runes of a day), the two coin packs of the price table, the card/rune and coin-pack popups and the
-// close button, the chests on sale (rare and extraordinary for coins, legendary for gems) with their popup and
-// reveal, two gem packs and the video for coins. Home's store button comes from Home().
+// close button, the chests on sale (rare for coins, extraordinary and legendary for gems) with their popup and
+// reveal (its units' camera and element tints), two gem packs and the video for coins. Home's store button comes
+// from Home().
 public static class StoreScene
 {
 	public static void Build()
 	{
+		DeckScene.Units();
 		Transform ui = MatchScene.Make("Canvas").AddComponent<Canvas>().transform;
 		GameObject go = MatchScene.Make("StoreController");
 		go.SetActive(false);
