@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Text.RegularExpressions;
 using UnityEngine;
 using Xunit;
 
@@ -50,6 +51,33 @@ public class ChestTests : GameTest
 		// The arena 1 table: 6 commons and a rare, 2 runes.
 		Assert.Equal((cards + 7, runes + 2), (Owned("army_info", "storedArmyList"), Owned("rune_info", "storedRuneList")));
 		Assert.Empty(GameUtility.chest.notFreeChestList);
+	}
+
+	[Fact]
+	public void ARestartsRevealOnHomeCountsDownToItsEndAndGivesWhatItListed()
+	{
+		// Home is the run's first scene: no match has set the units' element tints.
+		CardUtil.elementsSaturation = null;
+		Home(1);
+		Play("tap Canvas/Chests/Slot0");
+		Play("tap Canvas/PopupSpeedUp/Open");
+		Play("wait 11");
+		int cards = Owned("army_info", "storedArmyList"), runes = Owned("rune_info", "storedRuneList");
+		Play("tap Canvas/Chests/Slot0");
+		int left = int.Parse(Regex.Match(Play("show"), @"PopupOpenChest/textNumOfCard: (\d+)").Groups[1].Value), listedCards = 0, listedRunes = 0;
+		for (; left > 0; left--)
+		{
+			Play("tap Canvas/PopupOpenChest");
+			string screen = Play("show");
+			Assert.Contains("text Canvas/PopupOpenChest/textNumOfCard: " + (left - 1) + "\n", screen.Replace("\r", ""));
+			Match copies = Regex.Match(screen, @"cardObject/textMultiplier: x(\d+)");
+			if (!screen.Contains("cardObject/cardName")) listedRunes++;
+			else listedCards += copies.Success ? int.Parse(copies.Groups[1].Value) : 1;
+		}
+		Play("tap Canvas/PopupOpenChest");
+		Assert.DoesNotContain("button Canvas/PopupOpenChest", Play("show"));
+		Assert.Equal((cards + listedCards, runes + listedRunes), (Owned("army_info", "storedArmyList"), Owned("rune_info", "storedRuneList")));
+		Assert.True(listedCards > 0 && listedRunes > 0);
 	}
 
 	[Fact]
