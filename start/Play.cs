@@ -105,12 +105,14 @@ public static class Play
 			CardPedina unit = hand[i] as CardPedina;
 			MagicCard magic = hand[i] as MagicCard;
 			if (unit != null && unit.pc != null) output.WriteLine("card " + (i + 1) + ": " + unit.info.breed + " " + unit.info.element + ", on the board at "
-				+ unit.pc.GetCurrentWP().coordinate.x + "," + unit.pc.GetCurrentWP().coordinate.y + (unit.pc.IsSpecialActionAvailable() ? ", special ready" : ""));
+				+ unit.pc.GetCurrentWP().coordinate.x + "," + unit.pc.GetCurrentWP().coordinate.y + Stats(unit.pc) + (unit.pc.IsSpecialActionAvailable() ? ", special ready" : ""));
 			else if (unit != null) output.WriteLine("card " + (i + 1) + ": " + unit.info.breed + " " + unit.info.element + ", mana " + unit.info.manaCost);
-			else if (magic != null) output.WriteLine("card " + (i + 1) + ": magic " + magic.info.element);
+			else if (magic != null) output.WriteLine("card " + (i + 1) + ": magic " + magic.info.element + " " + magic.info.name);
 		}
 		output.WriteLine("mana " + gm.leftSS.GetMana() + ", phase " + gm.faseCorrente + ", turn " + gm.turnoCorrente);
-		output.WriteLine("opponent's units: " + string.Join(" ", gm.rightSS.GetPedineInCampo().Select(p => p.info.breed + " " + p.info.element + " at " + p.GetCurrentWP().coordinate.x + "," + p.GetCurrentWP().coordinate.y)));
+		output.WriteLine("opponent's units: " + string.Join(" ", gm.rightSS.GetPedineInCampo().Select(p => p.info.breed + " " + p.info.element + " at " + p.GetCurrentWP().coordinate.x + "," + p.GetCurrentWP().coordinate.y + Stats(p))));
+		output.WriteLine("summoners: " + string.Join(", ", new[] { gm.leftSS, gm.rightSS }.Select(ss => "hp " + ss.GetCurrentHp() + string.Concat(ss.GetComponentsInChildren<StateEffect>()
+			.Where(e => !e.isInPool).Select(e => " " + e.name)))));
 		output.WriteLine("free cells: " + string.Join(" ", BoardManager.Instance.getStarter(Side.LEFT)
 			.Where(w => w != null && !w.checkCharacter()).Select(w => w.coordinate.x + "," + w.coordinate.y)));
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.CompareTag("Hint")))
@@ -122,6 +124,13 @@ public static class Play
 				: paw != null ? ": cell " + Cell(paw.startDrag.position) + " to cell " + Cell(paw.endDrag.position)
 				: tapped != null ? ": card " + (HandCards().IndexOf(tapped) + 1) : ""));
 		}
+	}
+
+	// A unit's hit points, attack and states, as its bar and icons show them.
+	static string Stats(PedinaCommon p)
+	{
+		return " hp " + p.currentAttributes[PedinaAttribute.CURRENT_HP] + "/" + p.currentAttributes[PedinaAttribute.HP] + " atk " + p.currentAttributes[PedinaAttribute.ATTACK]
+			+ string.Concat(p.currentStates.Keys.Select(k => " " + k));
 	}
 
 	// The board cell nearest to a point.

@@ -225,9 +225,11 @@ public class PedinaCommon : MonoBehaviour
         {
             var instantiated = Instantiate(info.specialActionPrefab);
             instantiated.transform.parent = myTransform;
+            instantiated.GetComponent<UnitAbility>().setPedina(this);
+            // A passive ability (Blast) is no special: the unit then has none to charge or use.
             specialAbility = instantiated.GetComponent<UnitSpecialAbility>();
-            specialAbility.setPedina(this);
-            specialAbility.coolDown = info.cooldown;
+            if (specialAbility != null)
+                specialAbility.coolDown = info.cooldown;
         }
     }
 
@@ -1138,6 +1140,8 @@ public class PedinaCommon : MonoBehaviour
     /// </summary>
     public virtual void attackTarget()
     {
+        foreach (UnitAbility ability in GetComponentsInChildren<UnitAbility>())
+            ability.ApplyOnAttack(this, attackSummoner ? null : attackingTarget);
         // The hit lands on the summoner only when the line ended on a summoner hit point and not
         // on a piece.
         if (attackSummoner)

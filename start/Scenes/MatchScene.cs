@@ -69,8 +69,12 @@ public static class MatchScene
 		foreach (GameObject[] set in new[] { cards.elements, cards.numbers, cards.specials })
 			for (int i = 0; i < set.Length; i++) set[i] = symbol;
 		cards.magicInfos = new MagicInfo[7];
+		// One card an element, as the scene holds them; the void slot holds the Seishin's void card when the player's deck
+		// fields a SEISHIN, Vuoto otherwise.
+		bool seishin = DeckManager.Instance != null && DeckManager.Instance.GetAllArmyInDeck().Exists(p => p.breed == Breed.SEISHIN);
 		foreach (MagicInfo magic in Resources.LoadAll<MagicInfo>("Magic"))
-			cards.magicInfos[(int)magic.element] = magic;
+			if (cards.magicInfos[(int)magic.element] == null || magic.ability is VuotoSeishin == seishin)
+				cards.magicInfos[(int)magic.element] = magic;
 		cards.elementsSaturation = new float[7];
 
 		GameObject ui = Make("Canvas");
