@@ -111,7 +111,7 @@ public static class Play
 		}
 		output.WriteLine("mana " + gm.leftSS.GetMana() + ", phase " + gm.faseCorrente + ", turn " + gm.turnoCorrente);
 		output.WriteLine("opponent's units: " + string.Join(" ", gm.rightSS.GetPedineInCampo().Select(p => p.info.breed + " " + p.info.element + " at " + p.GetCurrentWP().coordinate.x + "," + p.GetCurrentWP().coordinate.y + Stats(p))));
-		output.WriteLine("summoners: " + string.Join(", ", new[] { gm.leftSS, gm.rightSS }.Select(ss => "hp " + ss.GetCurrentHp() + string.Concat(ss.GetComponentsInChildren<StateEffect>()
+		output.WriteLine("summoners: " + string.Join(", ", new[] { gm.leftSS, gm.rightSS }.Select(ss => "hp " + ss.GetCurrentHp() + (ss.specialReady ? " special ready" : "") + string.Concat(ss.GetComponentsInChildren<StateEffect>()
 			.Where(e => !e.isInPool).Select(e => " " + e.name)))));
 		output.WriteLine("free cells: " + string.Join(" ", BoardManager.Instance.getStarter(Side.LEFT)
 			.Where(w => w != null && !w.checkCharacter()).Select(w => w.coordinate.x + "," + w.coordinate.y)));
