@@ -225,11 +225,9 @@ public class PedinaCommon : MonoBehaviour
         {
             var instantiated = Instantiate(info.specialActionPrefab);
             instantiated.transform.parent = myTransform;
-            instantiated.GetComponent<UnitAbility>().setPedina(this);
-            // A passive ability (Blast) is no special: the unit then has none to charge or use.
             specialAbility = instantiated.GetComponent<UnitSpecialAbility>();
-            if (specialAbility != null)
-                specialAbility.coolDown = info.cooldown;
+            specialAbility.setPedina(this);
+            specialAbility.coolDown = info.cooldown;
         }
     }
 

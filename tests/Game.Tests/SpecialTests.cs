@@ -69,7 +69,6 @@ public class SpecialTests : GameTest
 			bullet = Spawn(64, Side.LEFT, 3, 0), molok = Spawn(62, Side.LEFT, 3, 1), korn = Spawn(68, Side.LEFT, 3, 6);
 		PedinaCommon[] enemies = new[] { Spawn(3, Side.RIGHT, 0, 6), Spawn(3, Side.RIGHT, 0, 7), Spawn(3, Side.RIGHT, 1, 7), Spawn(3, Side.RIGHT, 2, 7), Spawn(3, Side.RIGHT, 3, 7) };
 		foreach (PedinaCommon e in enemies) e.currentAttributes[PedinaAttribute.CURRENT_HP] = 30;
-		Assert.Null(korn.specialAbility);
 
 		// AreaHeal and CureBlast: every ally and the summoner healed by the caster's life times its parameter (8 x 0.5, 5 x 0.5 rounded).
 		golem.currentAttributes[PedinaAttribute.CURRENT_HP] = 1;
@@ -118,9 +117,9 @@ public class SpecialTests : GameTest
 		FireSummoner(4);
 		Assert.True(gm.leftSS.GetPedineInCampo().All(p => p.HasState(State.SHIELD)) && gm.leftSS.HasShield());
 		// Cura (Jin, level 1): two allies' specials charged a turn.
-		int charging = gm.leftSS.GetPedineInCampo().Where(p => p.specialAbility != null).Sum(p => p.specialAbility.MissintTurns());
+		int charging = gm.leftSS.GetPedineInCampo().Sum(p => p.specialAbility.MissintTurns());
 		FireSummoner(5);
-		Assert.Equal(charging - 2, gm.leftSS.GetPedineInCampo().Where(p => p.specialAbility != null).Sum(p => p.specialAbility.MissintTurns()));
+		Assert.Equal(charging - 2, gm.leftSS.GetPedineInCampo().Sum(p => p.specialAbility.MissintTurns()));
 		// Veleno (Nadir, level 1): the enemy summoner poisoned, 2 at each of its checks.
 		FireSummoner(6);
 		summonerHp = gm.rightSS.GetCurrentHp();
@@ -128,7 +127,8 @@ public class SpecialTests : GameTest
 		Assert.Equal(summonerHp - 2, gm.rightSS.GetCurrentHp());
 		Assert.Contains(gm.rightSS.GetComponentsInChildren<StateEffect>(), e => !e.isInPool && e.name.EndsWith("Poison"));
 
-		// Blast: the Korn's attack on the enemy in front splashes half its attack (1) on that enemy's neighbour.
+		// Blast, the Korn's passive beside its special: its attack on the enemy in front splashes half its attack (1) on that
+		// enemy's neighbour.
 		int neighbour = Hp(enemies[3]);
 		FaseButton.Instance.button.onClick.Invoke();
 		Assert.True(EngineLoop.RunUntil(() => gm.faseCorrente == Fase.posizionamentoDx, 3000));
