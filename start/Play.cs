@@ -105,7 +105,8 @@ public static class Play
 			CardPedina unit = hand[i] as CardPedina;
 			MagicCard magic = hand[i] as MagicCard;
 			if (unit != null && unit.pc != null) output.WriteLine("card " + (i + 1) + ": " + unit.info.breed + " " + unit.info.element + ", on the board at "
-				+ unit.pc.GetCurrentWP().coordinate.x + "," + unit.pc.GetCurrentWP().coordinate.y + Stats(unit.pc) + (unit.pc.IsSpecialActionAvailable() ? ", special ready" : ""));
+				+ unit.pc.GetCurrentWP().coordinate.x + "," + unit.pc.GetCurrentWP().coordinate.y + Stats(unit.pc) + (unit.pc.IsSpecialActionAvailable() ? ", special ready"
+				: unit.pc.specialAbility != null && unit.pc.specialAbility.MissintTurns() > 0 ? ", special in " + unit.pc.specialAbility.MissintTurns() + " turns" : ""));
 			else if (unit != null) output.WriteLine("card " + (i + 1) + ": " + unit.info.breed + " " + unit.info.element + ", mana " + unit.info.manaCost);
 			else if (magic != null) output.WriteLine("card " + (i + 1) + ": magic " + magic.info.element + " " + magic.info.name);
 		}
