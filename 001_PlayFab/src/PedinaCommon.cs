@@ -1138,6 +1138,8 @@ public class PedinaCommon : MonoBehaviour
     /// </summary>
     public virtual void attackTarget()
     {
+        foreach (UnitAbility ability in GetComponentsInChildren<UnitAbility>())
+            ability.ApplyOnAttack(this, attackSummoner ? null : attackingTarget);
         // The hit lands on the summoner only when the line ended on a summoner hit point and not
         // on a piece.
         if (attackSummoner)
