@@ -105,12 +105,12 @@ public static class Play
 			CardPedina unit = hand[i] as CardPedina;
 			MagicCard magic = hand[i] as MagicCard;
 			if (unit != null && unit.pc != null) output.WriteLine("card " + (i + 1) + ": " + unit.info.breed + " " + unit.info.element + ", on the board at "
-				+ unit.pc.GetCurrentWP().coordinate.x + "," + unit.pc.GetCurrentWP().coordinate.y + (unit.pc.IsSpecialActionAvailable() ? ", special ready" : ""));
+				+ unit.pc.GetCurrentWP().coordinate.x + "," + unit.pc.GetCurrentWP().coordinate.y + Life(unit.pc) + (unit.pc.IsSpecialActionAvailable() ? ", special ready" : ""));
 			else if (unit != null) output.WriteLine("card " + (i + 1) + ": " + unit.info.breed + " " + unit.info.element + ", mana " + unit.info.manaCost);
 			else if (magic != null) output.WriteLine("card " + (i + 1) + ": magic " + magic.info.element);
 		}
 		output.WriteLine("mana " + gm.leftSS.GetMana() + ", phase " + gm.faseCorrente + ", turn " + gm.turnoCorrente);
-		output.WriteLine("opponent's units: " + string.Join(" ", gm.rightSS.GetPedineInCampo().Select(p => p.info.breed + " " + p.info.element + " at " + p.GetCurrentWP().coordinate.x + "," + p.GetCurrentWP().coordinate.y)));
+		output.WriteLine("opponent's units: " + string.Join(" ", gm.rightSS.GetPedineInCampo().Select(p => p.info.breed + " " + p.info.element + " at " + p.GetCurrentWP().coordinate.x + "," + p.GetCurrentWP().coordinate.y + Life(p))));
 		output.WriteLine("free cells: " + string.Join(" ", BoardManager.Instance.getStarter(Side.LEFT)
 			.Where(w => w != null && !w.checkCharacter()).Select(w => w.coordinate.x + "," + w.coordinate.y)));
 		foreach (GameObject go in UnityEngine.Object.FindObjectsOfType<GameObject>().Where(g => g.CompareTag("Hint")))
@@ -122,6 +122,12 @@ public static class Play
 				: paw != null ? ": cell " + Cell(paw.startDrag.position) + " to cell " + Cell(paw.endDrag.position)
 				: tapped != null ? ": card " + (HandCards().IndexOf(tapped) + 1) : ""));
 		}
+	}
+
+	// A unit's hit points and its states (shield, hibernate ...).
+	static string Life(PedinaCommon p)
+	{
+		return " hp " + p.currentAttributes[PedinaAttribute.CURRENT_HP] + string.Concat(p.currentStates.Keys.Select(k => " " + k));
 	}
 
 	// The board cell nearest to a point.

@@ -155,6 +155,10 @@ public static class MatchScene
 		gm.grabberPrefab = Make("Grabber", prefabs);
 		gm.grabberPrefab.AddComponent<RectTransform>();
 		gm.draggerPrefab = Template("Dragger");
+		// The Raven's staff (RavenIntegration): it follows its unit, and on a move plays its steps and is made anew.
+		gm.staffPrefab = Make("Staff", prefabs);
+		gm.staffPrefab.AddComponent<Animator>().runtimeAnimatorController = Resources.Load<RuntimeAnimatorController>("Controllers/Raven_Staff");
+		gm.staffPrefab.AddComponent<RavenStaffController>();
 		gm.fontanella = Template("Fontanella");
 		gm.cardScale = Vector3.one;
 		gm.startMana = 3;
@@ -173,11 +177,14 @@ public static class MatchScene
 	static MatchDeckManager Deck(string name, GridLayout grid, bool tutorial)
 	{
 		GameObject go = Make(name);
+		Side side = grid != null ? Side.LEFT : Side.RIGHT;
+		// The opponent's cards are not shown: its deck lays them out in a grid of its own (a used special sorts it).
+		if (grid == null) grid = Make("Grid", go.transform).AddComponent<GridLayout>();
 		SlotsManager slots = go.AddComponent<SlotsManager>();
 		slots.grid = grid;
 		MatchDeckManager deck = tutorial ? go.AddComponent<MatchDeckManagerTutorialNew>() : go.AddComponent<MatchDeckManager>();
 		deck.slotManager = slots;
-		deck.side = grid != null ? Side.LEFT : Side.RIGHT;
+		deck.side = side;
 		deck.card = Resources.Load<GameObject>("Cards/HandCard");
 		deck.magicCard = Resources.Load<GameObject>("Cards/MagicCard");
 		return deck;

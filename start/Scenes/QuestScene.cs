@@ -23,8 +23,11 @@ public static class QuestScene
 		GameObject graphic = MatchScene.Make("Dot", prefabs);
 		Wiring.Fill(graphic.AddComponent<StoryModePallinoPrefab>());
 		MapDot first = Dot<MapDot>(map.content, 1, null, graphic);
-		Dot<MapDot>(map.content, 2, first, graphic);
+		MapDot father = Dot<MapDot>(map.content, 2, first, graphic);
 		Dot<MapDotReplay>(map.content, 1001, first, graphic);
+		// The boss fights' quests follow quest 2 in a line.
+		for (int idQuest = 3; idQuest <= 7; idQuest++)
+			father = Dot<MapDot>(map.content, idQuest, father, graphic);
 
 		QuestPanelController quests = MatchScene.Make("QuestPanel", ui).AddComponent<QuestPanelController>();
 		quests.panel = MatchScene.Make("Panel", quests.transform);
