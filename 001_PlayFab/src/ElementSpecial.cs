@@ -39,8 +39,10 @@ public class Bolt : ElementSpecial
 
     public override void ApplyAbility()
     {
-        // Assumes CanApplySpecial returned true, since the unit is used without a null check.
+        // A boss casts it every turn, also with no enemy unit on the board: then it does nothing.
         PedinaCommon unit = enemySummoner.GetRandomUnit(false);
+        if (unit == null)
+            return;
 
         // Deals explosion damage equal to the unit's current HP.
         unit.getExplosionDamage(unit.currentAttributes[PedinaAttribute.CURRENT_HP]);
@@ -69,8 +71,10 @@ public class EarthShield : ElementSpecial
 {
     public override void ApplyAbility()
     {
-        // Assumes CanApplySpecial returned true, since the result is used without a null check.
-        summoner.GetRandomUnitWithNoState(State.SHIELD).AddState(State.SHIELD, -1);
+        // A boss casts it every turn, also when each unit has its shield: then it does nothing.
+        PedinaCommon unit = summoner.GetRandomUnitWithNoState(State.SHIELD);
+        if (unit != null)
+            unit.AddState(State.SHIELD, -1);
     }
 
     public override bool CanApplySpecial()
