@@ -13,7 +13,9 @@ using UnityEngine.UI;
 // active scene is printed (the log lines are Debug's, printed as they come).
 //   show                 each active button by its path, each toggle that is on, each active text with its content, what OnGUI drew
 //                        (gui button/label/window and its text); in a match the
-//                        hand cards (number, name, mana cost), the player's free cells and the tutorial's
+//                        hand cards (number, name, mana cost; a placed unit's cell, hit points, attack, states
+//                        and special), the opponent's units with the same figures, the summoners' hit points,
+//                        special and states, the player's free cells and the tutorial's
 //                        hints (what a drag hint drags where, the card a tap hint taps)
 //   tap PATH             what a finger's tap sends: the pointer-click handlers (a Button's onClick), else
 //                        OnMouseDown, OnMouseUp and OnMouseUpAsButton; "card N" is the hand card numbered N;
