@@ -131,12 +131,14 @@ public class AIBossFightKingOfGoblin : AISummoner {
 			if (pc.specialAbility != null && pc.info.breed == Breed.SEISHIN) {
 				while (true) {
 					// The SEISHIN special is reused with its cooldown reset while the summoner has
-					// dead units, so it repeats until that count reaches zero; if the special
-					// never lowers the count, this loop never ends.
+					// dead units and the special can act (a hibernated Seishin cannot).
 					if (summoner.GetPedineMorteCount () <= 0) {
 						break;
 					}
 					pc.specialAbility.coolDown = 0;
+					if (!pc.IsSpecialActionAvailable ()) {
+						break;
+					}
 					pc.SpecialAction ();
 					yield return new WaitForSeconds (3f);
 				}

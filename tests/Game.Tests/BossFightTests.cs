@@ -57,6 +57,14 @@ public class BossFightTests : GameTest
 		NextTurn();
 		Assert.Equal(0, boss.GetPedineMorteCount());
 		Assert.Single(boss.GetPedineInCampo(), p => p.info == fell);
+
+		// A hibernated Seishin cannot bring a goblin back: the boss's turn still ends, with no error.
+		boss.GetPedineInCampo().Single(p => p.info.breed == Breed.SEISHIN).AddState(State.HIBERNATE, 2);
+		Kill(boss.GetPedineInCampo().First(p => p.info.breed == Breed.GOBLIN));
+		NextTurn();
+		Assert.Equal(Fase.posizionamentoSx, GameManager.Instance.faseCorrente);
+		Assert.Equal(1, boss.GetPedineMorteCount());
+		Assert.Equal(0, EngineLoop.errorCount);
 	}
 
 	[Fact]
