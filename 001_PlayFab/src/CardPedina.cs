@@ -217,9 +217,6 @@ public class CardPedina : Card
     /// </summary>
     public void SpecialAction()
     {
-        if (!onGUI)
-            return;
-
         animationInAction = true;
 
         transform.DOScale(new Vector3(1.2f, 1.2f, 1.2f), 0.3f).SetDelay(0.6f).OnComplete(delegate()

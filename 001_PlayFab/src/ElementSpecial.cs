@@ -39,7 +39,7 @@ public class Bolt : ElementSpecial
 
     public override void ApplyAbility()
     {
-        // A boss casts it every turn, also with no enemy unit on the board: then it does nothing.
+        // The Familiar Legacy casts it when its lightning familiar falls, also with no enemy unit on the board: then it does nothing.
         PedinaCommon unit = enemySummoner.GetRandomUnit(false);
         if (unit == null)
             return;

@@ -200,7 +200,7 @@ public class QuestSetterController : MonoBehaviour
     {
         dropdown.value = Math.Max(0, dropdown.options.FindIndex(o => o.text == Convert.ToString(value)));
     }
-    // One option for each value of the enum, as the deck rows list theirs.
+    // One option for each value of the enum.
     public static IEnumerable<string> Options<T>()
     {
         return Enum.GetValues(typeof(T)).Cast<T>().Distinct().Select(v => v.ToString());

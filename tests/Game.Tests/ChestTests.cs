@@ -7,11 +7,11 @@ using Xunit;
 // Home's chests: the slots, their timers and speed-up, the free chest and the reveal.
 public class ChestTests : GameTest
 {
-	// A player past the tutorial, with the two free chests every player has and these arena chests, on Home.
-	static void Home(int arenaChests)
+	// A player past the tutorial, with the two free chests every player has and these arena chests (their timers started at that date, or not), on Home.
+	static void Home(int arenaChests, string opened = "")
 	{
 		string chests = "{\"ctype\":1,\"data\":\"\"},{\"ctype\":1,\"data\":\"\"}";
-		for (int i = 0; i < arenaChests; i++) chests += ",{\"arena\":1,\"data\":\"\",\"ctype\":7}";
+		for (int i = 0; i < arenaChests; i++) chests += ",{\"arena\":1,\"data\":\"" + opened + "\",\"ctype\":7}";
 		SavedOnServer(new Dictionary<string, string> { { "summoner_info", Summoner(1) }, { "tutorial_info", "1" },
 			{ "chest_infos", "{\"rewardProgress\":0,\"chestList\":[" + chests + "]}" } });
 		Assert.Equal("Home_Scene", Boot());
@@ -44,24 +44,14 @@ public class ChestTests : GameTest
 		Assert.Contains("Slot0/buttonSpeedUp/timerText", Play("show"));
 		Play("wait 11");
 		Assert.Contains("Slot0/buttonReady/textReady", Play("show"));
-
-		int cards = Owned("army_info", "storedArmyList"), runes = Owned("rune_info", "storedRuneList");
-		Play("tap Canvas/Chests/Slot0");
-		Reveal();
-		// The arena 1 table: 6 commons and a rare, 2 runes.
-		Assert.Equal((cards + 7, runes + 2), (Owned("army_info", "storedArmyList"), Owned("rune_info", "storedRuneList")));
-		Assert.Empty(GameUtility.chest.notFreeChestList);
 	}
 
 	[Fact]
 	public void ARestartsRevealOnHomeCountsDownToItsEndAndGivesWhatItListed()
 	{
-		// Home is the run's first scene: no match has set the units' element tints.
+		// Home is the run's first scene: no match has set the units' element tints; the chest's timer ended meanwhile.
 		CardUtil.elementsSaturation = null;
-		Home(1);
-		Play("tap Canvas/Chests/Slot0");
-		Play("tap Canvas/PopupSpeedUp/Open");
-		Play("wait 11");
+		Home(1, System.DateTime.Now.AddMinutes(-1).ToString());
 		int cards = Owned("army_info", "storedArmyList"), runes = Owned("rune_info", "storedRuneList");
 		Play("tap Canvas/Chests/Slot0");
 		int left = int.Parse(Regex.Match(Play("show"), @"PopupOpenChest/textNumOfCard: (\d+)").Groups[1].Value), listedCards = 0, listedRunes = 0;
@@ -77,7 +67,9 @@ public class ChestTests : GameTest
 		Play("tap Canvas/PopupOpenChest");
 		Assert.DoesNotContain("button Canvas/PopupOpenChest", Play("show"));
 		Assert.Equal((cards + listedCards, runes + listedRunes), (Owned("army_info", "storedArmyList"), Owned("rune_info", "storedRuneList")));
-		Assert.True(listedCards > 0 && listedRunes > 0);
+		// The arena 1 table: 6 commons and a rare, 2 runes; the slot is freed.
+		Assert.Equal((7, 2), (listedCards, listedRunes));
+		Assert.Empty(GameUtility.chest.notFreeChestList);
 	}
 
 	[Fact]

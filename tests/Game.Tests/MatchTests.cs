@@ -110,21 +110,21 @@ public class MatchTests : GameTest
 	{
 		StartTrainingFromHome();
 		WaitForPlayerTurn();
-		CardPedina card = gm.leftSS.deck.slotManager.GetCartePedina().First(c => c.info.breed == Breed.GOBLIN);
+		CardPedina card = gm.leftSS.deck.slotManager.GetCartePedina().First();
 		Assert.True(DropCard(card));
-		PedinaCommon goblin = card.pc;
-		Coordinate at = goblin.GetCurrentWP().coordinate;
+		PedinaCommon unit = card.pc;
+		Coordinate at = unit.GetCurrentWP().coordinate;
 		PedinaCommon enemy = Spawn(Breed.GOLEM, Element.TERRA, Side.RIGHT, at.x, at.y + 1);
 		int hp = enemy.currentAttributes[PedinaAttribute.CURRENT_HP];
 		EngineLoop.Run(30);
 
-		goblin.specialAbility.RemoveCooldown();
+		unit.specialAbility.RemoveCooldown();
 		card.UpdateSpecialCoolDown();
 		card.gameObject.SendMessage("OnMouseDown");
 		card.gameObject.SendMessage("OnMouseUp");
 		Assert.True(EngineLoop.RunUntil(() => !gm.usingSpecials, 300));
-		Assert.Equal(hp - Mathf.CeilToInt(goblin.info.currentAttackPoint * 1.5f), enemy.currentAttributes[PedinaAttribute.CURRENT_HP]);
-		Assert.Equal(0f, goblin.specialAbility.MissingTime());
+		Assert.Equal(hp - Mathf.CeilToInt(unit.info.currentAttackPoint * 1.5f), enemy.currentAttributes[PedinaAttribute.CURRENT_HP]);
+		Assert.Equal(0f, unit.specialAbility.MissingTime());
 	}
 
 	[Fact]

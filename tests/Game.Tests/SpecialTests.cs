@@ -43,10 +43,11 @@ public class SpecialTests : GameTest
 	[Fact]
 	public void EachSpecialOfTheShippedDataActsInAMatch()
 	{
-		// Mars with a deck of the void Seishin and the void Dominatore: two void units earn a void card.
+		// Mars with a deck of a Seishin, the void Dominatore and the void goblin: two void units earn a void card.
 		PedineInfoWrapper army = new PedineInfoWrapper();
-		army.storedArmyList.Add(new StoredArmyInfo { id = 69, d = true, dp = 0 });
+		army.storedArmyList.Add(new StoredArmyInfo { id = 31, d = true, dp = 0 });
 		army.storedArmyList.Add(new StoredArmyInfo { id = 7, d = true, dp = 1 });
+		army.storedArmyList.Add(new StoredArmyInfo { id = 30, d = true, dp = 2 });
 		SavedOnServer(new Dictionary<string, string> { { "summoner_info", Summoner(1) }, { "training_info", "{\"cm\":0,\"end\":true}" }, { "army_info", army.ToJSON() } });
 		Assert.Equal("Home_Scene", Boot());
 		Play("tap Canvas/TrainingCamp");
@@ -55,7 +56,7 @@ public class SpecialTests : GameTest
 		gm.StopCountdown();
 
 		// VuotoSeishin: the void card charges the Seishin's special by a turn.
-		PedinaCommon seishin = Spawn(69, Side.LEFT, 0, 2);
+		PedinaCommon seishin = Spawn(31, Side.LEFT, 0, 2);
 		MagicCard card = gm.leftSS.deck.slotManager.GetCarteMagic().Single();
 		Assert.Equal("VuotoSeishin", card.info.name);
 		Assert.Equal(2, seishin.specialAbility.MissintTurns());
