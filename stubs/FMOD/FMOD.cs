@@ -42,6 +42,12 @@ namespace FMOD.Studio
 			return RESULT.OK;
 		}
 		public RESULT triggerCue() { cuesTriggered++; return RESULT.OK; }
+		// Frees the native instance: it leaves RuntimeManager's list.
+		public RESULT release()
+		{
+			FMODUnity.RuntimeManager.instances.Remove(this);
+			return RESULT.OK;
+		}
 	}
 }
 
@@ -53,7 +59,7 @@ namespace FMODUnity
 
 	public static class RuntimeManager
 	{
-		// Every instance made, oldest first; cleared when the engine stand-in resets.
+		// Every instance made and not yet released, oldest first; cleared when the engine stand-in resets.
 		public static readonly List<FMOD.Studio.EventInstance> instances = new List<FMOD.Studio.EventInstance>();
 		static RuntimeManager() { UnityEngine.EngineLoop.onReset += instances.Clear; }
 
