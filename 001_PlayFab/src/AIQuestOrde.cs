@@ -40,6 +40,7 @@ public class AIQuestOrde : AISummoner
             endPosizionamento();
             yield break;
         }
+        CalculateScore();
         // The first call spawns wave 1 and leaves orderIndex at 2. From then on, orderIndex - 1
         // always names the last wave spawned.
         if (orderIndex == 0)
