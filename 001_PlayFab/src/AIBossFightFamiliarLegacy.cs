@@ -85,6 +85,7 @@ public class AiBossFightFamiliarLegacy : AISummoner {
 
 		caselle.Clear ();
 		caselle = BoardManager.Instance.getStarter (summoner.side);
+		CalculateScore ();
 		turn++;
 
 		for (int i=0; i < pedineList.Count; i++) {
@@ -218,9 +219,8 @@ public class AiBossFightFamiliarLegacy : AISummoner {
 	{
 		foreach (PedinaCommon pc in summoner.GetPedineInCampo().ToArray()) {
 			if (pc.specialAbility == null) {
-				// The first field unit without a special ends the whole search, so units after it
-				// are never shielded.
-				return;
+				// Field units without a special are skipped.
+				continue;
 			}
 			foreach (PedinaInfo p in pedineList)
 			{
