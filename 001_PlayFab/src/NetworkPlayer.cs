@@ -126,7 +126,7 @@ public class NetworkPlayer : Photon.PunBehaviour
         }
         else
         {
-            GameManager.Instance.UpdatePedineInCampoToLocalPlayer(pedineInCampo);
+            GameManager.Instance.UpdatePedineInCampoToLocalPlayer(tempPedinaList);
         }
 
         if (changeFase == true)
