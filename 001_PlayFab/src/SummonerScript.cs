@@ -798,6 +798,7 @@ public class SummonerScript : MonoBehaviour {
         specialSound = FMODUnity.RuntimeManager.CreateInstance("event:/GUI/card_magic");
         specialSound.setParameterValue("Magic", (int)e);
         specialSound.start();
+        specialSound.release();
         GameObject go = Instantiate(deck.magicCard, transform.position, Quaternion.identity) as GameObject;
         go.transform.localEulerAngles = new Vector3(-57, 0, 0);
         go.SetActive(true);
