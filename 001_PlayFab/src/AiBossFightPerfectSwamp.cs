@@ -51,8 +51,8 @@ public class AiBossFightPerfectSwamp : AISummoner
 			}
 			this.pedineList.Add(pedina);
 			this.summoner.deck.SetCard(pedina);
-			// Looked up by characterId, so two clones with the same id would both resolve to the
-			// first card found.
+			// Looked up by characterId; GetCard takes the card out of the pile, so clones with the
+			// same id each get their own card.
 			CardPedina cp = this.summoner.deck.GetCard(pedina.characterId);
 			if (cp != null)
 			{
