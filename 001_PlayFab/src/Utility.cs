@@ -35,8 +35,10 @@ public static class Utility
         List<PedinaInfo> newList = new List<PedinaInfo>();
         for (int i = 0; i < quantity; i++)
         {
-            // Picked entries are removed from currentList, so the caller's list shrinks by
-            // quantity.
+            // Picked entries are removed from currentList, so the caller's list shrinks by the
+            // number picked; when no breed left is new, the army stops short of quantity.
+            if (!currentList.Exists(x => newList.Find(y => y.breed == x.breed) == null))
+                break;
             int index = UnityEngine.Random.Range(0, currentList.Count);
             PedinaInfo checkPedina = currentList[index];
 
