@@ -69,6 +69,8 @@ public class EffectMultipleInstances : EffectBase {
                     }
                 }
             }
+            // Released copies may go to other effects: the list is not kept for the next cycle.
+            _multipleInstance = null;
         }
     }
 }

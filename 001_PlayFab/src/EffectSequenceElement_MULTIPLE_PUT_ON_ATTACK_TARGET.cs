@@ -7,7 +7,11 @@ public class EffectSequenceElement_MULTIPLE_PUT_ON_ATTACK_TARGET : EffectSequenc
     protected override void Initialize() {
         base.Initialize();
 
-        // Runs without a null check; if the base found no multiple instances this loop throws.
+        // The base logged an error when the host is not a multiple-instances effect.
+        if (effectMultipleInstances == null) {
+            return;
+        }
+
         int i = 0;
 
         foreach (EffectBase effect in effectMultipleInstances.multipleInstances) {
