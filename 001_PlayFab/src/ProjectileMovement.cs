@@ -22,8 +22,8 @@ public class ProjectileMovement : MonoBehaviour
 		parabola = new System.Collections.Generic.List<Vector3>();
 		parabola.Add(target);
 		buildParabola(transform.position,target,precision,target.z);
-		// Points are visited in ascending x. The target is included, but the start point is not.
-		parabola.Sort((a, c) => a.x.CompareTo(c.x));
+		// Points are visited in x from the start's side. The target is included, but the start point is not.
+		parabola.Sort((a, c) => target.x < transform.position.x ? c.x.CompareTo(a.x) : a.x.CompareTo(c.x));
 		b = true;
 	}
 

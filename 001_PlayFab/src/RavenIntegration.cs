@@ -70,6 +70,8 @@ public class RavenIntegration : PedinaCommon
                 staff.GetComponent<Animator>().speed = speed;
             }
         }
+        else
+            Destroy(staff);
 
         //creating the new staff that will live forever
         staff = Instantiate(staffPrefab);

@@ -19,7 +19,7 @@ public class Shaker : MonoBehaviour
 
         if (Input.GetKeyDown(KeyCode.Space))
         {
-            Time.timeScale = 0;
+            Time.timeScale = 1;
             Shake();
         }
     }
