@@ -162,7 +162,7 @@ public class DeckArmateEvolveViewController : MonoBehaviour {
 
         // The fade starts 1.3 s in, after the icon tweens have finished. Its OnStart swaps the
         // icons for the level-up and the unit.
-        gruppoOggetti.DOFade(1, 0.5f).SetDelay(1.3f)
+        gruppoOggetti.DOFade(1, 0.5f).SetDelay(1.3f).SetId("PopupEvolveAnimation")
             .OnStart(() =>
             {
                 runa.SetActive(false);

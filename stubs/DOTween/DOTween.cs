@@ -89,11 +89,16 @@ namespace DG.Tweening
 			if (autoKill) Kill();
 		}
 
-		// Jumps to the end (an infinite loop has none), firing OnComplete.
-		internal bool Complete()
+		// Jumps to the end (an infinite loop has none), firing OnComplete; with callbacks also OnStart if it had not played.
+		internal bool Complete(bool withCallbacks = false)
 		{
 			if (!active || loops < 0 || isComplete) return false;
 			elapsedDelay = delay;
+			if (withCallbacks && !playedOnce && (startupDone || DoStartup()))
+			{
+				playedOnce = true;
+				DOTween.Fire(onStart);
+			}
 			Goto(duration * loops);
 			return true;
 		}
@@ -198,7 +203,7 @@ namespace DG.Tweening
 		}
 		public static int Complete(object targetOrId, bool withCallbacks = false)
 		{
-			return TweenManager.Find(targetOrId).Count(t => t.Complete());
+			return TweenManager.Find(targetOrId).Count(t => t.Complete(withCallbacks));
 		}
 		// Sends the tweens back to their start and pauses them.
 		public static int Rewind(object targetOrId, bool includeDelay = true)

@@ -97,6 +97,22 @@ public class DeckTests : GameTest
 		Assert.Equal(110, deck.GetSelectedSummoner().summonerXp);
 	}
 
+	// Close while the evolution plays skips to its reveal: the new level and the evolved unit come at once.
+	[Fact]
+	public void CloseDuringTheEvolutionSkipsToItsReveal()
+	{
+		OpenDeck();
+		Play("tap Canvas/Deck/Goblin_FUOCO");
+		DeckArmateViewController info = UnityEngine.Object.FindObjectOfType<DeckArmateViewController>();
+		info.evolveButton.onClick.Invoke();
+		DeckArmateEvolveViewController evolve = info.popupArmateEvolution;
+		Assert.True(EngineLoop.RunUntil(() => evolve.gameObject.activeSelf, 60));
+		evolve.transform.Find("Close").GetComponent<UnityEngine.UI.Button>().onClick.Invoke();
+		Assert.True(EngineLoop.RunUntil(() => evolve.characterLevel.text == "2" && !evolve.runa.activeSelf && evolve.particles.activeSelf, 10));
+		Play("tap Canvas/EvolvePopup/Close");
+		Assert.Contains("text Canvas/ArmyPopup/Level: LEVEL 2", Play("show"));
+	}
+
 	[Fact]
 	public void SellingATopLevelUnitsSpareCopiesGivesTheirCoins()
 	{
