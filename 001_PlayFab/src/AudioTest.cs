@@ -78,8 +78,8 @@ public class AudioTest : MonoBehaviour {
         target.GetComponent<Animator>().cullingMode = AnimatorCullingMode.AlwaysAnimate;
 
         breed = (Breed)System.Enum.Parse(typeof(Breed), fbxs[dropdownIndex].name.ToUpper());
-        // Walk, special and hit instances are reused across selections and only get their
-        // Character parameter updated; entrance and death get a new instance on every selection.
+        // Walk, special, hit, entrance and death instances are reused across selections and only
+        // get their Character parameter updated.
         if(walkSound == null) {
             walkSound = FMODUnity.RuntimeManager.CreateInstance("event:/Generic/unit_walk");
         }
@@ -95,10 +95,12 @@ public class AudioTest : MonoBehaviour {
         }
         hitSound.setParameterValue("Character", (float)breed);
 
-        entranceSound = FMODUnity.RuntimeManager.CreateInstance("event:/Generic/unit_entrance");
+        if (entranceSound == null)
+            entranceSound = FMODUnity.RuntimeManager.CreateInstance("event:/Generic/unit_entrance");
         entranceSound.setParameterValue("Character", (float)breed);
 
-        deathSound = FMODUnity.RuntimeManager.CreateInstance("event:/Generic/unit_death");
+        if (deathSound == null)
+            deathSound = FMODUnity.RuntimeManager.CreateInstance("event:/Generic/unit_death");
         deathSound.setParameterValue("Character", (float)breed);
 
         // SetProp needs target to exist and AnimatorInit needs the override controller loaded
@@ -159,10 +161,9 @@ public class AudioTest : MonoBehaviour {
         var clips = target_anim.runtimeAnimatorController.animationClips;
         foreach (AnimationClip clip in clips) {
 
-            // A clip that already has events is taken as already set up; because this returns
-            // instead of skipping, any clip later in the list is left without its event.
+            // A clip that already has events is taken as already set up and skipped.
             if (clip.events.Length >= 1)
-                return;
+                continue;
 
             if (clip.name == "TwoStep" || clip.name == "OneStep" || clip.name == "ThreeStep" || clip.name == "RightStop" || 
                 clip.name == "LeftStop" || clip.name == "KnockBack" || clip.name == "FourStep" || clip.name == "FiveStep") {

@@ -33,9 +33,9 @@ public class Colorizer : MonoBehaviour
         foreach (Renderer rend in renderers)
         {
 			Material material;
-	        if (UseInstanceWhenNotEditorMode) {
+	        if (UseInstanceWhenNotEditorMode && Application.isPlaying) {
 		        // material gives this renderer its own copy; sharedMaterial edits the asset for
-		        // every user of it.
+		        // every user of it, and is what edit mode uses.
 		        material = rend.material;
 	        } else {
 				material = rend.sharedMaterial;

@@ -147,6 +147,7 @@ public class DeckArmateViewController : MonoBehaviour
         FMOD.Studio.EventInstance entrance = FMODUnity.RuntimeManager.CreateInstance("event:/Generic/unit_entrance");
         entrance.setParameterValue("Character", (int)pedinaInfo.breed);
         entrance.start();
+        entrance.release();
 
         pedina = Instantiate(infos.pedina[0]) as GameObject;
         string readPath = "Controllers/" + (infos.breed.ToString().Substring(0, 1) + infos.breed.ToString().Substring(1, infos.breed.ToString().Length - 1).ToLower()) + "_OverrideController";

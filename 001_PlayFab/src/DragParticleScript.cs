@@ -15,8 +15,8 @@ public class DragParticleScript : MonoBehaviour {
 		if(go){
 			float step = speed * Time.deltaTime; // calculate distance to move
 			transform.position = Vector3.MoveTowards(transform.position, target.position, step);
-			// While it is moving, any particle currently held is removed every frame.
-			Destroy (plasmaParticle);
+			// While it is moving, the particle held is removed until the explosion has spawned.
+			if (!b) Destroy (plasmaParticle);
 		}
 
 		// Spawns the explosion once, when the object comes within 5 units of the target; b keeps

@@ -27,7 +27,7 @@ public class EffectBaseDefaultQuad : EffectBase
 			Renderer currentRenderer = _renderers[i];
 			
 			//cache colors
-			_originalColors[i] = Color.white;
+			_originalColors[i] = currentRenderer.material.GetColor(colorPropertyName);
 			
 			// reset scale
 			if(fadeAffectScale)

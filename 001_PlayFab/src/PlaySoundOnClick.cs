@@ -24,8 +24,9 @@ public class PlaySoundOnClick : MonoBehaviour {
 	
     void PlaySound()
     {
-        // A new instance is created on every click.
+        // A new instance is created on every click, and freed once it has played.
         FMOD.Studio.EventInstance sound = FMODUnity.RuntimeManager.CreateInstance(PlayerStateEvent);
         sound.start();
+        sound.release();
     }
 }

@@ -39,9 +39,9 @@ public class TestParticleScript : MonoBehaviour
         myAnimator = GetComponent<Animator>();
         foreach (AnimationClip animClip in myAnimator.runtimeAnimatorController.animationClips)
         {
-            // Leaves Start entirely on the first clip that already has events, so events already
-            // added to the shared clips are not added twice.
-            if(animClip.events.Length >= 1) { return; } //Evita crash se li ha già
+            // Skips each clip that already has events, so events already added to the shared clips
+            // are not added twice.
+            if(animClip.events.Length >= 1) { continue; } //Evita crash se li ha già
 
             if (animClip.name == "Attack")
             {
