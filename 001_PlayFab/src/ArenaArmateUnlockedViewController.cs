@@ -129,7 +129,7 @@ public class ArenaArmateUnlockedViewController : MonoBehaviour {
         }
 
 		//Nome, Level, Attacco, Difesa, Hit Points
-		gruppoOggetti.DOFade (1.0f, 0.5f).SetDelay (1.3f).OnStart (() => { 
+		gruppoOggetti.DOFade (1.0f, 0.5f).SetDelay (1.3f).SetId("PopupEvolveAnimation").OnStart (() => { 
             characterName.text = pedinaToEvolve.nome.ToUpper ();
 			characterName.DOScale (3, 0.3f).SetDelay (0.5f).From().SetId("PopupEvolveAnimation");
 			particles.SetActive (true);
