@@ -338,7 +338,7 @@ public class QuestSetterController : MonoBehaviour
                     error = true;
                 }
             }
-            if (match.matchType == QuestMatchElement.Type.ELEMENT)
+            if (match.matchType == QuestMatchElement.Type.ELEMENT && match.deck != null)
             {
                 // An id or level of 0 counts as unset.
                 foreach (QuestMatchPedina pedina in match.deck.pedine)
@@ -357,7 +357,7 @@ public class QuestSetterController : MonoBehaviour
                     }
                 }
             }
-            if (match.matchType == QuestMatchElement.Type.ORDE)
+            if (match.matchType == QuestMatchElement.Type.ORDE && match.deck != null)
             {
                 foreach (QuestMatchPedina pedina in match.deck.pedine)
                 {
