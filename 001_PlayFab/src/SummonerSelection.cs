@@ -30,19 +30,19 @@ public class SummonerSelection : MonoBehaviour
 
         int s = DeckManager.Instance.GetSelectedSummoner().idSummoner;
 
+        // The button shows for a saved summoner; a new player's default (saved as id 0) waits for a pick.
+        button.SetActive(false);
         foreach (GameObject go in summoners)
         {
             // Object names must look like "Prefix_<id>"; a name without an underscore throws.
             if (go.name.Split('_')[1] == s.ToString())
             {
                 Highlight(go);
-                button.SetActive(true);
+                button.SetActive(SaveManager.Instance.LoadSummonerInfo().id == s);
             }
             else
                 Downlight(go);
         }
-        // Always hides the button at the end, overriding the activation inside the loop.
-        button.SetActive(false);
     }
 
     public void SelectSummoner(GameObject selected)

@@ -82,6 +82,17 @@ public class HomeTests : GameTest
 	}
 
 	[Fact]
+	public void TheSummonerSelectionOffersSelectForTheSavedSummoner()
+	{
+		Home();
+		Play("tap Canvas/UserInfoPanel/imageSummoner");
+		Assert.Contains("scene: SummonerSelection_Scene", Play("tap Canvas/PopupSummoner/Summoner/Change"));
+		Assert.Contains("button Canvas/Select", Play("show"));
+		Assert.Contains("scene: Home_Scene", Play("tap Canvas/Select"));
+		Assert.Equal(1, SaveManager.Instance.LoadSummonerInfo().id);
+	}
+
+	[Fact]
 	public void TheNewsBadgeCountsTheTitlesNewsLessTheSeenAndTheTapOpensItsAddress()
 	{
 		Home();

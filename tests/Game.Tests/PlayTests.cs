@@ -17,6 +17,8 @@ public class PlayTests : GameTest
 
 		Play("tap NotificationManager/NotificationCanvas/Dialogue");
 		Assert.EndsWith("scene: SummonerSelection_Scene\n", Play("tap Canvas/SkipTutorial").Replace("\r", ""));
+		// No summoner saved yet: Select waits for a pick.
+		Assert.DoesNotContain("button Canvas/Select", Play("show"));
 		Play("tap Canvas/Summoner_2");
 		Assert.EndsWith("scene: Home_Scene\n", Play("tap Canvas/Select").Replace("\r", ""));
 		Assert.Equal(2, DeckManager.Instance.GetSelectedSummoner().idSummoner);
