@@ -62,7 +62,9 @@ public class DebugConsole : MonoBehaviour
 
 	void OnEnable()
 	{
-		// Unity keeps a single log handler, so this registration replaces any earlier one.
+		// Unity keeps a single log handler: a copy that Start destroys leaves the kept console's.
+		if (DebugConsole.Instance != null && DebugConsole.Instance != this)
+			return;
 		Application.RegisterLogCallback(HandleLog);
 	}
 	

@@ -170,6 +170,14 @@ public class SettingsTests : GameTest
 		Play("wait 0.1");
 		Assert.DoesNotContain("unheard", Play("show"));
 
+		// Home loaded again brings a copy of the console, which goes; the kept one still hears the log.
+		Play("tap Canvas/Deck");
+		Play("tap Canvas/Home");
+		Debug.Log("heard");
+		Play("wait 0.1");
+		Assert.Contains("gui label heard", Play("show"));
+		Play("tap Canvas/SettingsButton");
+
 		// The code again turns it off; the FPS counter stays until its button is pressed again.
 		Redeem("biricchino");
 		Assert.DoesNotContain("gui button", Play("show"));
