@@ -3,13 +3,17 @@ using UnityEngine.EventSystems;
 
 public class TutorialTriggerGenerator : MonoBehaviour {
 
+    bool generated;
+
     public void OnEnable()
     {
+        // The three entries are added once; the trigger keeps them while this object is disabled.
+        if (generated)
+            return;
+        generated = true;
         // Finds the draggable piece two levels up, so the hierarchy depth here must not change.
         TutorialPosizionamento pp = transform.parent.transform.parent.gameObject.GetComponentInChildren<TutorialPosizionamento>();
         EventTrigger trigger = GetComponentInParent<EventTrigger>();
-        // Each enable adds three new entries, so disabling and enabling again makes every drag
-        // call the piece twice.
         EventTrigger.Entry beginDrag = new EventTrigger.Entry();
         EventTrigger.Entry drag = new EventTrigger.Entry();
         EventTrigger.Entry endDrag = new EventTrigger.Entry();

@@ -3,13 +3,17 @@ using UnityEngine.EventSystems;
 
 public class TutorialTriggerGenerator2 : MonoBehaviour {
 
+    bool generated;
+
     public void OnEnable()
     {
+        // The three entries are added once; the trigger keeps them while this object is disabled.
+        if (generated)
+            return;
+        generated = true;
         // Same hierarchy rule as TutorialTriggerGenerator: the piece is two parents up.
         TutorialPosizionamento2 pp = transform.parent.transform.parent.gameObject.GetComponentInChildren<TutorialPosizionamento2>();
         EventTrigger trigger = GetComponentInParent<EventTrigger>();
-        // Entries are added on every enable and never removed, so repeated enables stack duplicate
-        // callbacks.
         EventTrigger.Entry beginDrag = new EventTrigger.Entry();
         EventTrigger.Entry drag = new EventTrigger.Entry();
         EventTrigger.Entry endDrag = new EventTrigger.Entry();
