@@ -164,6 +164,8 @@ public class GridLayout : MonoBehaviour
         // sets item current parent
         foreach (Transform t in ts)
         {
+            if (items.Count >= maxItems)
+                break;
             t.SetParent(this.transform);
 
             // adds last
