@@ -25,15 +25,16 @@ public class TestChar : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Deactivates the current entry and steps back, stopping at 0. Calling Add after Remove shows
-	/// the entry just hidden.
+	/// Deactivates the entry Add showed last (the one before index, unless Add stopped on the last
+	/// entry) and stays on it. Calling Add after Remove shows the entry just hidden.
 	/// </summary>
 	public void Remove(){
-		chars [index].SetActive (false);
-		index--;
+		if (!chars [index].activeSelf)
+			index--;
 		if (index < 0) {
 			index = 0;
 		}
+		chars [index].SetActive (false);
 	}
 
 	/// <summary>
