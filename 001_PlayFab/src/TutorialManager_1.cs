@@ -83,13 +83,15 @@ public class TutorialManager_1 : MonoBehaviour
         leftIndicators.SetActive(true);
         rightSummoner.SetActive(true);
         NotificationManager.Instance.ShowDialogue(SmartLocalization.LanguageManager.Instance.GetTextValue("TUTORIAL_PARTE_1_DIALOG_01"), Character.ALLEN_TALKING, Side.LEFT, false, false, false).AddEvent(() => Battuta2());
-        // Both summoners enter together, so the same instance is started once per unit. Parameter
-        // index 0 uses the same unit numbering as the "Character" values in SoundInit: 3 for the
-        // familiar, 4 for the Oni, 0 for the goblin.
+        // Both summoners enter together; the second plays on an instance of its own, so the first
+        // is not cut off. Parameter index 0 uses the same unit numbering as the "Character" values
+        // in SoundInit: 3 for the familiar, 4 for the Oni, 0 for the goblin.
         entranceSound.setParameterValueByIndex(0, 3);
         entranceSound.start();
-        entranceSound.setParameterValueByIndex(0, 0);
-        entranceSound.start();
+        EventInstance secondEntrance = FMODUnity.RuntimeManager.CreateInstance("event:/Generic/unit_entrance");
+        secondEntrance.setParameterValueByIndex(0, 0);
+        secondEntrance.start();
+        secondEntrance.release();
         // The "Entrance" lookups are not guarded with ContainsKey, so every breed used here must
         // have that key, or the lookup throws.
         rightSummoner.GetComponent<Animator>().speed = PedineAnimationsSpeed.dic[Breed.GOBLIN]["Entrance"];
@@ -110,6 +112,16 @@ public class TutorialManager_1 : MonoBehaviour
         oniAttackSound.setParameterValue("Character", 4f);
         goblinAttackSound.setParameterValue("Character", 0f);
         deathSound = FMODUnity.RuntimeManager.CreateInstance("event:/Generic/unit_death");
+    }
+
+    void OnDestroy()
+    {
+        // The kept instances are stopped and freed with the scene.
+        foreach (EventInstance sound in new[] { entranceSound, walkSound, familiarAttackSound, oniAttackSound, goblinAttackSound, deathSound })
+        {
+            sound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+            sound.release();
+        }
     }
 
     public void Battuta2()
