@@ -6,6 +6,7 @@ public class ZampaCheDiceTiTappare : MonoBehaviour
 	public Transform targetTap;
 	public float movement;
 	public Vector3 offsets;
+	bool started;
 
 	private void Start()
 	{
@@ -13,6 +14,7 @@ public class ZampaCheDiceTiTappare : MonoBehaviour
 		// looping through OnComplete.
 		transform.position = targetTap.position + offsets;
 		GoBack();
+		started = true;
 	}
 
 	private void OnEnable()
@@ -21,6 +23,9 @@ public class ZampaCheDiceTiTappare : MonoBehaviour
 		GetComponent<SpriteRenderer>().color = new Color(1f, 1f, 1f, 0f);
 		GetComponent<SpriteRenderer>().DOColor(Color.white, 0.5f);
 		transform.position = targetTap.position + offsets;
+		// Shown again, the chain that OnDisable stopped starts over; Start begins the first one.
+		if (started)
+			GoBack();
 	}
 
 	private void OnDisable()
