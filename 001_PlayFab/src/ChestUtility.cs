@@ -267,7 +267,7 @@ public class ChestUtility : MonoBehaviour {
 			return new Chest();
 		}
 		
-		List<StoredChestInfo> list = storedChestList.FindAll (x => x.ctype == chestInfo.ctype && x.arena == chestInfo.arena);
+		List<StoredChestInfo> list = storedChestList.FindAll (x => x.ctype == chestInfo.ctype && x.data != string.Empty && x.arena == chestInfo.arena);
         if(list.Count == 0)
 		{
 			return new Chest();

@@ -92,6 +92,13 @@ public class ChestTests : GameTest
 	}
 
 	[Fact]
+	public void AChestWhoseTimerNeverStartedGivesNothing()
+	{
+		Home(1);
+		Assert.Empty(GameUtility.chest.ExtractChestCollectible(GameUtility.chest.notFreeChestList[0]).pedineList);
+	}
+
+	[Fact]
 	public void NoArenaChestPastTheSlotsAndTheDropsFollowTheRewardSequence()
 	{
 		Home(0);
