@@ -121,7 +121,7 @@ public class PlayFabManager : MonoBehaviour
 		if (pause)
 		{
 			pauseTimestamp = DateTime.UtcNow;
-		} else
+		} else if (pauseTimestamp != default(DateTime))
 		{
 			double totalSecs = DateTime.UtcNow.Subtract(pauseTimestamp).TotalSeconds;
 			if (totalSecs > 60)
@@ -238,10 +238,16 @@ public class PlayFabManager : MonoBehaviour
 					return;
 				}
 				if (error.Error == PlayFabErrorCode.AccountNotLinked ||
-					error.Error == PlayFabErrorCode.AccountNotFound)
+					error.Error == PlayFabErrorCode.AccountNotFound ||
+					error.Error == PlayFabErrorCode.InvalidGoogleToken)
 				{
 					PlayerPrefs.DeleteKey("GameCenterId");	
 					Init();
+				} else
+				{
+					Debug.Log("Error logging in player with google account:");
+					Debug.Log(error.ErrorMessage);
+					ErrorAndRestart();
 				}
 			});
 	}
@@ -284,7 +290,7 @@ public class PlayFabManager : MonoBehaviour
 						}
 					});
 				}
-			} else
+			} else if (PlayerPrefs.HasKey("GameCenterId"))
 			{
 				PlayerPrefs.DeleteKey("GameCenterId");	
 				Init();
@@ -391,7 +397,7 @@ public class PlayFabManager : MonoBehaviour
 	private Boolean CheckGameVersionAndUpdateAvailable()
 	{
 		//Verifica se c'e' un aggiornamento del gioco disponibile
-		if (float.Parse(titleData["version"]) > float.Parse(Application.version))
+		if (new Version(titleData["version"]) > new Version(Application.version))
 		{
 			Debug.Log("Update Available, please update!");
 
@@ -433,6 +439,9 @@ public class PlayFabManager : MonoBehaviour
 			GetCatalogItems();
 			GetFriendLeaderboard();
 		}, error => {
+			Debug.Log("Got error getting user combined info:");
+			Debug.Log(error.ErrorMessage);
+			ErrorAndRestart();
 		});
 	}
 

@@ -58,9 +58,33 @@ public class BootTests : GameTest
 	}
 
 	[Fact]
+	public void AGoogleLoginTheServerRefusesFallsBackToTheDeviceLogin()
+	{
+		PlayerPrefs.SetString("GameCenterId", "expired-token");
+		PlayerPrefs.Save();
+
+		Assert.Equal("Tutorial_Parte_3", Boot());
+		Assert.False(PlayFabManager.Instance.offlineMode);
+	}
+
+	[Fact]
+	public void AFailedUserDataRequestShowsTheConnectionError()
+	{
+		Host.Boot();
+		EngineLoop.RunUntil(() => PlayFabManager.Instance != null && PlayFabManager.Instance.progress >= 1, 600);
+		PlayFabServer.offline = true;
+
+		Assert.True(EngineLoop.RunUntil(() => Logged("Native message: ").Count > 0, 600));
+		Assert.StartsWith("Errore di connessione", Logged("Native message: ")[0]);
+		Assert.Equal(2, PlayFabManager.Instance.progress);
+	}
+
+	[Fact]
 	public void GoingToTheBackgroundSavesTheArmyAndABriefPauseKeepsTheScene()
 	{
 		Assert.Equal("Tutorial_Parte_3", Boot());
+		// The engine's call at start, before any pause.
+		EngineLoop.ApplicationPause(false);
 		PlayerPrefs.DeleteKey("army_info");
 		EngineLoop.ApplicationPause(true);
 		EngineLoop.Run(5);
@@ -68,6 +92,7 @@ public class BootTests : GameTest
 		EngineLoop.Run(30);
 		Assert.NotEqual("", PlayerPrefs.GetString("army_info"));
 		Assert.Equal("Tutorial_Parte_3", ActiveScene);
+		Assert.Empty(Logged("Native message: "));
 	}
 
 	[Fact]
@@ -83,10 +108,12 @@ public class BootTests : GameTest
 		Assert.Contains(Logged("Native message: "), m => m.StartsWith(SmartLocalization.LanguageManager.Instance.GetTextValue("POPUP_BANNED_TITLE")));
 	}
 
-	[Fact]
-	public void ANewerVersionOnTheServerAsksForTheUpdate()
+	[Theory]
+	[InlineData("2.0")]
+	[InlineData("1.0.1")]
+	public void ANewerVersionOnTheServerAsksForTheUpdate(string version)
 	{
-		PlayFabServer.SetTitleData("version", "2.0");
+		PlayFabServer.SetTitleData("version", version);
 
 		Assert.Null(Boot());
 		Assert.Contains(Logged("Native message: "), m => m.StartsWith(SmartLocalization.LanguageManager.Instance.GetTextValue("POPUP_UPDATE_AVAILABLE_TITLE")));
