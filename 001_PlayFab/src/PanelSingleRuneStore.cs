@@ -63,7 +63,8 @@ public class PanelSingleRuneStore : MonoBehaviour
 
     public void AnimationEnter()
     {
-        // Unlike the card tile there is no DOKill here, so quick repeated calls stack tweens.
+        // A running enter tween is completed first, so the new one bounces back to the rest scale.
+        transform.DOKill(true);
         transform.DOScale(transform.localScale.x + 0.2f, 0.4f).From().SetEase(Ease.OutBounce).SetId("CardEnterAnimation");
     }
 

@@ -72,7 +72,8 @@ public class PlayerLeaderboardRow : MonoBehaviour
         PlayFabManager.Instance.UserDataReady -= UserDataReady;
         PlayFabManager.Instance.UserDataError -= UserDataError;
 
-        popupController.SetPopupUserInfo(result);
+        if (popupController != null)
+            popupController.SetPopupUserInfo(result);
     }
 
     private void UserDataError(int errorCode)

@@ -29,6 +29,11 @@ public class PopupStoreBuyCard : MonoBehaviour
         // variation.
         buySound = FMODUnity.RuntimeManager.CreateInstance("event:/STORE/card_buy");
     }
+
+    void OnDestroy () {
+        buySound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        buySound.release();
+    }
     
 
     public bool activeSelf

@@ -59,6 +59,14 @@ public class QuestRewardScript : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        coinGainSound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        coinGainSound.release();
+        hardGainSound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        hardGainSound.release();
+    }
+
 
     private void StartWinAnimation()
     {

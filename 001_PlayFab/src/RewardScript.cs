@@ -115,6 +115,16 @@ public class RewardScript : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        coinGainSound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        coinGainSound.release();
+        cupGainSound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        cupGainSound.release();
+        hardGainSound.stop(FMOD.Studio.STOP_MODE.ALLOWFADEOUT);
+        hardGainSound.release();
+    }
+
     /// <summary>
     /// Every step below checks its own amount, so zero values simply hide that panel.
     /// </summary>
