@@ -466,10 +466,10 @@ public class PedinaCommon : MonoBehaviour
                 );
             deBuffsList.Remove(debuffToRemove);
         }
-        // An oldValue of 0 means "new buff"; any other value updates the existing entry that has
-        // that attribute and value, so two buffs with the same attribute and value cannot be told
-        // apart.
-        if (oldValue == 0)
+        // Removing a debuff adds no buff. Otherwise an oldValue of 0 means "new buff"; any other
+        // value updates the existing entry that has that attribute and value, so two buffs with the
+        // same attribute and value cannot be told apart.
+        else if (oldValue == 0)
         {
             //aggiungo un nuovo bonus
             AttributeIncrement myAttributeIncrement = new AttributeIncrement();
@@ -516,8 +516,10 @@ public class PedinaCommon : MonoBehaviour
             val = currentAttributes[attribute];
             currentAttributes[attribute] = 0;
         }
-
-        currentAttributes[attribute] -= val;
+        else
+        {
+            currentAttributes[attribute] -= val;
+        }
 
 
 
@@ -531,8 +533,7 @@ public class PedinaCommon : MonoBehaviour
                 );
             buffsList.Remove(buffToRemove);
         }
-
-        if (oldValue == 0)
+        else if (oldValue == 0)
         {
             //aggiungo un nuovo malus
             AttributeDecrement myAttributeIncrement = new AttributeDecrement();
