@@ -291,7 +291,7 @@ public class PedinaPosizionamento : MonoBehaviour
                 if (wayPointScript.getCharacter().side == pedina.side)
                 {
                     //gestione switch in drag phase
-                    if (!wayPointScript.getCharacter().currentStates.ContainsKey(State.IMMOBILIZED))
+                    if (!wayPointScript.getCharacter().currentStates.ContainsKey(State.IMMOBILIZED) && !wayPointScript.getCharacter().currentStates.ContainsKey(State.HIBERNATE))
                     {                        
                         Switch(coll);
                     }

@@ -128,6 +128,24 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
+	public void InTheDragPhaseAUnitDraggedOverAHibernatingAllyLeavesItInItsCell()
+	{
+		StartTrainingFromHome();
+		WaitForPlayerTurn();
+		PedinaCommon dragged = Spawn(Breed.GOLEM, Element.TERRA, Side.LEFT, 0, 0);
+		PedinaCommon sleeper = Spawn(Breed.GOLEM, Element.TERRA, Side.LEFT, 1, 0);
+		FaseButton.Instance.button.onClick.Invoke();
+		Assert.True(EngineLoop.RunUntil(() => gm.faseCorrente == Fase.azioneDx, 3000));
+		WaitForPlayerTurn();
+		Coordinate from = dragged.GetCurrentWP().coordinate, at = sleeper.GetCurrentWP().coordinate;
+		Assert.True(dragged.scriptPosizionamento.dragPhase && from.y == at.y);
+		sleeper.AddState(State.HIBERNATE, 2);
+		Play("drag " + from.x + "," + from.y + " " + at.x + "," + at.y);
+		Assert.Same(sleeper, BoardManager.Instance.getWP(at).getCharacter());
+		Assert.Same(dragged, BoardManager.Instance.getWP(from).getCharacter());
+	}
+
+	[Fact]
 	public void AiPlacesInTheLaneOfTheMostThreateningEnemy()
 	{
 		StartTrainingFromHome();
