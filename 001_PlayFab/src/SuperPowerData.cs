@@ -230,17 +230,17 @@ public class SuperPowerData
 	}
 
 	/// <summary>
-	/// The first parameter is applied to attack and the second to life, but the life-based value
-	/// goes in the attack-buff row and the attack-based value in the HP-debuff row. Attack 20, life
-	/// 40 and parameters 0.5 and 0.25 show buff 10 and debuff 10.
+	/// The first parameter is applied to attack and the second to life: the attack-based value goes
+	/// in the attack-buff row and the life-based value in the HP-debuff row. Attack 20, life 40 and
+	/// parameters 0.5 and 0.25 show buff 10 and debuff 10.
 	/// </summary>
 	static List<SuperTecnicaInfo> GetRageInfo(PedinaInfo pi)
 	{
 		List<SuperTecnicaInfo> list = new List<SuperTecnicaInfo>();
 		int val2 = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[0]);
 		int debuff = Mathf.CeilToInt(pi.currentLifePoint * pi.parametriSuperTecnica[1]);
-		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, debuff.ToString(), string.Empty));
-		list.Add(new SuperTecnicaInfo(GameUtility.color.hpDebuff, val2.ToString(), string.Empty));
+		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, val2.ToString(), string.Empty));
+		list.Add(new SuperTecnicaInfo(GameUtility.color.hpDebuff, debuff.ToString(), string.Empty));
 		list.Add(new SuperTecnicaInfo(GameUtility.color.targetNumber, 1.ToString(), string.Empty));
 		return list;
 	}
@@ -418,16 +418,15 @@ public class SuperPowerData
 	}
 	
 	/// <summary>
-	/// Same swapped pairing as the short Rage form: the life-based value goes in the attack-buff
-	/// row.
+	/// Same pairing as the short Rage form: the attack-based value goes in the attack-buff row.
 	/// </summary>
 	static List<SuperTecnicaInfo> GetRageInfoLong(PedinaInfo pi)
 	{
 		List<SuperTecnicaInfo> list = new List<SuperTecnicaInfo>();
 		int val2 = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[0]);
 		int debuff = Mathf.CeilToInt(pi.currentLifePoint * pi.parametriSuperTecnica[1]);
-		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, debuff.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_AUMENTA_ATTACCO")));
-		list.Add(new SuperTecnicaInfo(GameUtility.color.hpDebuff, val2.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_DIMINUISCE_VITA")));
+		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, val2.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_AUMENTA_ATTACCO")));
+		list.Add(new SuperTecnicaInfo(GameUtility.color.hpDebuff, debuff.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_DIMINUISCE_VITA")));
 		list.Add(new SuperTecnicaInfo(GameUtility.color.targetNumber, 1.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_PEDINA")));
 		return list;
 	}

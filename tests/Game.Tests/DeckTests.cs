@@ -66,6 +66,11 @@ public class DeckTests : GameTest
 		// Seen: the badge goes, and stays gone.
 		Assert.DoesNotContain("Whisper_LUCE/New", screen);
 		Assert.False(Saved(9).nw);
+
+		// The Oni's special rows, the attack it gains (attack 4 x 1.5) before the life it takes (life 6 x 0.5).
+		Play("tap Canvas/ArmyPopup/Close");
+		screen = Play("tap Canvas/Deck/Oni_FUOCO") + Play("show");
+		Assert.Equal(new[] { "6", "3", "1" }, System.Text.RegularExpressions.Regex.Matches(screen, @"ArmyPopup/Powers/Power\(Clone\)/Value: (\S+)").Select(m => m.Groups[1].Value));
 	}
 
 	[Fact]
