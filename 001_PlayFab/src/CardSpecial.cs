@@ -61,8 +61,11 @@ public class CardSpecial : MonoBehaviour {
         // On a failed check, st is cleared so the following OnMouseUp does not run the special.
         if (!SpecialCanBeUsed())
         {
-            card.Glow(new Color(1f, 0.65f, 0f, 1f));
-            card.pc.GetCurrentWP().illuminaStartWalk();
+            if (card != null && card.pc != null)
+            {
+                card.Glow(new Color(1f, 0.65f, 0f, 1f));
+                card.pc.GetCurrentWP().illuminaStartWalk();
+            }
             st = false;
             return;
         }
