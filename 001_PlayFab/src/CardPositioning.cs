@@ -63,17 +63,18 @@ public class CardPositioning : MonoBehaviour {
         // notification blocks.
         GameManager.Instance.dragging = null;
 
-        if (NotificationManager.Instance.isBlocking)
-            return;
-
         card.HideLevel();
         if (!hooked)
             return;
 
         hooked = false;
 
-        // The card goes back into the grid, and EndDrag then summons if the drop is valid.
+        // The card goes back into the grid, and EndDrag then summons if the drop is valid; a
+        // blocking notification only cancels the drop.
         FindObjectOfType<GridLayout>().AddToNearest(transform);
+
+        if (NotificationManager.Instance.isBlocking)
+            return;
 
         EndDrag();
     }

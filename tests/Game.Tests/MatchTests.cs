@@ -66,6 +66,23 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
+	public void ACardReleasedUnderABlockingDialogueGoesBackToTheHandAndPlacesNothing()
+	{
+		StartTrainingFromHome();
+		WaitForPlayerTurn();
+		CardPedina card = gm.leftSS.deck.slotManager.GetCartePedina()[0];
+		WayPointScript cell = BoardManager.Instance.getStarter(Side.LEFT).First(w => w != null && !w.checkCharacter());
+		card.gameObject.SendMessage("OnMouseDown");
+		card.GetComponent<CardPositioning>().Collision(cell.GetComponent<Collider>());
+		Assert.DoesNotContain(gm.leftSS.deck.slotManager.grid.GetItems(), t => t == card.transform);
+		NotificationManager.Instance.ShowDialogue("A dialogue comes up mid-drag", Character.ALLEN_TALKING, Side.LEFT);
+		card.gameObject.SendMessage("OnMouseUp");
+		EngineLoop.Run(1);
+		Assert.Contains(gm.leftSS.deck.slotManager.grid.GetItems(), t => t == card.transform);
+		Assert.False(cell.checkCharacter());
+	}
+
+	[Fact]
 	public void DamageFollowsTheElementWheelAndAShieldAbsorbsAHit()
 	{
 		StartTrainingFromHome();
