@@ -56,7 +56,8 @@ public class HibernateEffect : StateEffect
 
     public override IPoolable PushInPool()
     {
-        Renderer[] renderers = gameObject.GetComponentsInChildren<Renderer>();
+        // The effect is still a child of the target it was applied to.
+        Renderer[] renderers = transform.parent.GetComponentsInChildren<Renderer>();
         for (int i = 0; i < renderers.Length; i++)
         {
             if (renderers[i].gameObject.GetComponent<ParticleSystem>())

@@ -106,6 +106,19 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
+	public void AHibernatedUnitLosesItsFrostWhenTheStateEnds()
+	{
+		StartTrainingFromHome();
+		WaitForPlayerTurn();
+		PedinaCommon unit = Spawn(Breed.GOLEM, Element.TERRA, Side.LEFT, 0, 0);
+		System.Func<bool> frosted = () => unit.GetComponentsInChildren<Renderer>().Any(r => r.materials.Any(m => m.name.Contains("Hibernate_pgIce")));
+		unit.AddState(State.HIBERNATE, 2);
+		Assert.True(frosted());
+		unit.RemoveState(State.HIBERNATE);
+		Assert.True(EngineLoop.RunUntil(() => !frosted(), 600));
+	}
+
+	[Fact]
 	public void ChargedSummonerSpecialRaisesTheAttackOfItsUnits()
 	{
 		StartTrainingFromHome();
