@@ -90,14 +90,17 @@ public class CardUnit_Activator : MonoBehaviour
         {
             PopupPedina.Instance.ShowPopup(card.info);
         }
-        // Drag state and board highlights are reset before the blocking check so they never stay
-        // set after a release.
+        // Drag state, hook and board highlights are reset, and the card is back in the layout,
+        // before the blocking check so they never stay set after a release.
         dragStep1 = false;
         dragStep2 = false;
         BoardManager.Instance.DeactivateMagicNoDragZone();
         BoardManager.Instance.resetColors(true);
         GameManager.Instance.dragging = null;
         BoardManager.Instance.NascondiFiltroStart();
+        hooked = false;
+
+        FindObjectOfType<GridLayout>().AddToNearest(transform);
 
         if (NotificationManager.Instance.isBlocking)
             return;
@@ -106,14 +109,10 @@ public class CardUnit_Activator : MonoBehaviour
             card.SpecialActionAvailableGlowCheck();
             BoardManager.Instance.resetColors(true);
         }
-        // Cards that are not active stop here, so they are not re-added to the layout and cannot
-        // fire their special.
+        // Cards that are not active stop here, so they cannot fire their special.
         if (!isActive)
             return;
 
-        hooked = false;
-
-        FindObjectOfType<GridLayout>().AddToNearest(transform);
         // st is true only if the last raycast hit a waypoint and not a NoDrag zone; releasing
         // there fires the special.
         if (st)
