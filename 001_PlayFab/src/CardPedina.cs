@@ -38,6 +38,11 @@ public class CardPedina : Card
         }
     }
 
+    void OnDestroy()
+    {
+        enterSound.release();
+    }
+
     /// <summary>
     /// GUI cards get a CardAtom child and drag support. The collider lets mouse events reach the
     /// card, and the kinematic body keeps physics from moving it.

@@ -41,6 +41,11 @@ public class MagicActivator : MonoBehaviour
         }
     }
 
+    void OnDestroy()
+    {
+        magicSound.release();
+    }
+
     void OnMouseDown()
     {
         if (NotificationManager.Instance.isBlocking)

@@ -55,6 +55,12 @@ public class MagicCard : Card {
 			enterSound.start();
 		}
 	}
+
+	void OnDestroy()
+	{
+		enterSound.release();
+		specialSound.release();
+	}
 	
 	/// <summary>
 	/// Online the server decides the special; offline the card joins the local action queue.
