@@ -66,6 +66,23 @@ public class MatchTests : GameTest
 	}
 
 	[Fact]
+	public void ACardReleasedUnderABlockingDialogueGoesBackToTheHandAndPlacesNothing()
+	{
+		StartTrainingFromHome();
+		WaitForPlayerTurn();
+		CardPedina card = gm.leftSS.deck.slotManager.GetCartePedina()[0];
+		WayPointScript cell = BoardManager.Instance.getStarter(Side.LEFT).First(w => w != null && !w.checkCharacter());
+		card.gameObject.SendMessage("OnMouseDown");
+		card.GetComponent<CardPositioning>().Collision(cell.GetComponent<Collider>());
+		Assert.DoesNotContain(gm.leftSS.deck.slotManager.grid.GetItems(), t => t == card.transform);
+		NotificationManager.Instance.ShowDialogue("A dialogue comes up mid-drag", Character.ALLEN_TALKING, Side.LEFT);
+		card.gameObject.SendMessage("OnMouseUp");
+		EngineLoop.Run(1);
+		Assert.Contains(gm.leftSS.deck.slotManager.grid.GetItems(), t => t == card.transform);
+		Assert.False(cell.checkCharacter());
+	}
+
+	[Fact]
 	public void DamageFollowsTheElementWheelAndAShieldAbsorbsAHit()
 	{
 		StartTrainingFromHome();
@@ -86,6 +103,19 @@ public class MatchTests : GameTest
 		neutral.beAttacked(attacker);
 		Assert.Equal(19, neutral.currentAttributes[PedinaAttribute.CURRENT_HP]);
 		Assert.False(neutral.HasState(State.SHIELD));
+	}
+
+	[Fact]
+	public void AHibernatedUnitLosesItsFrostWhenTheStateEnds()
+	{
+		StartTrainingFromHome();
+		WaitForPlayerTurn();
+		PedinaCommon unit = Spawn(Breed.GOLEM, Element.TERRA, Side.LEFT, 0, 0);
+		System.Func<bool> frosted = () => unit.GetComponentsInChildren<Renderer>().Any(r => r.materials.Any(m => m.name.Contains("Hibernate_pgIce")));
+		unit.AddState(State.HIBERNATE, 2);
+		Assert.True(frosted());
+		unit.RemoveState(State.HIBERNATE);
+		Assert.True(EngineLoop.RunUntil(() => !frosted(), 600));
 	}
 
 	[Fact]
@@ -125,6 +155,24 @@ public class MatchTests : GameTest
 		Assert.True(EngineLoop.RunUntil(() => !gm.usingSpecials, 300));
 		Assert.Equal(hp - Mathf.CeilToInt(unit.info.currentAttackPoint * 1.5f), enemy.currentAttributes[PedinaAttribute.CURRENT_HP]);
 		Assert.Equal(0f, unit.specialAbility.MissingTime());
+	}
+
+	[Fact]
+	public void InTheDragPhaseAUnitDraggedOverAHibernatingAllyLeavesItInItsCell()
+	{
+		StartTrainingFromHome();
+		WaitForPlayerTurn();
+		PedinaCommon dragged = Spawn(Breed.GOLEM, Element.TERRA, Side.LEFT, 0, 0);
+		PedinaCommon sleeper = Spawn(Breed.GOLEM, Element.TERRA, Side.LEFT, 1, 0);
+		FaseButton.Instance.button.onClick.Invoke();
+		Assert.True(EngineLoop.RunUntil(() => gm.faseCorrente == Fase.azioneDx, 3000));
+		WaitForPlayerTurn();
+		Coordinate from = dragged.GetCurrentWP().coordinate, at = sleeper.GetCurrentWP().coordinate;
+		Assert.True(dragged.scriptPosizionamento.dragPhase && from.y == at.y);
+		sleeper.AddState(State.HIBERNATE, 2);
+		Play("drag " + from.x + "," + from.y + " " + at.x + "," + at.y);
+		Assert.Same(sleeper, BoardManager.Instance.getWP(at).getCharacter());
+		Assert.Same(dragged, BoardManager.Instance.getWP(from).getCharacter());
 	}
 
 	[Fact]
