@@ -103,8 +103,8 @@ public class PanelSingleCardStore : MonoBehaviour
 
     public void AnimationEnter()
     {
-        // Kills any running tween first so repeated calls do not stack scale tweens.
-        transform.DOKill();
+        // Completes any running tween first, so the new one bounces back to the rest scale.
+        transform.DOKill(true);
         // From() starts 0.2 larger than the current scale and bounces back down to it.
         transform.DOScale(transform.localScale.x + 0.2f, 0.4f).From().SetEase(Ease.OutBounce).SetId("CardEnterAnimation");
     }
