@@ -290,6 +290,7 @@ public class PopupStoreOpenChest : MonoBehaviour {
                     FMOD.Studio.EventInstance pedineEntranceEvent = FMODUnity.RuntimeManager.CreateInstance("event:/Generic/unit_entrance");
                     pedineEntranceEvent.setParameterValue("Character", (float)pedina.breed);
                     pedineEntranceEvent.start();
+                    pedineEntranceEvent.release();
                     // Resource name is the breed name with only its first letter upper case, e.g.
                     // GOLEM becomes Golem_OverrideController.
                     string animationControllerPath = "Controllers/" + pedinaLocal.breed.ToString().Substring(0, 1) + pedinaLocal.breed.ToString().Substring(1, pedinaLocal.breed.ToString().Length - 1).ToLower() + "_OverrideController";
