@@ -2,8 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using EffectsGroup;
-using Entities;
-using ActionMesh;
 
 /// <summary>
 /// Preview harness: picks a character prefab from fbxs, drives its animator, attack effects and

@@ -2,11 +2,8 @@ using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
 using ArabicSupport;
-using ActionMesh;
 using UnityEngine.SceneManagement;
 using TMPro;
-
-using LbmClient;
 
 public class BoardSchemaUtility : MonoBehaviour {
 

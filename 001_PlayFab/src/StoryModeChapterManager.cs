@@ -1,7 +1,6 @@
 using UnityEngine;
 using TMPro;
 using SmartLocalization;
-using DeepDreamGames.Localization;
 
 public class StoryModeChapterManager : MonoBehaviour {
 

@@ -1,8 +1,6 @@
 using UnityEngine;
 using SmartLocalization;
 using System;
-using Services;
-using DeepDreamGames.Localization;
 
 [System.Serializable]
 public class SummonerSpecial

@@ -1,6 +1,4 @@
 using UnityEngine;
-using Systems.Irql.Utilities;
-using Entities;
 
 /// <summary>
 /// Wall piece that overrides the damage, heal, buff and state hooks as no-ops, so it never changes
