@@ -43,7 +43,9 @@ public class MagicActivator : MonoBehaviour
 
     void OnDestroy()
     {
-        magicSound.release();
+        // A card that waits in the pile was never started, so it has no sound yet.
+        if (magicSound != null)
+            magicSound.release();
     }
 
     void OnMouseDown()

@@ -7,10 +7,12 @@ public class MatchTests : GameTest
 {
 	GameManager gm { get { return GameManager.Instance; } }
 
-	// A player with a summoner and a finished training, back on Home: the training camp's tap.
-	void StartTrainingFromHome()
+	// A player with a summoner, a finished training and the first deck or the army given, back on Home: the training camp's tap.
+	void StartTrainingFromHome(PedineInfoWrapper army = null)
 	{
-		SavedOnServer(new Dictionary<string, string> { { "summoner_info", Summoner(1) }, { "training_info", "{\"cm\":0,\"end\":true}" } });
+		Dictionary<string, string> saved = new Dictionary<string, string> { { "summoner_info", Summoner(1) }, { "training_info", "{\"cm\":0,\"end\":true}" } };
+		if (army != null) saved["army_info"] = army.ToJSON();
+		SavedOnServer(saved);
 		Assert.Equal("Home_Scene", Boot());
 		Play("tap Canvas/TrainingCamp");
 		Assert.True(EngineLoop.RunUntil(() => gm != null && gm.leftSS != null && gm.faseCorrente == Fase.posizionamentoSx
@@ -219,6 +221,24 @@ public class MatchTests : GameTest
 		Assert.True(EngineLoop.RunUntil(() => !gm.usingSpecials, 300));
 		Assert.Equal(hp - (int)(gm.rightSS.maxHp * 0.15f + 0.5f), gm.rightSS.GetCurrentHp());
 		Assert.True(fireball == null);
+	}
+
+	[Fact]
+	public void AMatchLostWithAMagicCardStillInThePileLeavesWithoutAnError()
+	{
+		// Twelve units of five elements: four magic cards join the pile of sixteen.
+		PedineInfoWrapper army = new PedineInfoWrapper();
+		int[] ids = { 1, 67, 65, 11, 27, 28, 29, 30, 37, 38, 39, 40 };
+		for (int i = 0; i < ids.Length; i++) army.storedArmyList.Add(new StoredArmyInfo { id = ids[i], d = true, dp = i });
+		StartTrainingFromHome(army);
+		string screen = "";
+		for (int turn = 0; turn < 40 && !screen.Contains("/Exit"); turn++)
+			screen = Play("tap Canvas/FaseButton") + Play("show");
+		Assert.Contains("button Canvas/Lose/Exit", screen);
+		Assert.Contains(gm.leftSS.deck.carte, card => card.GetComponent<MagicCard>() != null);
+		// The finished training's camp leads to the deck.
+		Assert.Contains("scene: Deck_Scene", Play("tap Canvas/Lose/Exit"));
+		Assert.Equal(0, EngineLoop.errorCount);
 	}
 
 	[Fact]
