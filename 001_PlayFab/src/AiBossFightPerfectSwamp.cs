@@ -11,11 +11,6 @@ public class AiBossFightPerfectSwamp : AISummoner
 	public Breed breed = Breed.SEEPIT;
 
 
-	public AiBossFightPerfectSwamp()
-		: base()
-	{
-	}
-
 	public override void OnStart()
 	{
 		base.OnStart();
@@ -30,7 +25,7 @@ public class AiBossFightPerfectSwamp : AISummoner
 	private IEnumerator SetPedineInCampo()
 	{
 		this.pedineList = new List<PedinaInfo>();
-		for (int i = 0; i < this.numOfPedine; i = (i + 1))
+		for (int i = 0; i < this.numOfPedine; i++)
 		{
 			// Picks an element from index 1 up to the enum length, so the first declared Element
 			// is never rolled; this assumes the values are contiguous from zero.
@@ -45,9 +40,9 @@ public class AiBossFightPerfectSwamp : AISummoner
 			else
 			{
 				if (this.difficulty != DropBossfightQuest.Difficulty.Pupil)
-				pedina.UpgradeToLevel((int)((int)this.difficulty - 1));
+				pedina.UpgradeToLevel((int)this.difficulty - 1);
 				else
-				pedina.UpgradeToLevel((int)(int)this.difficulty);
+				pedina.UpgradeToLevel((int)this.difficulty);
 			}
 			this.pedineList.Add(pedina);
 			this.summoner.deck.SetCard(pedina);
@@ -119,8 +114,7 @@ public class AiBossFightPerfectSwamp : AISummoner
 		{
 			if (c.GetType() == typeof(CardPedina))
 			{
-				CardPedina cardUnit = (CardPedina)((CardPedina)c);
-				return cardUnit;
+				return (CardPedina)c;
 			}
 
 		}
@@ -133,7 +127,6 @@ public class AiBossFightPerfectSwamp : AISummoner
 	/// </summary>
 	public override IEnumerator UseMagicCards_CR()
 	{
-		int difficultyInt = (int)this.difficulty;
 		switch ((int)this.difficulty)
 		{
 
