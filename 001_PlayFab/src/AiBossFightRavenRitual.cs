@@ -17,11 +17,6 @@ public class AiBossFightRavenRitual : AISummoner
 	public Element element = Element.TERRA;
 
 
-	public AiBossFightRavenRitual()
-		: base()
-	{
-	}
-
 	public override void OnStart()
 	{
 		base.OnStart();
@@ -46,8 +41,7 @@ public class AiBossFightRavenRitual : AISummoner
 	{
 
 		this.pedineList = new List<PedinaInfo>();
-		int counter = 0;
-		for (int i = 0; i < this.numOfPedine; i = (i + 1))
+		for (int i = 0; i < this.numOfPedine; i++)
 		{
 
 			PedinaInfo pedina = DeckManager.Instance.GetArmyCloneBy(this.breed, this.element);
@@ -170,7 +164,6 @@ public class AiBossFightRavenRitual : AISummoner
 	public override IEnumerator UseMagicCards_CR()
 	{
 
-		int difficultyInt = (int)this.difficulty;
 		switch ((int)this.difficulty)
 		{
 
