@@ -160,8 +160,6 @@ public class AIBossFightKingOfGoblin : AISummoner {
 	public override IEnumerator UseMagicCards_CR()
 	{
 
-		int difficultyInt = (int)difficulty;
-
 		// Rhythm example: at difficulty 2 on turn 6, both TERRA (6 % 3) and FUOCO (6 % 2) are
 		// cast. turn % 1 is always 0, so that spell is cast every turn.
 		switch ((int)difficulty)
