@@ -18,7 +18,7 @@ public class CardMagic : Card
 		// The Special parameter set to 1 tells the shared card_in event that this card is a magic
 		// card; CardUnit sets 0.
 		this.enterSound = FMODUnity.RuntimeManager.CreateInstance("event:/GUI/card_in");
-		this.enterSound.setParameterValue("Special", (float)1);
+		this.enterSound.setParameterValue("Special", 1f);
 	}
 	public override void Initialize(SummonerScript ss, Element el, int level, bool onGui)
 	{
@@ -31,7 +31,7 @@ public class CardMagic : Card
 		specialSound = RuntimeManager.CreateInstance("event:/GUI/card_magic");
 		// The Magic parameter takes the element's enum value, so reordering Element changes which
 		// sound plays.
-		specialSound.setParameterValue("Magic", (float)(int)info.element);
+		specialSound.setParameterValue("Magic", (float)info.element);
 
 		summoner = ss;
 		// Only cards shown in the GUI get drag handling, a collider and a kinematic rigidbody, so
@@ -108,7 +108,7 @@ public class CardMagic : Card
 		this.transform.DOScale(new Vector3(0.7f, 0.7f, 0.7f), 0.2f).SetDelay(0.3f).OnComplete(delegate()
 		{
 			
-			GameObject gameObject = (GameObject)Instantiate(ParticlesManager.Instance.cardExplosion, base.transform.position, Quaternion.identity);
+			Instantiate(ParticlesManager.Instance.cardExplosion, base.transform.position, Quaternion.identity);
 		});
 		this.transform.DOLocalMove(CameraRatio.magicCardActivationPosition, 0.3f, false);
 	}
