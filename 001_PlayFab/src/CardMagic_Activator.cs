@@ -17,7 +17,7 @@ public class CardMagic_Activator : MonoBehaviour
     {
         this.card = this.GetComponent<CardMagic>();
         this.magicSound = FMODUnity.RuntimeManager.CreateInstance("event:/GUI/card_magic");
-        this.magicSound.setParameterValue("Magic", (float)(int)card.info.element);
+        this.magicSound.setParameterValue("Magic", (float)card.info.element);
 
         this.card.Checks();
     }
@@ -122,7 +122,7 @@ public class CardMagic_Activator : MonoBehaviour
             }
         }
     }
-    bool st = false;
+    bool overWayPoint = false;
     /// <summary>
     /// A waypoint hit arms the cast; a NoDrag surface disarms it. The last surface hit decides.
     /// </summary>
@@ -131,12 +131,12 @@ public class CardMagic_Activator : MonoBehaviour
         if (coll.GetComponent<WayPointScript>() != null)
         {
 
-            st = true;
+            overWayPoint = true;
             card.Glow(Color.yellow);
         }
         if (coll.tag == "NoDrag")
         {
-            st = false;
+            overWayPoint = false;
             card.Glow(Color.green);
         }
     }
@@ -162,10 +162,10 @@ public class CardMagic_Activator : MonoBehaviour
 
         this.hooked = false;
 
-        if (this.st)
+        if (this.overWayPoint)
         {
 
-            this.st = false;
+            this.overWayPoint = false;
             this.card.ApplySpecial();
             this.magicSound.start();
             this.card.Glow(Color.red);
