@@ -16,13 +16,13 @@ public class AreaShield : SummonerSpecialAbility
 
     public override void PlaySound()
     {
-        var location = summoner.GetPedineInCampo().Count;
+        var numOfPedine = summoner.GetPedineInCampo().Count;
 
-        if (location == 1)
+        if (numOfPedine == 1)
             specialUsedSound.setParameterValue("Summoner", 2);
-        else if (location == 2)
+        else if (numOfPedine == 2)
             specialUsedSound.setParameterValue("Summoner", 2.1f);
-        else if (location >= 3)
+        else if (numOfPedine >= 3)
             specialUsedSound.setParameterValue("Summoner", 2.2f);
 
         specialUsedSound.start();
