@@ -17,16 +17,16 @@ public class Blast : UnitAbility {
 		// Half the attack, but never less than 1; for example attack 7 deals 3 and attack 1 deals
 		// 1.
 		int bdp = mySelf.currentAttributes [PedinaAttribute.ATTACK] / 2 > 0 ? mySelf.currentAttributes [PedinaAttribute.ATTACK] / 2 : 1;
-		bool sh = false;
+		bool damaged = false;
 		foreach (PedinaCommon pc in targets) {
 			if (pc.side == mySelf.side) {
 				continue;
 			}
 			pc.getExplosionDamage ( bdp);
-			sh = true;
+			damaged = true;
 		}
 
 		// Reports true only if at least one enemy neighbour took damage.
-		return sh;
+		return damaged;
 	}
 }
