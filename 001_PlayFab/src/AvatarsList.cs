@@ -54,13 +54,13 @@ public class AvatarsList:MonoBehaviour {
                 string path = "avatar/" + rarity.ToString().ToLower() + "/" + breed.ToString().ToLower() + "/evo" + 0 + "/" + Element.FULMINE.ToString().ToLower();
 
 
-                Sprite b = Resources.Load<Sprite>(path);
+                Sprite sprite = Resources.Load<Sprite>(path);
                 Debug.Log(path);
-                if (b == null)
+                if (sprite == null)
                     continue;
 
                 else {
-                    sprites.Add(b);
+                    sprites.Add(sprite);
 
                 }
             }
