@@ -9,11 +9,11 @@ public class CalcolaPossibilita {
 	
 	public static bool calcola(int pos)
 	{
-		// Range with ints excludes the upper bound, so num is 1 to 100; with num < pos a pos of 50
+		// Range with ints excludes the upper bound, so roll is 1 to 100; with roll < pos a pos of 50
 		// succeeds for 1..49, which is 49 in 100.
-		int num = UnityEngine.Random.Range(1,101);
+		int roll = UnityEngine.Random.Range(1,101);
 		
-		if(num < pos){
+		if(roll < pos){
 			return true;
 		}
 		else return false;
