@@ -61,7 +61,7 @@ public class AudioTest : MonoBehaviour {
         // The prefab name must also be a Breed name in any case, since it is upper-cased and
         // parsed below; an unmatched name makes Enum.Parse throw after the instance already
         // exists.
-        target = Instantiate(fbxs[dropdown.value]) as GameObject;
+        target = Instantiate(fbxs[dropdown.value]);
         
             target.transform.SetParent(this.transform);
             target.transform.localPosition = Vector3.zero;
@@ -215,8 +215,8 @@ public class AudioTest : MonoBehaviour {
         // Per-breed speed overrides are keyed by animation name; without an entry the animator
         // keeps whatever speed the last action set.
         if (PedineAnimationsSpeed.dic.ContainsKey(this.breed) && PedineAnimationsSpeed.dic[this.breed].ContainsKey("Walk" + i.ToString())) {
-            float num = PedineAnimationsSpeed.dic[this.breed]["Walk" + i.ToString()];
-            this.target.GetComponent<Animator>().speed = num;
+            float speed = PedineAnimationsSpeed.dic[this.breed]["Walk" + i.ToString()];
+            this.target.GetComponent<Animator>().speed = speed;
         }
 
 
@@ -267,11 +267,11 @@ public class AudioTest : MonoBehaviour {
 
         if (PedineAnimationsSpeed.dic.ContainsKey(this.breed) && PedineAnimationsSpeed.dic[this.breed].ContainsKey("Attack"))
         {
-            float num = PedineAnimationsSpeed.dic[this.breed]["Attack"];
-            target.GetComponent<Animator>().speed = num;
+            float speed = PedineAnimationsSpeed.dic[this.breed]["Attack"];
+            target.GetComponent<Animator>().speed = speed;
             // The effect is time-scaled along with the animator so the hit stays in sync with the
             // animation.
-            attackEffect.SetTimeScale(num);
+            attackEffect.SetTimeScale(speed);
         }
 
     }
@@ -298,15 +298,15 @@ public class AudioTest : MonoBehaviour {
 
         if (PedineAnimationsSpeed.dic.ContainsKey(this.breed) && PedineAnimationsSpeed.dic[this.breed].ContainsKey("Special"))
         {
-            float num = PedineAnimationsSpeed.dic[this.breed]["Special"];
-            target.GetComponent<Animator>().speed = num;
-            attackEffect.SetTimeScale(num);
+            float speed = PedineAnimationsSpeed.dic[this.breed]["Special"];
+            target.GetComponent<Animator>().speed = speed;
+            attackEffect.SetTimeScale(speed);
         }
 
         if (PedineAnimationsSpeed.dic.ContainsKey(this.breed) && PedineAnimationsSpeed.dic[this.breed].ContainsKey("Special"))
         {
-            float num = PedineAnimationsSpeed.dic[this.breed]["Special"];
-            target.GetComponent<Animator>().speed = num;
+            float speed = PedineAnimationsSpeed.dic[this.breed]["Special"];
+            target.GetComponent<Animator>().speed = speed;
         }
 
     }
@@ -320,8 +320,8 @@ public class AudioTest : MonoBehaviour {
 
         if (PedineAnimationsSpeed.dic.ContainsKey(this.breed) && PedineAnimationsSpeed.dic[this.breed].ContainsKey("CriticalHit"))
         {
-            float num = PedineAnimationsSpeed.dic[this.breed]["CriticalHit"];
-            target.GetComponent<Animator>().speed = num;
+            float speed = PedineAnimationsSpeed.dic[this.breed]["CriticalHit"];
+            target.GetComponent<Animator>().speed = speed;
         }
 
         target.GetComponent<Animator>().SetTrigger("Die");
@@ -334,8 +334,8 @@ public class AudioTest : MonoBehaviour {
 
         if (PedineAnimationsSpeed.dic.ContainsKey(this.breed) && PedineAnimationsSpeed.dic[this.breed].ContainsKey("KnockBack"))
         {
-            float num = PedineAnimationsSpeed.dic[this.breed]["KnockBack"];
-            target.GetComponent<Animator>().speed = num;
+            float speed = PedineAnimationsSpeed.dic[this.breed]["KnockBack"];
+            target.GetComponent<Animator>().speed = speed;
         }
         target.GetComponent<Animator>().SetTrigger("Hit");
     }
@@ -349,8 +349,8 @@ public class AudioTest : MonoBehaviour {
 
         if (PedineAnimationsSpeed.dic.ContainsKey(this.breed) && PedineAnimationsSpeed.dic[this.breed].ContainsKey("Entrance"))
         {
-            float num = PedineAnimationsSpeed.dic[this.breed]["Entrance"];
-            target.GetComponent<Animator>().speed = num;
+            float speed = PedineAnimationsSpeed.dic[this.breed]["Entrance"];
+            target.GetComponent<Animator>().speed = speed;
         }
 
         // Played directly rather than triggered, so the entrance restarts from its first frame
