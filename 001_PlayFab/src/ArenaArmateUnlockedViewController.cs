@@ -91,7 +91,7 @@ public class ArenaArmateUnlockedViewController : MonoBehaviour {
             float currXP = DeckManager.Instance.GetCurrentSummonerXPBasedOnLevel();
 
 			// Example: 150 XP into a 600 XP level gap fills the bar to 0.25.
-			summonerBarXp.fillAmount =  (float)(currXP) / lvlGap;
+			summonerBarXp.fillAmount =  currXP / lvlGap;
 			summonerXpValue.text = String.Format("{0} {1} / {2}", SmartLocalization.LanguageManager.Instance.GetTextValue("HOME_POPUP_SUMMONER_XP"), currXP, lvlGap);
 		}
 
@@ -170,7 +170,7 @@ public class ArenaArmateUnlockedViewController : MonoBehaviour {
 		entrance.setParameterValue ("Character", (int)p.breed);
 		entrance.start ();
 
-		pedina3d = UnityEngine.GameObject.Instantiate (p.pedina [0]) as UnityEngine.GameObject;
+		pedina3d = UnityEngine.GameObject.Instantiate (p.pedina [0]);
 
 		// Resource path uses the breed name with only the first letter capitalized, e.g. GOLEM
 		// gives "Controllers/Golem_OverrideController".
@@ -207,7 +207,7 @@ public class ArenaArmateUnlockedViewController : MonoBehaviour {
 
 		// The evolution effects prefab is parented under the unit so its setter can be found among
 		// the unit's children.
-		GameObject mianInstance = GameObject.Instantiate(resBundle) as GameObject;
+		GameObject mianInstance = GameObject.Instantiate(resBundle);
 		mianInstance.transform.SetParent(pedina3d.transform);
 
 		PedinaEvolutionSetterGeneric evolutionSetter =  pedina3d.GetComponentInChildren<PedinaEvolutionSetterGeneric>();
