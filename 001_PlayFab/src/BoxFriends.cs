@@ -112,7 +112,7 @@ public class BoxFriends : MonoBehaviour
 				}
 			}
 
-			GameObject newPlayerObj = Instantiate(boxOnlineUserWithMatchPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+			GameObject newPlayerObj = Instantiate(boxOnlineUserWithMatchPrefab, Vector3.zero, Quaternion.identity);
 			newPlayerObj.SetActive(true);
 
 			BoxOnlineUser newPlayerBox = newPlayerObj.GetComponent<BoxOnlineUser>();
@@ -196,7 +196,7 @@ public class BoxFriends : MonoBehaviour
 				if (player == null)
 					continue;
 
-				GameObject friendObj = Instantiate(boxOnlineUserWithMatchPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+				GameObject friendObj = Instantiate(boxOnlineUserWithMatchPrefab, Vector3.zero, Quaternion.identity);
 				friendObj.SetActive(true);
 								
 				BoxOnlineUser newPlayerBox = friendObj.GetComponent<BoxOnlineUser>();
@@ -232,7 +232,7 @@ public class BoxFriends : MonoBehaviour
 				if (player == null)
 					continue;
 
-				GameObject friendObj = Instantiate(boxOnlineUserPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+				GameObject friendObj = Instantiate(boxOnlineUserPrefab, Vector3.zero, Quaternion.identity);
 				friendObj.SetActive(true);
 
 				BoxOnlineUser newPlayerBox = friendObj.GetComponent<BoxOnlineUser>();
