@@ -180,7 +180,7 @@ public class AISummoner : MonoBehaviour
 
     private void CreatePedina(CardPedina card, WayPointScript currentWP)
     {
-        GameObject pedina = (GameObject)Instantiate(card.info.pedina[GameManager.Instance.GetLODIndex()]);
+        GameObject pedina = Instantiate(card.info.pedina[GameManager.Instance.GetLODIndex()]);
         pedina.name = "Pedina_" + card.info.nome + "(Amica)";
         if (card.info.breed != Breed.RAVEN)
             pedina.AddComponent<PedinaCommon>();
