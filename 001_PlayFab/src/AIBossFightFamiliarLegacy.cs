@@ -305,7 +305,7 @@ public class AiBossFightFamiliarLegacy : AISummoner {
 	
 	private void CreatePedina(PedinaInfo pedina, WayPointScript currentWP)
 	{
-		GameObject p = Instantiate(pedina.pedina[GameManager.Instance.GetLODIndex()])as GameObject;		
+		GameObject p = Instantiate(pedina.pedina[GameManager.Instance.GetLODIndex()]);		
 		p.name = "Pedina_" + pedina.nome + "(Amica)";
 		
 		if (pedina.breed != Breed.RAVEN)
