@@ -36,8 +36,6 @@ public class BoneCover : UnitSpecialAbility {
 	/// </summary>
 	public override int GetSpecialScore ()
 	{
-		int qnt = 0;
-		qnt = pedina.summoner.GetPedineInCampo ().Count * 2;
-		return qnt;
+		return pedina.summoner.GetPedineInCampo ().Count * 2;
 	}
 }
