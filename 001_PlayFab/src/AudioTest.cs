@@ -1,7 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
 using System.Collections.Generic;
-using EffectsGroup;
 
 /// <summary>
 /// Preview harness: picks a character prefab from fbxs, drives its animator, attack effects and
