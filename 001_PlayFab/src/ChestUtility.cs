@@ -24,8 +24,8 @@ public class ChestUtility : MonoBehaviour {
 	/// <summary>
 	/// Ready free chests, whatever their data value.
 	/// </summary>
-	public List<StoredChestInfo> freeChestReadyList { get{ return storedChestList.FindAll (x => {bool ready = true; return x.ctype == ChestType.FREE && x.ready == ready; }); } }
-	public List<StoredChestInfo> notFreeChestReadyList { get{ return storedChestList.FindAll (x => {bool ready = true; return x.ctype != ChestType.FREE && x.ready == ready; }); } }
+	public List<StoredChestInfo> freeChestReadyList { get{ return storedChestList.FindAll (x => x.ctype == ChestType.FREE && x.ready); } }
+	public List<StoredChestInfo> notFreeChestReadyList { get{ return storedChestList.FindAll (x => x.ctype != ChestType.FREE && x.ready); } }
 	/// <summary>
 	/// Arena chests waiting for a start: not ready and no start time written yet.
 	/// </summary>
@@ -355,7 +355,7 @@ public class ChestUtility : MonoBehaviour {
 	/// </summary>
 	public Chest ExtractFreeChest()
 	{
-		StoredChestInfo freeReadyChest = storedChestList.Find (x => {bool ready = true; return x.ctype == ChestType.FREE && x.ready == ready; });
+		StoredChestInfo freeReadyChest = storedChestList.Find (x => x.ctype == ChestType.FREE && x.ready);
         if(freeReadyChest == null)
 		{
 			return new Chest();
@@ -496,7 +496,7 @@ public class ChestUtility : MonoBehaviour {
 	/// </summary>
 	public bool RemoveFreeChest()
 	{
-		int index = storedChestList.FindIndex (x => {bool ready = true; return x.ctype == ChestType.FREE && x.data != string.Empty && x.ready == ready; });
+		int index = storedChestList.FindIndex (x => x.ctype == ChestType.FREE && x.data != string.Empty && x.ready);
 		if(index < 0)
 		{ return false; }
 		
@@ -508,7 +508,7 @@ public class ChestUtility : MonoBehaviour {
 		storedChestList[index].ready = false;
 		storedChestList[index].data = string.Empty;
 		
-		int alreadyChestIndex = storedChestList.FindIndex (x => {bool ready = true; return x.ctype == ChestType.FREE && x.data != string.Empty && x.ready == ready; });
+		int alreadyChestIndex = storedChestList.FindIndex (x => x.ctype == ChestType.FREE && x.data != string.Empty && x.ready);
 		if(alreadyChestIndex >= 0)
 		{
 			storedChestList[index].data = DateTime.Now.ToString();
@@ -599,7 +599,7 @@ public class ChestUtility : MonoBehaviour {
 		// Pronto: data = ..., ready = true;
 
 		
-		StoredChestInfo sci = storedChestList.FirstOrDefault (x => {bool ready = true; return x.ctype == ChestType.FREE && x.data != string.Empty && x.ready == ready; });
+		StoredChestInfo sci = storedChestList.FirstOrDefault (x => x.ctype == ChestType.FREE && x.data != string.Empty && x.ready);
         if(sci != null)
 		{
 			DateTime storedDateTime;
