@@ -21,7 +21,7 @@ public class CardUnit : Card
     {
         this.enterSound = FMODUnity.RuntimeManager.CreateInstance("event:/GUI/card_in");
         // Special set to 0 marks a unit card on the shared card_in sound.
-        this.enterSound.setParameterValue("Special", (float)0);
+        this.enterSound.setParameterValue("Special", 0f);
     }
 
     void OnEnable()
@@ -248,7 +248,7 @@ public class CardUnit : Card
         });
        this.transform.DOScale(new Vector3(0.7f, 0.7f, 0.7f), 0.2f).SetDelay(0.3f).OnComplete( ()=>
             {
-                UnityEngine.GameObject explosion = (UnityEngine.GameObject)Instantiate(ParticlesManager.Instance.cardExplosion, base.transform.position, Quaternion.identity);
+                GameObject explosion = Instantiate(ParticlesManager.Instance.cardExplosion, transform.position, Quaternion.identity);
             });
         this.transform.DOLocalMove(CameraRatio.magicCardActivationPosition, 0.3f);
     }
