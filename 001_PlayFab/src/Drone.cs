@@ -22,14 +22,14 @@ public class Drone : UnitSpecialAbility {
 		drone.transform.localPosition = Vector3.zero;
 		
 		// When the enemy has no unit to pick, the damage goes to the enemy summoner instead.
-		PedinaCommon heis = mySelf.enemySummoner.GetRandomUnit (true);
+		PedinaCommon enemy = mySelf.enemySummoner.GetRandomUnit (true);
 		int attack = (int)(pedina.currentAttributes [PedinaAttribute.ATTACK] * mySelf.info.parametriSuperTecnica [0] + 0.5f);
 		// attack2 comes from the second parameter but is not applied in this method.
 		int attack2 = (int)(pedina.currentAttributes [PedinaAttribute.ATTACK] * mySelf.info.parametriSuperTecnica [1] + 0.5f);
 
-		if(heis != null)
+		if(enemy != null)
 		{
-			heis.getExplosionDamage(attack);
+			enemy.getExplosionDamage(attack);
 		}
 		else
 		{
