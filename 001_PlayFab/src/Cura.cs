@@ -41,21 +41,21 @@ public class Cura : SummonerSpecialAbility {
     // Only in "Vittoria"
     public override void PlaySound()
     {
-        int totalFleschettaAdoperare = summoner.GetPedineInCampo().Count;
+        int numPedineInCampo = summoner.GetPedineInCampo().Count;
 
         // With no units on the field no parameter is set and the sound plays with its current
         // value.
-        if (totalFleschettaAdoperare == 1)
+        if (numPedineInCampo == 1)
         {
             // [2.0 - 2.1] => Skill "Cura" para.1
             specialUsedSound.setParameterValue("Summoner", 2f);
         }
-        else if (totalFleschettaAdoperare == 2)
+        else if (numPedineInCampo == 2)
         {
             // [2.1 - 2.2] => Skill "Cura" para.2
             specialUsedSound.setParameterValue("Summoner", 2.1f);
         }
-        else if (totalFleschettaAdoperare >= 3)
+        else if (numPedineInCampo >= 3)
         {
             // [2.2 - 2.3] => Skill "Cura" para.3
             specialUsedSound.setParameterValue("Summoner", 2.2f);
