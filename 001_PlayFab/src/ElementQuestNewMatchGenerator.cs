@@ -18,11 +18,11 @@ public class ElementQuestNewMatchGenerator : MonoBehaviour {
 		// Options are rebuilt on every enable, in the enum's declaration order, so newly added
 		// match types show up without editing the scene.
 		dropDownMatchType.ClearOptions ();
-		List<string> credits = new List<string> ();
+		List<string> matchTypes = new List<string> ();
 		foreach(QuestMatchElement.Type type in  System.Enum.GetValues(typeof(QuestMatchElement.Type))) {
-			credits.Add(type.ToString());
+			matchTypes.Add(type.ToString());
 		}
-		dropDownMatchType.AddOptions (credits);
+		dropDownMatchType.AddOptions (matchTypes);
 		// Resets the selection to the first enum member.
 		dropDownMatchType.value = 0;
 
