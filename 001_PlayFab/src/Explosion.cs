@@ -24,7 +24,7 @@ public class Explosion : UnitSpecialAbility {
 		targets.Add (pc);
 		// Damage is truncated, not rounded; for example 9 times 0.5 gives 4.5, which deals 4.
 		int dmg = (int)(mySelf.currentAttributes [PedinaAttribute.ATTACK] * pedina.info.parametriSuperTecnica [0]);
-		bool sh = false;
+		bool summonerHit = false;
 		foreach (PedinaCommon pcc in targets) {
 			if (pcc.side == mySelf.side) {
 				continue;
@@ -32,9 +32,9 @@ public class Explosion : UnitSpecialAbility {
 			pcc.getExplosionDamage ( dmg);
 			// The summoner is hit at most once, however many summoner-point cells were hit.
 			if (pcc.GetCurrentWP().summonerHitPoint)
-				sh = true;
+				summonerHit = true;
 		}
-		if (sh)
+		if (summonerHit)
 			mySelf.enemySummoner.BeAttacked (dmg);
 		startCoolDown ();
 	}
@@ -62,16 +62,16 @@ public class Explosion : UnitSpecialAbility {
 			PedinaCommon pc = wp.getCharacter ();
 			List<PedinaCommon> targets = BoardManager.Instance.GetNeighborsUnit (wp);
 			targets.Add (pc);
-			bool sh = false;
+			bool summonerHit = false;
 			foreach (PedinaCommon pcc in targets) {
 				if (pcc.side == mySelf.side) {
 					continue;
 				}
 				retSFP.Add (new SpecialFilterPair (pcc.GetCurrentWP (), FilterTypes.Area_Damage, dmg, Side.LEFT));
 				if (pcc.GetCurrentWP().summonerHitPoint)
-					sh = true;
+					summonerHit = true;
 			}
-			if (sh)
+			if (summonerHit)
 				retSFP.Add (new SpecialFilterPair (null, FilterTypes.Area_Damage, dmg, Side.LEFT));
 		}
 		return retSFP;
