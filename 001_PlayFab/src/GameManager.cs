@@ -116,28 +116,28 @@ public class GameManager : MonoBehaviour {
 	private IEnumerator startGameWithIntro_CR () {
 		//NOMI DEI SUMMONER
 		if (onlineMode) {
-			string _t = PhotonNetwork.otherPlayers [0].name.ToUpper ();
-			summonerRightName.text               = _t;
-			rightN                               = _t;
+			string enemyName = PhotonNetwork.otherPlayers [0].name.ToUpper ();
+			summonerRightName.text               = enemyName;
+			rightN                               = enemyName;
 			if(summonerRightCoppe != null)
 				summonerRightCoppe.text          = MatchManager.Instance.GetMatchInfo().enemyTrophy.ToString();
 		} else if(MatchManager.Instance.GetMatchInfo().training)  {
-			string _t = "TRAINING";
-			summonerRightName.text               = _t;
-			rightN                               = _t;
+			string enemyName = "TRAINING";
+			summonerRightName.text               = enemyName;
+			rightN                               = enemyName;
 			if(summonerRightCoppe != null)
 				summonerRightCoppe.text          = "-";
 		} else {
-			string _t = MatchManager.Instance.GetMatchInfo().enemyUsername;
-			summonerRightName.text               = _t;
-			rightN                               = _t;
+			string enemyName = MatchManager.Instance.GetMatchInfo().enemyUsername;
+			summonerRightName.text               = enemyName;
+			rightN                               = enemyName;
 			if(summonerRightCoppe != null)
 				summonerRightCoppe.text          = MatchManager.Instance.GetMatchInfo().enemyTrophy.ToString();
 		}
 
-		string _tl = DeckManager.Instance.GetSelectedSummoner().nomePlayer;
-		summonerLeftName.text                    = _tl;
-		leftN                                    = _tl;
+		string playerName = DeckManager.Instance.GetSelectedSummoner().nomePlayer;
+		summonerLeftName.text                    = playerName;
+		leftN                                    = playerName;
 		if(summonerLeftCoppe != null)
 			summonerLeftCoppe.text               = MatchManager.Instance.GetMatchInfo().userTrophy.ToString();
 
@@ -194,9 +194,9 @@ public class GameManager : MonoBehaviour {
 		leftSummoner.GetComponent<SummonerScript>   ().chargesForSpecial      = DeckManager.Instance.GetSelectedSummoner().chargesForSpecial;
 		leftSummoner.transform.SetParent            (leftSummonerFormationPoint);
 
-		var a1Controller = "Summoner/" + DeckManager.Instance.GetSelectedSummoner().nomeSummoner + "_OverrideController";
+		var leftController = "Summoner/" + DeckManager.Instance.GetSelectedSummoner().nomeSummoner + "_OverrideController";
 
-		leftSummoner.GetComponent<Animator>().runtimeAnimatorController = (AnimatorOverrideController)Resources.Load(a1Controller, typeof(AnimatorOverrideController));
+		leftSummoner.GetComponent<Animator>().runtimeAnimatorController = (AnimatorOverrideController)Resources.Load(leftController, typeof(AnimatorOverrideController));
 		leftSummoner.transform.localEulerAngles     = new Vector3 (0f, 90f, 0f);
 
 		//IMPOSTO IL LIVELLO DEL SUMMONER
@@ -221,9 +221,9 @@ public class GameManager : MonoBehaviour {
 		rightSummoner.GetComponent<SummonerScript>  ().chargesForSpecial      = rightSummonerElement.chargesForSpecial;
 		rightSummoner.transform.SetParent            (rightSummonerFormationPoint);
 
-		var a2Controller = "Summoner/" + rightSummonerElement.nomeSummoner + "_OverrideController";
+		var rightController = "Summoner/" + rightSummonerElement.nomeSummoner + "_OverrideController";
 
-		rightSummoner.GetComponent<Animator>().runtimeAnimatorController = (AnimatorOverrideController)Resources.Load(a2Controller, typeof(AnimatorOverrideController));
+		rightSummoner.GetComponent<Animator>().runtimeAnimatorController = (AnimatorOverrideController)Resources.Load(rightController, typeof(AnimatorOverrideController));
 		rightSummoner.transform.localEulerAngles    = new Vector3 (0f, 90f, 0f);
 		// A negative z scale mirrors the right summoner so it faces the left one.
 		rightSummoner.transform.localScale          = new Vector3 (1f, 1f, -1f);
@@ -817,9 +817,9 @@ public class GameManager : MonoBehaviour {
 		NotificationManager.Instance.ShowNotificationMessage(LanguageManager.Instance.GetTextValue("NOTIFICATION_PLAYER_LEFT_ROOM"), 3f);
 	}
 
-	public void SummonerHasNoCards(int i) {
+	public void SummonerHasNoCards(int winner) {
 
-		if (i == 1) {
+		if (winner == 1) {
 			Debug.Log ("Non ho carte :(");
 			NotificationManager.Instance.ShowMessageWithAnimation(LanguageManager.Instance.GetTextValue("NOTIFICATION_MATCH_NO_ENEMY_MORE_CARD"));
 			rightSS.BeAttacked (int.MaxValue);
