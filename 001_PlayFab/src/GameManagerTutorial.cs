@@ -128,18 +128,18 @@ public class GameManagerTutorial : GameManager
         leftIndicator.summoner = left.GetComponent<SummonerScript>();
         leftSS.deck = leftDeck;
 
-        SummonerFollower s_1 = Instantiate(summonerHealtBar) as SummonerFollower;
-        s_1.name = "Left Summoner Healt Bar";
-        s_1.target = leftSS.transform;
-        s_1.SetSummoner(DeckManager.Instance.GetSelectedSummoner(), Side.LEFT);
+        SummonerFollower leftSummonerFollower = Instantiate(summonerHealtBar);
+        leftSummonerFollower.name = "Left Summoner Healt Bar";
+        leftSummonerFollower.target = leftSS.transform;
+        leftSummonerFollower.SetSummoner(DeckManager.Instance.GetSelectedSummoner(), Side.LEFT);
 
-        SummonerFollower s_2 = Instantiate(summonerHealtBar) as SummonerFollower;
-        s_2.name = "Right Summoner Healt Bar";
-        s_2.target = rightSS.transform;
+        SummonerFollower rightSummonerFollower = Instantiate(summonerHealtBar);
+        rightSummonerFollower.name = "Right Summoner Healt Bar";
+        rightSummonerFollower.target = rightSS.transform;
         // The opponent bar always shows summoner 2 with xp forced to 10.
-        SummonerElement se_2 = DeckManager.Instance.GetSummonerInfoById(2);
-        se_2.summonerXp = 10;
-        s_2.SetSummoner(se_2, Side.RIGHT);
+        SummonerElement rightSummonerElement = DeckManager.Instance.GetSummonerInfoById(2);
+        rightSummonerElement.summonerXp = 10;
+        rightSummonerFollower.SetSummoner(rightSummonerElement, Side.RIGHT);
 
         rightSS.indicatorsManager = rightIndicator;
         rightIndicator.summoner = right.GetComponent<SummonerScript>();
@@ -147,17 +147,17 @@ public class GameManagerTutorial : GameManager
 
         // Points the indicators at the bars of the instantiated followers, so hp changes appear on
         // those bars.
-        rightSS.indicatorsManager.hpBar = s_2.healtBar;
-        rightSS.indicatorsManager.damageBar = s_2.damageBar;
-        rightSS.indicatorsManager.hpText = s_2.hpText;
-        rightSS.indicatorsManager.popup = s_2.popUp;
-        rightSS.indicatorsManager.filterIcon = s_2.icon;
+        rightSS.indicatorsManager.hpBar = rightSummonerFollower.healtBar;
+        rightSS.indicatorsManager.damageBar = rightSummonerFollower.damageBar;
+        rightSS.indicatorsManager.hpText = rightSummonerFollower.hpText;
+        rightSS.indicatorsManager.popup = rightSummonerFollower.popUp;
+        rightSS.indicatorsManager.filterIcon = rightSummonerFollower.icon;
 
-        leftSS.indicatorsManager.hpBar = s_1.healtBar;
-        leftSS.indicatorsManager.damageBar = s_1.damageBar;
-        leftSS.indicatorsManager.hpText = s_1.hpText;
-        leftSS.indicatorsManager.popup = s_1.popUp;
-        leftSS.indicatorsManager.filterIcon = s_1.icon;
+        leftSS.indicatorsManager.hpBar = leftSummonerFollower.healtBar;
+        leftSS.indicatorsManager.damageBar = leftSummonerFollower.damageBar;
+        leftSS.indicatorsManager.hpText = leftSummonerFollower.hpText;
+        leftSS.indicatorsManager.popup = leftSummonerFollower.popUp;
+        leftSS.indicatorsManager.filterIcon = leftSummonerFollower.icon;
 
         if (summonerLeftName != null)
         {
