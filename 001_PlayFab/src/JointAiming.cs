@@ -14,7 +14,7 @@ public class JointAiming : MonoBehaviour
 
 	private Transform LookAt;
 	private Transform UpVector;
-	private GameObject IAMYOURFATHER;
+	private GameObject character;
 
 	private bool started = false;
 	private Transform parent;
@@ -45,9 +45,9 @@ public class JointAiming : MonoBehaviour
 	/// Returns the first direct child with no SkinnedMeshRenderer or MeshRenderer, taken as the
 	/// skeleton root; logs an error and returns null if all children render.
 	/// </summary>
-	Transform FindMeRoot(Transform ziobello)
+	Transform FindMeRoot(Transform model)
 	{
-		foreach (Transform child in ziobello)
+		foreach (Transform child in model)
 			if(child.GetComponent<SkinnedMeshRenderer>() == null && child.GetComponent<MeshRenderer>() == null)
 				return child;
 		Debug.LogError("DIONO!");
@@ -58,15 +58,15 @@ public class JointAiming : MonoBehaviour
 	/// Must run before Update does anything; the passed prefab is replaced by its own instance,
 	/// which this component then owns.
 	/// </summary>
-	public void OnStart(GameObject acconciatura, bool b = false)
+	public void OnStart(GameObject acconciatura, bool needMirrorCorrection = false)
 	{
 		Acconcia = acconciatura;
-		bNeedMirrorCorrection = b;
+		bNeedMirrorCorrection = needMirrorCorrection;
 		parent = transform;
-		IAMYOURFATHER = gameObject;
-		Acconcia = Instantiate(Acconcia) as GameObject;
+		character = gameObject;
+		Acconcia = Instantiate(Acconcia);
 		Acconcia.name = "FineTiMonto";
-		this.Position = SearchHierarchyForBone(FindMeRoot(IAMYOURFATHER.transform), "Hair_Position");
+		this.Position = SearchHierarchyForBone(FindMeRoot(character.transform), "Hair_Position");
 		// Shifts the shared bone itself, so calling this twice on the same rig adds 0.05 twice.
 		if(this.bNeedMirrorCorrection)
 		{
@@ -75,8 +75,8 @@ public class JointAiming : MonoBehaviour
 			this.Position.localPosition = v3tmp;
 		}
 		
-		this.LookAt = SearchHierarchyForBone(FindMeRoot(IAMYOURFATHER.transform), "Hair_LookAt");
-		this.UpVector = SearchHierarchyForBone(FindMeRoot(IAMYOURFATHER.transform), "Hair_UpVector");
+		this.LookAt = SearchHierarchyForBone(FindMeRoot(character.transform), "Hair_LookAt");
+		this.UpVector = SearchHierarchyForBone(FindMeRoot(character.transform), "Hair_UpVector");
 
 		// With neither a GameManager nor an ArenaGuiController present, the accessory is doubled
 		// in size and drawn on the "Popup" layer.
