@@ -287,7 +287,7 @@ public class LeaderboardController : MonoBehaviour {
             {
                 // Invisible, non-clickable row that keeps a gap between the top page and the
                 // around-you page.
-                GameObject currentPlayerSpace = Instantiate(playerPrefab) as GameObject;
+                GameObject currentPlayerSpace = Instantiate(playerPrefab);
                 currentPlayerSpace.transform.SetParent(targetPanelChart);
                 currentPlayerSpace.GetComponent<CanvasGroup>().alpha = 0;
                 currentPlayerSpace.GetComponent<CanvasGroup>().blocksRaycasts = false;
@@ -300,7 +300,7 @@ public class LeaderboardController : MonoBehaviour {
             if (e.StatValue < 30)
                 continue;
 
-            GameObject current = Instantiate(playerPrefab) as GameObject;
+            GameObject current = Instantiate(playerPrefab);
             current.transform.SetParent(targetPanelChart);
             PlayerLeaderboardRow row = current.GetComponent<PlayerLeaderboardRow>();
             row.nome.text = e.DisplayName;
@@ -334,7 +334,7 @@ public class LeaderboardController : MonoBehaviour {
 
         foreach (var e in weekly)
         {
-            GameObject current = Instantiate(playerPrefab) as GameObject;
+            GameObject current = Instantiate(playerPrefab);
             current.transform.parent = targetPanelChart;
             PlayerLeaderboardRow row = current.GetComponent<PlayerLeaderboardRow>();
             row.nome.text = e.DisplayName;
@@ -383,7 +383,7 @@ public class LeaderboardController : MonoBehaviour {
         friendsLeaderbodRows = new List<PlayerLeaderboardRow>();
         foreach (var e in friend)
         {
-            GameObject current = Instantiate(playerPrefab) as GameObject;
+            GameObject current = Instantiate(playerPrefab);
             current.transform.SetParent(targetPanelFriendChart);
             PlayerLeaderboardRow row = current.GetComponent<PlayerLeaderboardRow>();
             row.nome.text = e.DisplayName;
