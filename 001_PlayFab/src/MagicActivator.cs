@@ -13,7 +13,7 @@ public class MagicActivator : MonoBehaviour
     private MagicCard card;
     private Vector3 mousePos;
     private FMOD.Studio.EventInstance magicSound;
-    private bool st = false;
+    private bool pressed = false;
     private float deltaTime = 0.5f;
 
     void Start()
@@ -54,7 +54,7 @@ public class MagicActivator : MonoBehaviour
             return;
         mousePos = Input.mousePosition;
         card.Glow(Color.red);
-        st = true;
+        pressed = true;
     }
 
     void OnMouseDrag()
@@ -66,10 +66,10 @@ public class MagicActivator : MonoBehaviour
     /// </summary>
     void OnMouseExit()
     {
-        if (st)
+        if (pressed)
         {
             card.Glow(Color.yellow);
-            st = false;
+            pressed = false;
         }
     }
 
@@ -78,9 +78,9 @@ public class MagicActivator : MonoBehaviour
         if (NotificationManager.Instance.isBlocking)
             return;
         hooked = false;
-        if (st)
+        if (pressed)
         {
-            st = false;
+            pressed = false;
             card.ApplySpecial();
             magicSound.start();
             card.Glow(Color.red);
