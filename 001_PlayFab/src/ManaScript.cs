@@ -6,7 +6,7 @@ public class ManaScript : MonoBehaviour {
 	public bool go;
 	public float speed;
 	public GameObject manaGained;
-	bool b;
+	bool manaGainedSpawned;
 
 	void Update () {
 		if(go){
@@ -15,8 +15,8 @@ public class ManaScript : MonoBehaviour {
 		}
 
 		// Spawns the mana-gained effect once, within 10 units of the target.
-		if(Vector3.Distance(transform.position, target.position) < 10 && !b){
-			b = true;
+		if(Vector3.Distance(transform.position, target.position) < 10 && !manaGainedSpawned){
+			manaGainedSpawned = true;
 			Instantiate (manaGained, transform.position, Quaternion.identity);
 		}
 
