@@ -60,7 +60,7 @@ public class IntroSceneController : MonoBehaviour {
         progressCount += 1;
         // Example: after 6 calls fill is 6/15 = 0.4. Image.fillAmount clamps past 1 if called more
         // than 15 times.
-        progressBar.fillAmount = (float)progressCount / (float)maxProgressStep;
+        progressBar.fillAmount = progressCount / maxProgressStep;
     }
 
     public void ReloadGame()
