@@ -104,7 +104,7 @@ public class MagicCard : Card {
             .SetDelay(0.3f)
 	        .OnComplete(() =>
 	        {
-		        GameObject go = Instantiate(ParticlesManager.Instance.cardExplosion, transform.position,
+		        Instantiate(ParticlesManager.Instance.cardExplosion, transform.position,
 			        Quaternion.identity);
 	        });
         transform.DOMove(CameraRatio.magicCardActivationPosition, 0.3f);
