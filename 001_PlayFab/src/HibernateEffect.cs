@@ -46,11 +46,11 @@ public class HibernateEffect : StateEffect
             if (renderers[i].gameObject.GetComponent<ParticleSystem>())
                 continue; // ignora particulas
 
-            var v = renderers[i].materials.ToList();
-            v.Add(iceMaterialInstance);
+            var materials = renderers[i].materials.ToList();
+            materials.Add(iceMaterialInstance);
 
             // The materials array is a copy, so only assigning it back changes the renderer.
-            renderers[i].materials = v.ToArray();
+            renderers[i].materials = materials.ToArray();
         }
     }
 
@@ -63,12 +63,12 @@ public class HibernateEffect : StateEffect
             if (renderers[i].gameObject.GetComponent<ParticleSystem>())
                 continue; // ignora particulas
 
-            var v = renderers[i].materials.ToList();
+            var materials = renderers[i].materials.ToList();
 
-            Debug.Log(v.Count + renderers[i].gameObject.name);
+            Debug.Log(materials.Count + renderers[i].gameObject.name);
 
-            // Loops over a copy because v is modified inside the loop.
-            foreach (Material mat in v.ToList())
+            // Loops over a copy because materials is modified inside the loop.
+            foreach (Material mat in materials.ToList())
             {
                 Debug.Log(mat.name);
 
@@ -76,11 +76,11 @@ public class HibernateEffect : StateEffect
                 // "Hibernate_pgIce".
                 if (mat.name.Contains("Hibernate_pgIce"))
                 {
-                    v.Remove(mat);
+                    materials.Remove(mat);
                 }
             }
 
-            renderers[i].materials = v.ToArray();
+            renderers[i].materials = materials.ToArray();
         }
 
         iceMaterialInstance = null;
