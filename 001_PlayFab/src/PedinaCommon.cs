@@ -536,11 +536,11 @@ public class PedinaCommon : MonoBehaviour
         else if (oldValue == 0)
         {
             //aggiungo un nuovo malus
-            AttributeDecrement myAttributeIncrement = new AttributeDecrement();
-            myAttributeIncrement.SetVal(val);
-            myAttributeIncrement.attribute = attribute;
-            myAttributeIncrement.SetDuration(duration);
-            deBuffsList.Add(myAttributeIncrement);
+            AttributeDecrement myAttributeDecrement = new AttributeDecrement();
+            myAttributeDecrement.SetVal(val);
+            myAttributeDecrement.attribute = attribute;
+            myAttributeDecrement.SetDuration(duration);
+            deBuffsList.Add(myAttributeDecrement);
         }
         else
         {
@@ -651,7 +651,6 @@ public class PedinaCommon : MonoBehaviour
 
                     destination = newSearchingWp.transform;
 
-                    float dist = Mathf.Abs(Vector3.Distance(destination.position, transform.position));
                     distance = Convert.ToInt32(Mathf.Abs(Vector3.Distance(destination.position, transform.position)));
                     moving = true;
                 }
@@ -1218,7 +1217,7 @@ public class PedinaCommon : MonoBehaviour
 
         ParticlesManager.Instance.deathPedina(myTransform);
 
-        GameObject img = Instantiate(ParticlesManager.Instance.fire, transform.position, Quaternion.identity) as GameObject;
+        GameObject img = Instantiate(ParticlesManager.Instance.fire, transform.position, Quaternion.identity);
 
         img.transform.DOMove(summoner.indicatorsManager.GetNextChargePosition().position, 0.5f);
 
@@ -1418,7 +1417,7 @@ public class PedinaCommon : MonoBehaviour
         return specialAbility.MissingTime();
     }
 
-    public PedinaNetwork GetNetworkSerialization(bool stocazzo)
+    public PedinaNetwork GetNetworkSerialization(bool unused)
     {
         PedinaNetwork n = new PedinaNetwork();
         n.n = 0;
