@@ -49,7 +49,7 @@ public class PedinaEvolutionSetterGeneric : MonoBehaviour {
 					child.gameObject.SetActive (false);
 				}
 			}
-			GameObject st = Instantiate (p) as GameObject;
+			GameObject st = Instantiate (p);
 			st.transform.SetParent (spnPos);
 			// The prop sits at the anchor's local origin with zero local rotation.
 			st.transform.localPosition = Vector3.zero;
@@ -103,7 +103,7 @@ public class PedinaEvolutionSetterGeneric : MonoBehaviour {
 				Debug.Log ("NULL");
 				continue;
 			}
-			GameObject st = Instantiate (p) as GameObject;
+			GameObject st = Instantiate (p);
 			st.transform.SetParent (spnPos);
 			st.transform.localPosition = Vector3.zero;
 			st.transform.localEulerAngles = Vector3.zero;
@@ -137,7 +137,7 @@ public class PedinaEvolutionSetterGeneric : MonoBehaviour {
 					child.gameObject.SetActive (false);
 				}
 			}
-			GameObject st = Instantiate (p) as GameObject;
+			GameObject st = Instantiate (p);
 			st.transform.SetParent (spnPos);
 			st.transform.localPosition = Vector3.zero;
 			st.transform.localEulerAngles = Vector3.zero;
@@ -178,7 +178,6 @@ public class PedinaEvolutionSetterGeneric : MonoBehaviour {
 		}
 
 		List<SkinnedMeshRenderer> meshes;
-		meshes = new List<SkinnedMeshRenderer> ();
 		meshes = transform.parent.GetComponentsInChildren<SkinnedMeshRenderer>().ToList();
 		foreach(SkinnedMeshRenderer smr in meshes){
 			smr.material.SetColor ("_CravattinoCol",c);
