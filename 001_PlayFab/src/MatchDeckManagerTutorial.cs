@@ -63,11 +63,11 @@ public class MatchDeckManagerTutorial : MatchDeckManager {
 		while (carteEstratteCount < n && carte.Count > 0) {
 			if (carte.Count == 0)
 				yield break;
-			int random = 0;
+			int first = 0;
 			// Always takes the head of the list, so cards come out in the scripted order of the
 			// tutorial deck rather than at random.
-			carteEstratte.Add (carte [random].transform);
-			carte.Remove (carte [random]);
+			carteEstratte.Add (carte [first].transform);
+			carte.Remove (carte [first]);
 			carteEstratteCount++;
 		}
 		slotManager.AssignSlots (carteEstratte);

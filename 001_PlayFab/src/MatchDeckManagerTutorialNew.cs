@@ -123,10 +123,10 @@ public class MatchDeckManagerTutorialNew : MatchDeckManager {
             }
 
             // Always the first card, so draws follow the scripted order.
-            int random = 0;
+            int first = 0;
 
-            carteEstratte.Add(carte[random].transform);
-            carte.Remove(carte[random]);
+            carteEstratte.Add(carte[first].transform);
+            carte.Remove(carte[first]);
             carteEstratteCount++;
         }
 
