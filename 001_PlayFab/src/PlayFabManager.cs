@@ -717,10 +717,10 @@ public class PlayFabManager : MonoBehaviour
 		//max trophies
 		StatisticUpdate stat4 = new StatisticUpdate();
 		stat4.StatisticName = "Max Trophies";
-		StatisticValue currentVictories = playerStatistics.Find(x => x.StatisticName == stat4.StatisticName);
-		if (currentVictories != null)
+		StatisticValue currentMaxTrophiesStat = playerStatistics.Find(x => x.StatisticName == stat4.StatisticName);
+		if (currentMaxTrophiesStat != null)
 		{
-			if (total > currentVictories.Value)
+			if (total > currentMaxTrophiesStat.Value)
 			{
 				stat4.Value = total;
 				request.Statistics.Add(stat4);
