@@ -1,11 +1,6 @@
-using System.Runtime.CompilerServices;
 using UnityEngine;
 public class ParticleDisabler : MonoBehaviour
 {
-    public ParticleDisabler()
-    {
-    }
-
     private void OnEnable()
     {
         // Re-armed each enable; hides after this many seconds.
