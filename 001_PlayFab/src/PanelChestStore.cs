@@ -17,17 +17,17 @@ public class PanelChestStore : MonoBehaviour
     /// </summary>
     void OnEnable()
     {
-        foreach (PanelSingleChestConsumable chestArr in chestPanelArray)
+        foreach (PanelSingleChestConsumable chestPanel in chestPanelArray)
         {
-            chestArr.SingleChestPressed += ChestConsumablePressed;
+            chestPanel.SingleChestPressed += ChestConsumablePressed;
         }
     }
 
     void OnDisable()
     {
-        foreach (PanelSingleChestConsumable chestArr in chestPanelArray)
+        foreach (PanelSingleChestConsumable chestPanel in chestPanelArray)
         {
-            chestArr.SingleChestPressed -= ChestConsumablePressed;
+            chestPanel.SingleChestPressed -= ChestConsumablePressed;
         }
     }
 
