@@ -171,11 +171,8 @@ public class PedinaPosizionamento : MonoBehaviour
     {
         if (!dragging)
             return;
-        float x = Input.mousePosition.x;
-        float y = Input.mousePosition.y;
-        float z = Input.mousePosition.z;
         // The piece follows the pointer on the board plane at height 0.
-        mousePosition = GetWorldPositionOnPlane(new Vector3(x, y, z), 0);       
+        mousePosition = GetWorldPositionOnPlane(Input.mousePosition, 0);       
         Debug.DrawLine(transform.position, Camera.main.transform.position, Color.red, 0.5f, true);
 
         if (active || dragPhase)
