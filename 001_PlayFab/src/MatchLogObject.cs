@@ -48,7 +48,7 @@ public class MatchLogObject
     /// </summary>
     public static MatchLogObject SetDropForMatchLog(Drop matchDrop)
     {
-        MatchLogObject matchLog = new MatchLogObject
+        return new MatchLogObject
         {
             offline = matchDrop.offline,
             matchData = matchDrop.dateOfMatch.ToString(),
@@ -67,8 +67,6 @@ public class MatchLogObject
             trophyWinLose = matchDrop.trophyWinLose,
             win = matchDrop.win
         };
-
-        return matchLog;
     }
 
     /// <summary>
@@ -76,7 +74,7 @@ public class MatchLogObject
     /// </summary>
     public static MatchLogObject GetMatchLogFromObject(MatchLogObject matchLogObj)
     {
-        MatchLogObject matchLog = new MatchLogObject
+        return new MatchLogObject
         {
             offline = matchLogObj.offline,
             matchData = matchLogObj.matchData,
@@ -96,7 +94,5 @@ public class MatchLogObject
             trophyWinLose = matchLogObj.trophyWinLose,
             win = matchLogObj.win
         };
-
-        return matchLog;
     }
 }
