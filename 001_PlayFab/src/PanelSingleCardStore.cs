@@ -43,14 +43,14 @@ public class PanelSingleCardStore : MonoBehaviour
         // fully evolved and there is no entry to read.
         if (pedina.level < pedina.evolutions.Count)
         {
-            int temp = 0;
+            int owned = 0;
             // Negative counts are clamped to 0 so the label and bar never go below empty.
             if (pedina.numOfSameCard > 0)
-                temp = pedina.numOfSameCard;
+                owned = pedina.numOfSameCard;
             SetCardBuyableInfo();
-            numOfCardToBuy.text = string.Format("{0}/{1}", temp, pedina.evolutions[pedina.level].numOfCardForEvolution);
+            numOfCardToBuy.text = string.Format("{0}/{1}", owned, pedina.evolutions[pedina.level].numOfCardForEvolution);
             // Cast to float avoids integer division, e.g. 3 of 10 cards gives 0.3 instead of 0.
-            barOfCardToBuy.fillAmount = temp / (float)pedina.evolutions[pedina.level].numOfCardForEvolution;
+            barOfCardToBuy.fillAmount = owned / (float)pedina.evolutions[pedina.level].numOfCardForEvolution;
         }
         else
         {
