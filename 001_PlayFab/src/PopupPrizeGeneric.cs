@@ -85,7 +85,7 @@ public class PopupPrizeGeneric : MonoBehaviour
                 
                 // Every child is moved to the NotificationTop layer so the 3D chest renders with
                 // the popup rather than the scene.
-                GameObject chest = Instantiate(chestPrefab, Vector3.zero, Quaternion.identity) as GameObject;
+                GameObject chest = Instantiate(chestPrefab, Vector3.zero, Quaternion.identity);
                 foreach (Transform trans in chest.GetComponentsInChildren<Transform>(true))
                 {
                     trans.gameObject.layer = LayerMask.NameToLayer("NotificationTop");

@@ -177,7 +177,7 @@ public class PopupStoreSpeedUp : MonoBehaviour {
 
             // Price is minutes divided by speedUpGap, rounded up, so any leftover second costs a
             // whole unit; with a gap of 10, 3725 seconds is 62.08 minutes and costs 7.
-            int value = Mathf.CeilToInt((float)time / 60f / EconomyManager.Instance.speedUpGap);
+            int value = Mathf.CeilToInt(time / 60f / EconomyManager.Instance.speedUpGap);
 
             costValue.text = value.ToString();
 
@@ -209,7 +209,7 @@ public class PopupStoreSpeedUp : MonoBehaviour {
 
             if (value <= 0)
             {
-                value = Mathf.RoundToInt((float)chestInfo.secondsOpenCap);
+                value = Mathf.RoundToInt(chestInfo.secondsOpenCap);
                 timer = string.Format("{0} {1}s", SmartLocalization.LanguageManager.Instance.GetTextValue("HOME_CHEST_BOX_OPEN"), value);
             }
 

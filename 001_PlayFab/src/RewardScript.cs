@@ -217,7 +217,7 @@ public class RewardScript : MonoBehaviour
         {
             // Z is fixed at 10 so the 3D chest renders in front of the camera rather than at the
             // UI depth.
-            chestAnim = Instantiate(ChestAnimatedPrefab, new Vector3(ChestSpawnTrasform.position.x, ChestSpawnTrasform.position.y, 10), Quaternion.identity) as GameObject;
+            chestAnim = Instantiate(ChestAnimatedPrefab, new Vector3(ChestSpawnTrasform.position.x, ChestSpawnTrasform.position.y, 10), Quaternion.identity);
             chestAnim.transform.localScale = new Vector3(4.5f, 4.5f, 1.0f);
             ChestAnimatePrefab anim = chestAnim.GetComponent<ChestAnimatePrefab>();
             anim.SetChestType(chest);
