@@ -56,10 +56,8 @@ public class QuestEditorPedinaOrde : MonoBehaviour {
 			{
 				// Names have the form "x_y" with single digits, so characters 0 and 2 hold the
 				// digits; this parse works only while both axes stay under 10.
-				char cX = tr.name[0];
-				coor.x = int.Parse(cX.ToString());
-				char cY = tr.name[2];
-				coor.y = int.Parse(cY.ToString());
+				coor.x = int.Parse(tr.name[0].ToString());
+				coor.y = int.Parse(tr.name[2].ToString());
 				break;
 			}
 		}		

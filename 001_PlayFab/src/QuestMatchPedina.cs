@@ -46,8 +46,6 @@ public class QuestMatchPedina
 	//crea ID custom di pedina...
 	public static string CreateCustomId(QuestMatchPedina pedina)
 	{
-		string ret = string.Format("id{0}_b{1}_e{2}_l{3}_o{4}_s{5}_spx{6}_spy{7}", pedina.id, pedina.breed, pedina.element, pedina.level, pedina.ordataNum, pedina.isSupport, pedina.spawnPosition.x, pedina.spawnPosition.y);
-
-		return ret;
+		return string.Format("id{0}_b{1}_e{2}_l{3}_o{4}_s{5}_spx{6}_spy{7}", pedina.id, pedina.breed, pedina.element, pedina.level, pedina.ordataNum, pedina.isSupport, pedina.spawnPosition.x, pedina.spawnPosition.y);
 	}
 }

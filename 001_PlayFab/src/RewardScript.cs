@@ -242,10 +242,9 @@ public class RewardScript : MonoBehaviour
 
         winPanel.SetActive(false);
 
-        int tut = SaveManager.Instance.LoadTutorial();
         // A value of 0 means the tutorial has not been seen; it is shown in place of the arena and
         // review popups, and HideReward is not fired.
-        if (tut == 0)
+        if (SaveManager.Instance.LoadTutorial() == 0)
         {
             Invoke("ShowTutorial", 1f);
         }
