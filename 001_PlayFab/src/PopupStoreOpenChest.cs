@@ -320,8 +320,8 @@ public class PopupStoreOpenChest : MonoBehaviour {
                         Debug.LogWarning("Evoluzione non trovata");
                         return;
                     }
-                    GameObject temp = Instantiate(evo);
-                    temp.transform.SetParent(pedina3d.transform);
+                    GameObject evolution = Instantiate(evo);
+                    evolution.transform.SetParent(pedina3d.transform);
                     pedina3d.GetComponentInChildren<PedinaEvolutionSetterGeneric>().Evolve(pedinaLocal, pedina3d.transform, Side.LEFT);
                     #endregion
 
@@ -354,15 +354,15 @@ public class PopupStoreOpenChest : MonoBehaviour {
         }
         else if (chestGenerated.runeList.Count > 0)
         {
-            RuneElement ele = chestGenerated.runeList.First();
-            chestGenerated.runeList.Remove(ele);
+            RuneElement rune = chestGenerated.runeList.First();
+            chestGenerated.runeList.Remove(rune);
             // Runes use their type plus one as the Rarity parameter, so the first rune type does
             // not play as value 0.
-            cardExtraction.setParameterValue("Rarity", ((int)ele.runeType + 1));
+            cardExtraction.setParameterValue("Rarity", ((int)rune.runeType + 1));
             cardExtraction.start();
-            runeObject.sprite = ele.sprite;
+            runeObject.sprite = rune.sprite;
             // Shows the count after this rune is added, one above the owned count.
-            textNumOfRune.text = (ele.numOfRuneOwned + 1).ToString();
+            textNumOfRune.text = (rune.numOfRuneOwned + 1).ToString();
             ResetCardAnimation();
             ShowRuneAnimation();
             TutorialSeiSempreTu tutorial = GameObject.FindObjectOfType<TutorialSeiSempreTu>();
