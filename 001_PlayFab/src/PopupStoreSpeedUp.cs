@@ -82,11 +82,11 @@ public class PopupStoreSpeedUp : MonoBehaviour {
 
         textArena.text = string.Format("{0} {1}", SmartLocalization.LanguageManager.Instance.GetTextValue("POPUP_CHEST_COLLECTIBLE_ARENA"), actualArenaNumber);
 
-        TutorialSeiSempreTu t = FindObjectOfType<TutorialSeiSempreTu>();
+        TutorialSeiSempreTu tutorial = FindObjectOfType<TutorialSeiSempreTu>();
 
         // During the tutorial the contents are fixed values and the back button is hidden so the
         // player cannot leave the popup.
-        if (t != null && t.tutorialInCorso)
+        if (tutorial != null && tutorial.tutorialInCorso)
         {
             backButton.SetActive(false);
             stripeDescription[0].text = string.Format("{0} {1}", 8, SmartLocalization.LanguageManager.Instance.GetTextValue("POPUP_CHEST_COLLECTIBLE_CARDS"));
@@ -325,9 +325,9 @@ public class PopupStoreSpeedUp : MonoBehaviour {
 
         DateTime endTimer = startTimer.AddSeconds(chestInfo.secondsOpenCap);
 
-        TimeSpan tt = endTimer.Subtract(DateTime.Now);
+        TimeSpan timeLeft = endTimer.Subtract(DateTime.Now);
 
-        remaningSeconds = (int)tt.TotalSeconds;
+        remaningSeconds = (int)timeLeft.TotalSeconds;
 
         // When time runs out the popup closes itself instead of showing a zero timer.
         if (remaningSeconds > 0) {
