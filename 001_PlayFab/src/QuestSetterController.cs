@@ -468,25 +468,25 @@ public class QuestSetterController : MonoBehaviour
         bool error = false;
         foreach (QuestMatchElement match in matchList)
         {
-            string thisStringDescValue = LanguageManager.Instance.GetTextValue("MATCH_DESC_" + match.idMatch);
+            string text = LanguageManager.Instance.GetTextValue("MATCH_DESC_" + match.idMatch);
             // A null result is treated as a missing key, which is an error. Empty text is only a
             // warning and does not stop the scan.
-            if (thisStringDescValue == null)
+            if (text == null)
             {
                 Debug.LogError("Il match con id " + match.idMatch + " non ha la chiave per la localizzazione");
                 error = true;
             }
-            else if (thisStringDescValue.Length <= 0)
+            else if (text.Length <= 0)
             {
                 Debug.LogWarning("Il match con id " + match.idMatch + " non ha testo per la localizzazione");
             }
-            thisStringDescValue = LanguageManager.Instance.GetTextValue("MATCH_TITLE_" + match.idMatch);
-            if (thisStringDescValue == null)
+            text = LanguageManager.Instance.GetTextValue("MATCH_TITLE_" + match.idMatch);
+            if (text == null)
             {
                 Debug.LogError("Il match con id " + match.idMatch + " non ha la chiave per la localizzazione");
                 error = true;
             }
-            else if (thisStringDescValue.Length <= 0)
+            else if (text.Length <= 0)
             {
                 Debug.LogWarning("Il match con id " + match.idMatch + " non ha testo per la localizzazione");
             }
@@ -503,23 +503,23 @@ public class QuestSetterController : MonoBehaviour
         error = false;
         foreach (QuestBossFightElement bossFight in bossList)
         {
-            string thisStringDescValue = LanguageManager.Instance.GetTextValue("BOSS_FIGHT_DESC_" + bossFight.idMatch);
-            if (thisStringDescValue == null)
+            string text = LanguageManager.Instance.GetTextValue("BOSS_FIGHT_DESC_" + bossFight.idMatch);
+            if (text == null)
             {
                 Debug.LogError("La Boss fight con id " + bossFight.idMatch + " non ha la chiave per la localizzazione");
                 error = true;
             }
-            else if (thisStringDescValue.Length <= 0)
+            else if (text.Length <= 0)
             {
                 Debug.LogWarning("La Boss fight con id " + bossFight.idMatch + " non ha testo per la localizzazione");
             }
-            thisStringDescValue = LanguageManager.Instance.GetTextValue("BOSS_FIGHT_" + bossFight.idMatch);
-            if (thisStringDescValue == null)
+            text = LanguageManager.Instance.GetTextValue("BOSS_FIGHT_" + bossFight.idMatch);
+            if (text == null)
             {
                 Debug.LogError("La Bossfight con id " + bossFight.idMatch + " non ha la chiave per la localizzazione");
                 error = true;
             }
-            else if (thisStringDescValue.Length <= 0)
+            else if (text.Length <= 0)
             {
                 Debug.LogWarning("La Bossfight con id " + bossFight.idMatch + " non ha testo per la localizzazione");
             }
