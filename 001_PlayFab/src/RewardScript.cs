@@ -217,7 +217,7 @@ public class RewardScript : MonoBehaviour
         {
             // Z is fixed at 10 so the 3D chest renders in front of the camera rather than at the
             // UI depth.
-            chestAnim = Instantiate(ChestAnimatedPrefab, new Vector3(ChestSpawnTrasform.position.x, ChestSpawnTrasform.position.y, 10), Quaternion.identity) as GameObject;
+            chestAnim = Instantiate(ChestAnimatedPrefab, new Vector3(ChestSpawnTrasform.position.x, ChestSpawnTrasform.position.y, 10), Quaternion.identity);
             chestAnim.transform.localScale = new Vector3(4.5f, 4.5f, 1.0f);
             ChestAnimatePrefab anim = chestAnim.GetComponent<ChestAnimatePrefab>();
             anim.SetChestType(chest);
@@ -242,10 +242,9 @@ public class RewardScript : MonoBehaviour
 
         winPanel.SetActive(false);
 
-        int tut = SaveManager.Instance.LoadTutorial();
         // A value of 0 means the tutorial has not been seen; it is shown in place of the arena and
         // review popups, and HideReward is not fired.
-        if (tut == 0)
+        if (SaveManager.Instance.LoadTutorial() == 0)
         {
             Invoke("ShowTutorial", 1f);
         }
