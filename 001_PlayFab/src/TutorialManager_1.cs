@@ -60,14 +60,14 @@ public class TutorialManager_1 : MonoBehaviour
     /// Set only once the red filter and indicators are shown. The familiar-tap step checks it and
     /// stops early if it is not set.
     /// </summary>
-    bool condition1;
+    bool indicatorsShown;
 
     public Image bar1;
     /// <summary>
     /// These latch the lift of the Oni and Goblin slots, so a retried drag scales the slot again
     /// but does not lift it a second time.
     /// </summary>
-    bool b1, b2;
+    bool oniSlotLifted, goblinSlotLifted;
     public Image bar2;
     public TextMeshProUGUI enemySummonerText;
     /// <summary>
@@ -155,7 +155,7 @@ public class TutorialManager_1 : MonoBehaviour
         rightIndicators.SetActive(true);
         mirinoSulSummoner.SetActive(true);
         Invoke("EstrazioneFamiliar", 1.0f);
-        condition1 = true;
+        indicatorsShown = true;
     }
 
     void EstrazioneFamiliar()
@@ -168,7 +168,7 @@ public class TutorialManager_1 : MonoBehaviour
     void ManoCheDiceDiTappareSuFamiliar()
     {
         // The guard stops the hand prompt unless the indicators step has run first.
-        if (!condition1)
+        if (!indicatorsShown)
         {
             return;
         }
@@ -442,9 +442,9 @@ public class TutorialManager_1 : MonoBehaviour
     public void StartSecondoDrag()
     {
         slotOni.transform.DOScale(new Vector3(1.2f, 1.2f, 1.2f), 0.2f);
-        if (!b1)
+        if (!oniSlotLifted)
         {
-            b1 = true;
+            oniSlotLifted = true;
             slotOni.transform.DOMove(new Vector3(slotOni.transform.position.x, slotOni.transform.position.y + 0.2f, slotOni.transform.position.z), 0.2f);
         }
         
@@ -509,9 +509,9 @@ public class TutorialManager_1 : MonoBehaviour
     {
     
         slotGoblin.transform.DOScale(new Vector3(1.2f, 1.2f, 1.2f), 0.2f);
-        if (!b2)
+        if (!goblinSlotLifted)
         {
-            b2 = true;
+            goblinSlotLifted = true;
             slotGoblin.transform.DOMove(new Vector3(slotGoblin.transform.position.x, slotGoblin.transform.position.y + 0.2f, slotGoblin.transform.position.z), 0.2f);
         }
         manoCheFaDrag.SetActive(false);
