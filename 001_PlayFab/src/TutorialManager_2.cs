@@ -36,7 +36,7 @@ public class TutorialManager_2 : MonoBehaviour {
     bool pipponeSuSuperTecniche = false;
     bool tapSuperTecnica = false;
     bool dominAttack = false;
-    bool hhg = false;
+    bool dominatoreDialogStarted = false;
     Transform target1;
     GameObject elf;
     GameObject manoElf;
@@ -112,12 +112,12 @@ public class TutorialManager_2 : MonoBehaviour {
             
         }
 
-        // hhg is set here, while faiPosizionareDominatore is only set once the drag hint is shown,
+        // dominatoreDialogStarted is set here, while faiPosizionareDominatore is only set once the drag hint is shown,
         // so a separate flag is needed to stop this from re-running in the meantime.
-        if(hhg == false)
+        if(dominatoreDialogStarted == false)
         if (GameManager.Instance.turnoCorrente == 2 && faiPosizionareDominatore == false && GameManager.Instance.faseCorrente == Fase.posizionamentoSx)
         {
-            hhg = true;
+            dominatoreDialogStarted = true;
             FaiPosizionareDominatore();
         }
 
