@@ -483,14 +483,14 @@ public class SummonerScript : MonoBehaviour {
 
         foreach (PedinaNetwork pn in pedineDaSpawnare)
         {
-            bool spawn = false;
+            bool found = false;
 
             
             foreach (PedinaCommon p in pedineInCampo)
             {
                 if (pn.id * -1 == p.id)
                 {
-                    spawn = true;
+                    found = true;
                     Coordinate c = new Coordinate(pn.x, pn.y);
                     c.y = -c.y + 7;
                     WayPointScript wp = BoardManager.Instance.getWP(c);
@@ -512,20 +512,20 @@ public class SummonerScript : MonoBehaviour {
                     }
                 }
             }
-            if (!spawn)
+            if (!found)
             {
                 PedinaInfo uc = DeckManager.Instance.GetArmyCloneByCharacterId(pn.cId);
                 uc.UpgradeToLevel(pn.l + 1);
-                GameObject prefab;
+                GameObject go;
 
-                prefab = Instantiate(uc.pedina[GameManager.Instance.GetLODIndex()]);
+                go = Instantiate(uc.pedina[GameManager.Instance.GetLODIndex()]);
 
-                prefab.transform.localEulerAngles = new Vector3(0,90f,0);
+                go.transform.localEulerAngles = new Vector3(0,90f,0);
                
                 if (uc.breed != Breed.RAVEN)
-                    prefab.AddComponent<PedinaCommon>();
+                    go.AddComponent<PedinaCommon>();
                 else
-                    prefab.AddComponent<RavenIntegration>();
+                    go.AddComponent<RavenIntegration>();
 
                 
                 // Builds the controller name from the breed in title case, e.g. GOLEM becomes
@@ -537,9 +537,9 @@ public class SummonerScript : MonoBehaviour {
                     resource = "Controllers/Golem_Elements_OverrideController";
                 }
 
-                prefab.GetComponent<Animator>().runtimeAnimatorController = (AnimatorOverrideController)Resources.Load(resource, typeof(AnimatorOverrideController));
+                go.GetComponent<Animator>().runtimeAnimatorController = (AnimatorOverrideController)Resources.Load(resource, typeof(AnimatorOverrideController));
 
-                PedinaCommon p = prefab.GetComponent<PedinaCommon>();
+                PedinaCommon p = go.GetComponent<PedinaCommon>();
                 p.useSpecialActionInThisTurn = pn.s;
                 Coordinate c = new Coordinate(pn.x,pn.y);
                 c.y = -c.y + 7;
@@ -551,8 +551,8 @@ public class SummonerScript : MonoBehaviour {
                 p.id = pn.id * -1;
                 wp.setCharacter(p);
                 pedineInCampo.Add(p);
-                prefab.transform.position = wp.transform.position;
-                DecreaseMana(p.info.manaCost, prefab.transform);
+                go.transform.position = wp.transform.position;
+                DecreaseMana(p.info.manaCost, go.transform);
                 // Spawned remote units are always placed on the right side.
                 p.side = Side.RIGHT;
                 p.OnStart();
@@ -736,17 +736,17 @@ public class SummonerScript : MonoBehaviour {
 
         PedinaCommon pc = null;
 
-        int distruptHp = 0;
+        int maxMissingHp = 0;
 
        
         foreach (PedinaCommon p in pedineInCampo)
         {
             Debug.Log(p.name + "  " + p.MissingHp());
-            if (p.MissingHp() > distruptHp)
+            if (p.MissingHp() > maxMissingHp)
             {
                 if (excluding == null || p != excluding)
                 {
-                    distruptHp = p.MissingHp();
+                    maxMissingHp = p.MissingHp();
                     pc = p;
                 }
             }
