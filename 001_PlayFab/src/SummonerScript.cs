@@ -759,7 +759,7 @@ public class SummonerScript : MonoBehaviour {
     public void GetShield()
     {
         if (shield == null)
-            shield = EffectManager.instance.CreateStateEffect(gameObject, "Shield", 10000);
+            shield = EffectManager.instance.CreateStateEffect(gameObject, "Shield", EffectManager.UNTIL_ABORTED);
     }
 
     public bool HasShield()

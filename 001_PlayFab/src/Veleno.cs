@@ -11,7 +11,7 @@ public class Veleno : SummonerSpecialAbility {
         enemySummoner.BePoisoned(damage[level]);
         // The very long duration keeps the poison effect on the enemy summoner until something
         // else ends it.
-        EffectManager.instance.CreateStateEffect(this.enemySummoner.gameObject, "Poison", 10000f);
+        EffectManager.instance.CreateStateEffect(this.enemySummoner.gameObject, "Poison", EffectManager.UNTIL_ABORTED);
     }
 
     public override void PlaySound() {

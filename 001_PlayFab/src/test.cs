@@ -58,19 +58,19 @@ public class test : MonoBehaviour {
         }
         if (Input.GetKeyUp(KeyCode.Alpha3))
         {
-            hp = EffectManager.instance.CreateBuffEffect(attackSource, "Hp", 10000f);
+            hp = EffectManager.instance.CreateBuffEffect(attackSource, "Hp", EffectManager.UNTIL_ABORTED);
         }
         if (Input.GetKeyUp(KeyCode.Alpha4))
         {
-            regen = EffectManager.instance.CreateBuffEffect(attackSource, "Regen", 10000f);
+            regen = EffectManager.instance.CreateBuffEffect(attackSource, "Regen", EffectManager.UNTIL_ABORTED);
         }
         if (Input.GetKeyUp(KeyCode.Alpha5))
         {
-            immobilize = EffectManager.instance.CreateStateEffect(attackSource, "Immobilize", 10000f);
+            immobilize = EffectManager.instance.CreateStateEffect(attackSource, "Immobilize", EffectManager.UNTIL_ABORTED);
         }
         if (Input.GetKeyUp(KeyCode.Alpha6))
         {
-            doublestrike = EffectManager.instance.CreateStateEffect(attackSource, "DoubleStrike", 10000f);
+            doublestrike = EffectManager.instance.CreateStateEffect(attackSource, "DoubleStrike", EffectManager.UNTIL_ABORTED);
         }
         // Holding X also aborts every created effect on each frame; the Unity object check skips
         // effects already destroyed.
