@@ -420,7 +420,7 @@ public class SummonerScript : MonoBehaviour {
 
         // int.MaxValue damage ignores the shield and shows no popup. Any other hit is fully
         // absorbed by the shield, which is then used up.
-        if(damage < int.MaxValue && (bool)shield)
+        if(damage < int.MaxValue && shield)
         {
             RemoveShield();
             return;
@@ -799,7 +799,7 @@ public class SummonerScript : MonoBehaviour {
         specialSound.setParameterValue("Magic", (int)e);
         specialSound.start();
         specialSound.release();
-        GameObject go = Instantiate(deck.magicCard, transform.position, Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(deck.magicCard, transform.position, Quaternion.identity);
         go.transform.localEulerAngles = new Vector3(-57, 0, 0);
         go.SetActive(true);
         MagicCard magicCard = go.GetComponent<MagicCard>();

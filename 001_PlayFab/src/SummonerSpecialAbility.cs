@@ -36,6 +36,6 @@ public class SummonerSpecialAbility : MonoBehaviour
     /// </summary>
     public static int ToAbilityLevel(int level)
     {
-        return ((int)(level / 2));
+        return level / 2;
     }
 }

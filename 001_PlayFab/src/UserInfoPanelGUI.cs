@@ -39,8 +39,8 @@ public class UserInfoPanelGUI : MonoBehaviour {
         EconomyManager.EconomyStatusUpdated += SetScene;
         // Found at enable time; either may be absent depending on the scene, and ShowUserPopup
         // uses whichever exists.
-        popupController = FindObjectOfType<PopupController>() as PopupController;
-        popupStoreController = FindObjectOfType<PopupStoreController>() as PopupStoreController;
+        popupController = FindObjectOfType<PopupController>();
+        popupStoreController = FindObjectOfType<PopupStoreController>();
 
 		// The event is already subscribed, so the panel fills once the managers exist and
 		// EconomyStatusUpdated fires.
