@@ -13,7 +13,7 @@ public class SpecialActionTriggerGenerator : MonoBehaviour {
 	private Button button;
 	private Text abilityName;
 	private Image image;
-	private bool b = false;
+	private bool firstUpdateDone = false;
 
 	/// <summary>
 	/// Must run after pc is assigned, because it reads pc.info to label the button.
@@ -56,9 +56,9 @@ public class SpecialActionTriggerGenerator : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-		if (!b)
+		if (!firstUpdateDone)
 		{
-			b = true;
+			firstUpdateDone = true;
 		}
 
 		// Until pc is set there is nothing to show, so the fill and the interactable state are

@@ -10,7 +10,7 @@ using UnityEngine.EventSystems;
 public class TriggerGenerator : MonoBehaviour
 {
 
-    bool b;
+    bool firstUpdateDone;
 
     public void OnStart()
     {
@@ -51,9 +51,9 @@ public class TriggerGenerator : MonoBehaviour
 
     private void Update()
     {
-        if (b == false)
+        if (firstUpdateDone == false)
         {
-            b = true;
+            firstUpdateDone = true;
         }
     }
 }
