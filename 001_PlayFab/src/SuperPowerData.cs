@@ -125,10 +125,10 @@ public class SuperPowerData
 	{
 		List<SuperTecnicaInfo> list = new List<SuperTecnicaInfo>();
 		int val = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[0]);
-		int val2 = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[1]);
+		int buff = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[1]);
 		list.Add(new SuperTecnicaInfo(GameUtility.color.areaDamage, val.ToString(), string.Empty));
 		list.Add(new SuperTecnicaInfo(GameUtility.color.targetNumber, LanguageManager.Instance.GetTextValue("MATCH_POPUP_PEDINA_SUMERMOSSA_ALL"), string.Empty));
-		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, val2.ToString(), string.Empty));
+		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, buff.ToString(), string.Empty));
 		return list;
 	}
 
@@ -140,10 +140,10 @@ public class SuperPowerData
 	{
 		List<SuperTecnicaInfo> list = new List<SuperTecnicaInfo>();
 		int val = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[0]);
-		int val2 = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[1]);
+		int buff = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[1]);
 		list.Add(new SuperTecnicaInfo(GameUtility.color.singleDamage, val.ToString(), string.Empty));
 		list.Add(new SuperTecnicaInfo(GameUtility.color.targetNumber, 1.ToString(), string.Empty));
-		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, val2.ToString(), string.Empty));
+		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, buff.ToString(), string.Empty));
 		return list;
 	}
 
@@ -237,9 +237,9 @@ public class SuperPowerData
 	static List<SuperTecnicaInfo> GetRageInfo(PedinaInfo pi)
 	{
 		List<SuperTecnicaInfo> list = new List<SuperTecnicaInfo>();
-		int val2 = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[0]);
+		int buff = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[0]);
 		int debuff = Mathf.CeilToInt(pi.currentLifePoint * pi.parametriSuperTecnica[1]);
-		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, val2.ToString(), string.Empty));
+		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, buff.ToString(), string.Empty));
 		list.Add(new SuperTecnicaInfo(GameUtility.color.hpDebuff, debuff.ToString(), string.Empty));
 		list.Add(new SuperTecnicaInfo(GameUtility.color.targetNumber, 1.ToString(), string.Empty));
 		return list;
@@ -315,10 +315,10 @@ public class SuperPowerData
 	{
 		List<SuperTecnicaInfo> list = new List<SuperTecnicaInfo>();
 		int val = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[0]);
-		int val2 = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[1]);
+		int buff = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[1]);
 		list.Add(new SuperTecnicaInfo(GameUtility.color.areaDamage, val.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_DANNI_AREA")));
 		list.Add(new SuperTecnicaInfo(GameUtility.color.targetNumber, LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_TUTTI_BERSAGLI"), string.Empty));
-		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, val2.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_AUMENTA_ATTACCO")));
+		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, buff.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_AUMENTA_ATTACCO")));
 		return list;
 	}
 	
@@ -329,10 +329,10 @@ public class SuperPowerData
 	{
 		List<SuperTecnicaInfo> list = new List<SuperTecnicaInfo>();
 		int val = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[0]);
-		int val2 = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[1]);
+		int buff = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[1]);
 		list.Add(new SuperTecnicaInfo(GameUtility.color.singleDamage, val.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_DANNO_SINGOLO")));
 		list.Add(new SuperTecnicaInfo(GameUtility.color.targetNumber, 1.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_BERSAGLIO_CASUALE")));
-		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, val2.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_AUMENTA_ATTACCO")));
+		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, buff.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_AUMENTA_ATTACCO")));
 		list.Add(new SuperTecnicaInfo(GameUtility.color.absorb, LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_ASSORBE_COLPO"), string.Empty));
 		return list;
 	}
@@ -423,9 +423,9 @@ public class SuperPowerData
 	static List<SuperTecnicaInfo> GetRageInfoLong(PedinaInfo pi)
 	{
 		List<SuperTecnicaInfo> list = new List<SuperTecnicaInfo>();
-		int val2 = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[0]);
+		int buff = Mathf.CeilToInt(pi.currentAttackPoint * pi.parametriSuperTecnica[0]);
 		int debuff = Mathf.CeilToInt(pi.currentLifePoint * pi.parametriSuperTecnica[1]);
-		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, val2.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_AUMENTA_ATTACCO")));
+		list.Add(new SuperTecnicaInfo(GameUtility.color.attackBuff, buff.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_AUMENTA_ATTACCO")));
 		list.Add(new SuperTecnicaInfo(GameUtility.color.hpDebuff, debuff.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_DIMINUISCE_VITA")));
 		list.Add(new SuperTecnicaInfo(GameUtility.color.targetNumber, 1.ToString(), LanguageManager.Instance.GetTextValue("POPUP_LABEL_ST_PEDINA")));
 		return list;
