@@ -28,17 +28,17 @@ public class SummonerSelection : MonoBehaviour
             return;
         }
 
-        int s = DeckManager.Instance.GetSelectedSummoner().idSummoner;
+        int selectedId = DeckManager.Instance.GetSelectedSummoner().idSummoner;
 
         // The button shows for a saved summoner; a new player's default (saved as id 0) waits for a pick.
         button.SetActive(false);
         foreach (GameObject go in summoners)
         {
             // Object names must look like "Prefix_<id>"; a name without an underscore throws.
-            if (go.name.Split('_')[1] == s.ToString())
+            if (go.name.Split('_')[1] == selectedId.ToString())
             {
                 Highlight(go);
-                button.SetActive(SaveManager.Instance.LoadSummonerInfo().id == s);
+                button.SetActive(SaveManager.Instance.LoadSummonerInfo().id == selectedId);
             }
             else
                 Downlight(go);
