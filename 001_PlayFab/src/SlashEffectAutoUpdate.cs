@@ -30,16 +30,16 @@ public class SlashEffectAutoUpdate : AutoUpdateEffect
         duration = Random.Range(0.4f, 0.8f);
         lineCurveIntensity = Random.Range(0f, 2f);
 
-        // Float so i / length is not integer division.
-        var length = (float)lineSegments;
+        // Float so i / segmentCount is not integer division.
+        var segmentCount = (float)lineSegments;
 
         // Shifts both x and y by half the line's span, e.g. 10 segments of 0.5 give (-2.5, -2.5,
         // 0).
-        var paddingOffsetVector3 = new Vector3(lineLen, lineLen, 0) * -length / 2;
+        var paddingOffsetVector3 = new Vector3(lineLen, lineLen, 0) * -segmentCount / 2;
 
         for (int i = 0; i < lineSegments; i++)
         {
-            lineRenderer.SetPosition(i, new Vector3(i * lineLen, lineCurve.Evaluate(i / length) * lineLen * lineCurveIntensity) + paddingOffsetVector3);
+            lineRenderer.SetPosition(i, new Vector3(i * lineLen, lineCurve.Evaluate(i / segmentCount) * lineLen * lineCurveIntensity) + paddingOffsetVector3);
         }
 
         return base.PullFromPool();
