@@ -9,9 +9,9 @@ public class TestProjectile : MonoBehaviour
 	{
 		if(Input.GetKeyDown(KeyCode.Space))
 		{
-			GameObject temp = Instantiate (projectile);
+			GameObject shot = Instantiate (projectile);
 			// Position is set before SetTarget because the arc starts from it.
-			temp.transform.position = transform.position;
-			temp.GetComponent<ProjectileMovement>().SetTarget(target.position);		}
+			shot.transform.position = transform.position;
+			shot.GetComponent<ProjectileMovement>().SetTarget(target.position);		}
 	}
 }
