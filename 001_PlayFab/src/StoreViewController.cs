@@ -45,9 +45,9 @@ public class StoreViewController : MonoBehaviour {
 			if (cardBox.gameObject.activeSelf)
 				cardBox.RedrawBox();
 		}
-		foreach (PanelSingleRuneStore cardBox in runeStoreList) {
-			if (cardBox.gameObject.activeSelf)
-				cardBox.RedrawBox();
+		foreach (PanelSingleRuneStore runeBox in runeStoreList) {
+			if (runeBox.gameObject.activeSelf)
+				runeBox.RedrawBox();
 		}
 	}
 
@@ -55,8 +55,8 @@ public class StoreViewController : MonoBehaviour {
 		foreach (PanelSingleCardStore cardBox in cardStoreList) {
 			cardBox.gameObject.SetActive(false);
 		}
-		foreach (PanelSingleRuneStore cardBox in runeStoreList) {
-			cardBox.gameObject.SetActive(false);
+		foreach (PanelSingleRuneStore runeBox in runeStoreList) {
+			runeBox.gameObject.SetActive(false);
 		}
 
 		timerStoreCard.text = string.Empty;
