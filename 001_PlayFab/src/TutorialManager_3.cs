@@ -189,7 +189,6 @@ public class TutorialManager_3 : MonoBehaviour
         yield return new WaitForSeconds(0.2f);
 
         Card c = GameManager.Instance.leftSS.deck.slotManager.GetFirstDroppableCard();
-        Vector3 cardpos = c.transform.position;
         Vector3 p = Camera.main.WorldToScreenPoint(c.GetComponent<TutorialCardPositiong>().WPCoord);
         p = Camera.main.ScreenToWorldPoint(new Vector3(p.x, p.y,  Camera.main.nearClipPlane));
         mcddd.StartDrag(c.transform, p, new Vector3(-0.2f, 0f, 0f), new Vector3(-0.2f, 0, 0.2f), 1f);
