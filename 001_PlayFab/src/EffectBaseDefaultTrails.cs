@@ -39,7 +39,7 @@ public class EffectBaseDefaultTrails : EffectBaseDefaultParticles {
 			foreach(var item in _trails) {
 				item.enabled = false;
 				item.Emit = false;
-				item.ClearMe();
+				item.ClearSystem(false);
 			}
 		}
 		

@@ -45,7 +45,7 @@ public class EffectBaseGoblinKnife : EffectBase {
 	public override IPoolable PushInPool() {
 		this.trail.enabled = false;
 		this.trail.Emit = false;
-		this.trail.ClearMe();
+		this.trail.ClearSystem(false);
 		
 		return base.PushInPool();
 	}

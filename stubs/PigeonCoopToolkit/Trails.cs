@@ -1,6 +1,6 @@
 // Stand-in for Pigeon Coop Toolkit's Better Trails (namespace PigeonCoopToolkit.Effects.Trails). Nothing is
 // drawn: while enabled and emitting, a trail records its object's position each frame, the points fade out
-// after TrailData.Lifetime seconds, and ClearMe drops them.
+// after TrailData.Lifetime seconds, and ClearSystem drops them and sets Emit to the state given.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -27,7 +27,7 @@ namespace PigeonCoopToolkit.Effects.Trails
 			if (Emit) { points.Add(transform.position); times.Add(Time.time); }
 		}
 
-		public void ClearMe() { points.Clear(); times.Clear(); }
+		public void ClearSystem(bool emitState) { points.Clear(); times.Clear(); Emit = emitState; }
 	}
 
 	public class Trail : TrailRenderer_Base { }
